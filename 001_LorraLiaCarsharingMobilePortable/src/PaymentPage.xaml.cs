@@ -1,0 +1,555 @@
+using System;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using LorraLia.Carsharing.Mobile.Portable.Resources;
+using Newtonsoft.Json;
+using Scooter.Repo.ScooterServices.SaveCard;
+using Scooter.Repo.ScooterServices.RemoveCard;
+using Scooter.Repo.ScooterServices.GetCardData;
+using Scooter.Repo.ScooterServices.UpdateUsingCard;
+using Scooter.Repo.Shared.ScooterServices.StartPayment;
+using Scooter.Repo.Shared;
+using Scooter.Repo.ScooterServices.UsePromotionCode;
+
+namespace LorraLia.Carsharing.Mobile.Portable
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PaymentPage : ContentPage
+    {
+        private bool check2;
+        private ScooterClient _client;
+
+        public PaymentPage ()
+		{
+			InitializeComponent ();
+            _client = new ScooterClient();
+		}
+
+        /// <summary>
+        /// Reloads the account into the shared App.MyAccount and shows the balance. Being async
+        /// void, callers cannot await it, so the label updates whenever the call returns. Failures
+        /// are swallowed and the previous label text stays.
+        /// </summary>
+        private async void SetUserProperties()
+        {
+            //uzupelnij saldo
+            try
+            {
+                // This overwrites App.MyAccount, even with null, so other pages reading it see the
+                // latest server value.
+                App.MyAccount = await _client.GetMyAccount(App.IdentityToken);
+
+                if(App.MyAccount != null)
+                {
+                    LabelAccountBallance.Text = App.MyAccount.Ballance.ToString() + AppResources.Common_PLN;
+                }
+            }
+            catch(Exception ex)
+            {
+
+            }
+        }
+
+        /// <summary>
+        /// Sets the localized texts, then loads the saved card and sets up the form. The card form
+        /// is shown only when the server returns no card number.
+        /// </summary>
+        private async void SetResources()
+        {
+            LabelAddCredits.Text = AppResources.Common_AddCredits;
+            LabelUseCode.Text = AppResources.PaymentPage_UseCode;
+            LabelAccountState.Text = AppResources.Common_AccountBalance;
+            LabelRemoveCardIdentity.Text = AppResources.PaymentPage_Delete;
+            EntryPromoCode.Placeholder = AppResources.PaymentPage_Code;
+            LabelCard.Text = AppResources.PaymentPage_Card;
+            LabelAccept1.Text = AppResources.PaymentPage_UseCardInsteadOfWallet;
+            LabelCardNumber.Text = AppResources.PaymentPage_CardNumber;
+            LabelExpiryDate.Text = AppResources.PaymentPage_CardExpirationDate;
+            LabelCVVCode.Text = AppResources.PaymentPage_CVVCode;
+            LabelAccept2.Text = AppResources.PaymentPage_AcceptUseCard;
+            LabelSaveCardData.Text = AppResources.PaymentPage_SaveCardData;
+            LabelInfoPopup.Text = AppResources.PaymentPage_AreYouSure;
+            LabelYes.Text = AppResources.Common_Yes;
+            LabelNo.Text = AppResources.Common_No;
+
+            // Consent to card payments is kept as which of the two checkbox images is visible.
+            // check2 copies that state so SaveCard can test it.
+            check2 = CheckBoxAccept2True.IsVisible;
+
+            // Blocks the page while card data loads. Because the catch below swallows every
+            // exception, the page is always unlocked afterwards.
+            SetLoading(true);
+
+            try
+            {
+                var cardRequest = new GetCardDataRequest()
+                {
+                    IdentityToken = App.IdentityToken
+                };
+
+                var cardResult = await _client.GetCardData(cardRequest);
+
+                if (cardResult != null)
+                {
+                    // ErrorInfo is dereferenced without a null check, so a result without it
+                    // throws and is swallowed by the catch.
+                    if (cardResult.ErrorInfo.IsError)
+                    {
+                        await DisplayAlert(AppResources.Common_Info, cardResult.ErrorInfo.ErrorMessage, AppResources.Common_Ok);
+                    }
+                    else
+                    {
+                        if (!String.IsNullOrWhiteSpace(cardResult.CardNumber))
+                        {
+                            //ustaw numer
+                            LabelCurrentCardIdentity.Text = cardResult.CardNumber;
+                            LabelCurrentCardIdentity.IsVisible = true;
+
+                            //ustaw zaznaczenie akceptacji
+                            CheckBoxAccept1True.IsEnabled = cardResult.CardInUse;
+                            CheckBoxAccept1True.IsVisible = cardResult.CardInUse;
+
+                            CheckBoxAccept1False.IsEnabled = !cardResult.CardInUse;
+                            CheckBoxAccept1False.IsVisible = !cardResult.CardInUse;
+
+                            LabelCardVerification.IsVisible = cardResult.CardInVerification;
+
+                            //ustaw widocznosc przycisku usuwania
+                            FrameRemoveCardIdentity.IsVisible = true;
+                            FrameRemoveCardIdentity.IsEnabled = true;
+
+                            // With a card on file the entry form and consent row are hidden;
+                            // without one they are shown.
+                            SetCardForm(false);
+                        }
+                        else
+                        {
+                            SetCardForm(true);
+                        }
+
+                        // The "+ card" labels follow whether the card is in use, whether or not a
+                        // number was returned.
+                        LabelPlus.IsVisible = cardResult.CardInUse;
+                        LabelCard.IsVisible = cardResult.CardInUse;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+
+            }
+
+            SetLoading(false);
+        }
+
+        /// <summary>
+        /// Both loaders start without being awaited, so they run at the same time every time the
+        /// page appears, including on return from a pushed page or the browser.
+        /// </summary>
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            SetUserProperties();
+            SetResources();
+        }
+
+        private async void OnCallBackToMenu(object sender, EventArgs e)
+        {
+            SetLoading(true);
+            await Navigation.PopToRootAsync();
+            SetLoading(false);
+        }
+
+        private async void OnCallBack(object sender, EventArgs e)
+        {
+            SetLoading(true);
+            await Navigation.PopAsync();
+            SetLoading(false);
+        }
+
+        //uzyj kodu promocyjnego
+        private async void UsePromoCode(object sender, EventArgs e)
+        {
+            SetLoading(true);
+
+            try
+            {
+                var result = await _client.UsePromotionCode(EntryPromoCode.Text, App.IdentityToken);
+
+                if (result != null)
+                {
+                    if (result.ErrorInfo.IsError)
+                    {
+                        // Throwing here sends server errors to the same alert as network failures.
+                        throw new Exception(result.ErrorInfo.ErrorMessage);
+                    }
+                    else
+                    {
+                        await DisplayAlert(AppResources.Common_Info, AppResources.PaymentPage_CodeUsedCorrectly, AppResources.Common_Ok);
+
+                        // Refreshes the balance after a redeemed code. It is not awaited, so the
+                        // loading overlay may clear first.
+                        SetUserProperties();
+                    }
+                }
+
+                SetLoading(false);
+            }
+            catch (Exception ex)
+            {
+                SetLoading(false);
+                await DisplayAlert(AppResources.Common_CommunicationError, ex.Message, AppResources.Common_Ok);
+            }
+
+            SetLoading(false);
+        }
+
+        /// <summary>
+        /// Tops up the wallet. The amount is validated, the user confirms, then the payment
+        /// redirect URL is opened outside the app.
+        /// </summary>
+        private async void OnPay(object sender, EventArgs e)
+        {
+            SetLoading(true);
+
+            decimal value;
+
+            // decimal.TryParse uses the current culture, so the decimal separator follows the
+            // device locale. Text that does not parse leaves value at 0, which the next check
+            // rejects.
+            decimal.TryParse(EntryZL.Text, out value);
+
+            // The checks below apply to the rounded value, and that rounded value is the one sent
+            // to the server.
+            value = DecimalExtensions.Round(value, 2);
+
+            if(value <= 0m)
+            {
+                await DisplayAlert(AppResources.Common_Info, AppResources.PaymentPage_EnterCorrectValue, AppResources.Common_Ok);
+                SetLoading(false);
+                return;
+            }
+
+            // Top-ups must be at least 10. For example, 9.50 is refused and 10 is accepted.
+            if(value < 10m)
+            {
+                await DisplayAlert(AppResources.Common_Info, AppResources.PaymentPage_GreaterValue, AppResources.Common_Ok);
+                SetLoading(false);
+                return;
+            }
+
+            // The amount is appended to the message so the user confirms the exact value that will
+            // be charged.
+            if(await DisplayAlert(AppResources.Common_Info, AppResources.PaymentPage_RedirectToPayu + value.ToString(), AppResources.Common_Ok, AppResources.Common_Cancel))
+            {
+                try
+                {
+                    var result = await _client.StartPayment(App.IdentityToken, value);
+
+                    if (result != null)
+                    {
+                        if (result.ErrorInfo.IsError)
+                        {
+                            throw new Exception(result.ErrorInfo.ErrorMessage);
+                        }
+                        else
+                        {
+                            // A null or malformed RedirectUrl makes new Uri throw, and the catch
+                            // reports it as a communication error.
+                            Device.OpenUri(new Uri(result.RedirectUrl));
+                        }
+                    }
+
+                    SetLoading(false);
+                }
+                catch (Exception ex)
+                {
+                    SetLoading(false);
+                    await DisplayAlert(AppResources.Common_CommunicationError, ex.Message, AppResources.Common_Ok);
+                }
+            }
+            else
+            {
+                SetLoading(false);
+            }
+        }
+
+        //usun identyfikator
+        private async void RemoveCardIdentity(object sender, EventArgs e)
+        {
+            try
+            {
+                SetLoading(true);
+
+                var removeRequest = new RemoveCardRequest()
+                {
+                    IdentityToken = App.IdentityToken
+                };
+
+                var removeResult = await _client.RemoveCard(removeRequest);
+
+                if(removeResult != null)
+                {
+                    if(removeResult.ErrorInfo.IsError)
+                    {
+                        await DisplayAlert(AppResources.Common_Error, removeResult.ErrorInfo.ErrorMessage, AppResources.Common_Ok);
+                    }
+                    else
+                    {
+                        await DisplayAlert(AppResources.Common_Info, removeResult.ErrorInfo.SuccessMessage, AppResources.Common_Ok);
+
+                        LabelCurrentCardIdentity.Text = string.Empty;
+                        LabelCurrentCardIdentity.IsVisible = false;
+
+                        //ustaw widocznosc przycisku usuwania
+                        FrameRemoveCardIdentity.IsVisible = false;
+                        FrameRemoveCardIdentity.IsEnabled = false;
+
+                        // Closes the "are you sure" popup that started this removal.
+                        HidePopup(sender, e);
+
+                        if (CheckBoxAccept1True.IsVisible)
+                        {
+                            LabelPlus.IsVisible = !CheckBoxAccept1True.IsVisible;
+                            LabelCard.IsVisible = !CheckBoxAccept1True.IsVisible;
+
+                            CheckBoxAccept1False.IsVisible = !CheckBoxAccept1False.IsVisible;
+                            CheckBoxAccept1True.IsEnabled = !CheckBoxAccept1False.IsEnabled;
+                            CheckBoxAccept1True.IsVisible = !CheckBoxAccept1True.IsVisible;
+                            CheckBoxAccept1True.IsEnabled = !CheckBoxAccept1True.IsEnabled;
+                        }
+
+                        //ustaw zaznaczenie akceptacji
+                        CheckBoxAccept1True.IsVisible = false;
+                        CheckBoxAccept1True.IsEnabled = false;
+
+                        CheckBoxAccept1False.IsVisible = false;
+                        CheckBoxAccept1False.IsEnabled = false;
+
+                        LabelCardVerification.IsVisible = false;
+
+                        // The entry form is shown again so another card can be entered.
+                        SetCardForm(true);
+                    }
+                }
+
+                SetLoading(false);
+            }
+            catch (Exception ex)
+            {
+                SetLoading(false);
+            }
+        }
+
+        /// <summary>
+        /// Saves a new card. Consent (check2) must be given first, and then every field must be
+        /// filled.
+        /// </summary>
+        private async void SaveCard(object sender, EventArgs e)
+        {
+            if(!check2)
+            {
+                await DisplayAlert(AppResources.Common_Info, AppResources.PaymentPage_BeforeAcceptCardPayments, AppResources.Common_Ok);
+                return;
+            }
+
+            // Month and year need at least two characters each. Their numeric form is parsed after
+            // this check.
+            if (String.IsNullOrWhiteSpace(EntryCardNumber.Text) ||
+                 String.IsNullOrWhiteSpace(EntryExpiryMonth.Text) || EntryExpiryMonth.Text.Length < 2 || String.IsNullOrWhiteSpace(EntryExpiryYear.Text) || EntryExpiryYear.Text.Length < 2 ||
+                 String.IsNullOrWhiteSpace(EntryCVVCode.Text))
+            {
+                await DisplayAlert(AppResources.Common_Error, AppResources.PaymentPage_EnterCorrectDataToSaveCard, AppResources.Common_Ok);
+            }
+            else
+            {
+                SetLoading(true);
+
+                try
+                {
+                    var expireMonth = 0;
+
+                    // Text that is not numeric gives 0 here, and 0 is sent to the server as is.
+                    Int32.TryParse(EntryExpiryMonth.Text, out expireMonth);
+
+                    var expireYear = 0;
+
+                    Int32.TryParse(EntryExpiryYear.Text, out expireYear);
+
+                    var saveCardRequest = new SaveCardRequest()
+                    {
+                        IdentityToken = App.IdentityToken,
+                        CardNumber = EntryCardNumber.Text,
+                        CardExpireMonth = expireMonth,
+                        CardExpireYear = expireYear,
+                        CardCVVCode = EntryCVVCode.Text
+                    };
+
+                    var saveCardResult = await _client.SaveCard(saveCardRequest);
+
+                    if (saveCardResult != null)
+                    {
+                        // Unlike the other calls, ErrorInfo may be null here. A null ErrorInfo
+                        // counts as success.
+                        if (saveCardResult.ErrorInfo != null && saveCardResult.ErrorInfo.IsError)
+                        {
+                            await DisplayAlert(AppResources.Common_Info, saveCardResult.ErrorInfo.ErrorMessage, AppResources.Common_Ok);
+                        }
+                        else
+                        {
+                            if (saveCardResult.ErrorInfo != null && !string.IsNullOrWhiteSpace(saveCardResult.ErrorInfo.SuccessMessage))
+                                await DisplayAlert(AppResources.Common_Info, saveCardResult.ErrorInfo.SuccessMessage, AppResources.Common_Ok);
+
+                            LabelCurrentCardIdentity.Text = saveCardResult.CardNumber;
+                            LabelCurrentCardIdentity.IsVisible = true;
+
+                            FrameRemoveCardIdentity.IsVisible = true;
+                            FrameRemoveCardIdentity.IsEnabled = true;
+
+                            // A newly saved card is marked in use and shown as awaiting
+                            // verification until the next load from the server says otherwise.
+                            CheckBoxAccept1True.IsEnabled = true;
+                            CheckBoxAccept1True.IsVisible = true;
+
+                            CheckBoxAccept1False.IsEnabled = false;
+                            CheckBoxAccept1False.IsVisible = false;
+
+                            // The card number and CVV are cleared from the entries once the server
+                            // has accepted them.
+                            EntryCardNumber.Text = string.Empty;
+                            EntryCVVCode.Text = string.Empty;
+                            EntryExpiryMonth.Text = string.Empty;
+                            EntryExpiryYear.Text = string.Empty;
+                            LabelCardVerification.IsVisible = true;
+
+                            SetCardForm(false);
+
+                            // If the server returns a link, it is opened outside the app, for
+                            // example for the card to be confirmed there.
+                            if(!string.IsNullOrWhiteSpace(saveCardResult.Link))
+                            {
+                                Device.OpenUri(new Uri(saveCardResult.Link));
+                            }
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    await DisplayAlert(AppResources.Common_Error, ex.Message, AppResources.Common_Ok);
+                }
+
+                SetLoading(false);
+            }
+        }
+
+        /// <summary>
+        /// Switches between paying by card and paying from the wallet. It does nothing while both
+        /// images are disabled, which is the state when no card is saved.
+        /// </summary>
+        private async void ChangeCheck1(object sender, EventArgs e)
+        {
+            if (CheckBoxAccept1False.IsEnabled || CheckBoxAccept1True.IsEnabled)
+            {
+                try
+                {
+                    SetLoading(true);
+
+                    var updateRequest = new UpdateUsingCardRequest()
+                    {
+                        IdentityToken = App.IdentityToken,
+                        UseCard = !CheckBoxAccept1True.IsVisible
+                    };
+
+                    var updateResult = await _client.UpdateUsingCard(updateRequest);
+
+                    if (updateResult != null)
+                    {
+                        if (updateResult.ErrorInfo.IsError)
+                        {
+                            await DisplayAlert(AppResources.Common_Error, updateResult.ErrorInfo.ErrorMessage, AppResources.Common_Ok);
+                        }
+                        else
+                        {
+
+                            await DisplayAlert(AppResources.Common_Info, updateResult.ErrorInfo.SuccessMessage, AppResources.Common_Ok);
+
+                            // The checkbox images are swapped only after the server accepts the
+                            // change, so the display never gets ahead of the server.
+                            LabelPlus.IsVisible = !CheckBoxAccept1True.IsVisible;
+                            LabelCard.IsVisible = !CheckBoxAccept1True.IsVisible;
+
+                            CheckBoxAccept1False.IsVisible = !CheckBoxAccept1False.IsVisible;
+                            CheckBoxAccept1False.IsEnabled = !CheckBoxAccept1False.IsEnabled;
+                            CheckBoxAccept1True.IsVisible = !CheckBoxAccept1True.IsVisible;
+                            CheckBoxAccept1True.IsEnabled = !CheckBoxAccept1True.IsEnabled;
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+
+                }
+
+                SetLoading(false);
+            }
+        }
+
+        /// <summary>
+        /// Flips the local consent checkbox and keeps check2 in step with it. No server call is
+        /// made.
+        /// </summary>
+        private void ChangeCheck2(object sender, EventArgs e)
+        {
+            CheckBoxAccept2False.IsVisible = !CheckBoxAccept2False.IsVisible;
+            CheckBoxAccept2True.IsVisible = !CheckBoxAccept2True.IsVisible;
+            check2 = CheckBoxAccept2True.IsVisible;
+        }
+
+        /// <summary>
+        /// Switches the whole new-card form on or off, including the consent row and the save
+        /// button.
+        /// </summary>
+        private void SetCardForm(bool isShowing)
+        {
+            EntryCardNumber.IsVisible = isShowing;
+            LabelCardNumber.IsVisible = isShowing;
+            StackLayoutExpiryMonthYear.IsVisible = isShowing;
+            LabelExpiryDate.IsVisible = isShowing;
+            EntryCVVCode.IsVisible = isShowing;
+            LabelCVVCode.IsVisible = isShowing;
+
+            StackLayoutUseCard.IsVisible = isShowing;
+            FrameSaveCardData.IsVisible = isShowing;
+        }
+
+        private void ShowPopup(object sender, EventArgs e)
+        {
+            Popup.IsEnabled = true;
+            Popup.IsVisible = true;
+        }
+
+        private void HidePopup(object sender, EventArgs e)
+        {
+            Popup.IsEnabled = false;
+            Popup.IsVisible = false;
+        }
+
+        private void OnSlideMenu(object sender, EventArgs e)
+        {
+            SlideMenu.IsVisible = !SlideMenu.IsVisible;
+            SlideMenu.IsEnabled = !SlideMenu.IsEnabled;
+        }
+
+        /// <summary>
+        /// Disables all page content and shows the overlay, so taps are ignored while a call is
+        /// running.
+        /// </summary>
+        private void SetLoading(bool isLoading)
+        {
+            Content.IsEnabled = !isLoading;
+            LoadingScreen.IsVisible = isLoading;
+        }
+    }
+}

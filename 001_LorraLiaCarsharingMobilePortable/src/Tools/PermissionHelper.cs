@@ -1,0 +1,74 @@
+using LorraLia.Carsharing.Mobile.Portable.Interfaces;
+using LorraLia.Carsharing.Mobile.Portable.Model;
+using Newtonsoft.Json;
+using System;
+using Xamarin.Forms;
+using Scooter.Repo.Shared.Tools;
+
+namespace LorraLia.Carsharing.Mobile.Portable.Tools
+{
+    public class PermissionHelper
+    {
+        public static void SaveLogin(PermissionLoginToStore plts)
+        {
+            // Overwrites the caller's Password with the crypted value.
+            plts.Password = CryptPassword(plts.Password);
+            var jsonSerializedData = JsonConvert.SerializeObject(plts);
+            // Nothing is written when no IInternalStorage is registered.
+            DependencyService.Get<IInternalStorage>()?.WriteFile(Consts.PermissionLoginFileName, jsonSerializedData, false);
+        }
+
+        public static PermissionLoginToStore GetLogin()
+        {
+            // Read file
+            var jsonSerializedData = DependencyService.Get<IInternalStorage>()?.ReadFile(Consts.PermissionLoginFileName);
+
+            PermissionLoginToStore ret = null;
+            // A missing, empty or blank file yields null.
+            if (!String.IsNullOrWhiteSpace(jsonSerializedData))
+            {
+                ret = JsonConvert.DeserializeObject<PermissionLoginToStore>(jsonSerializedData);
+                // Becomes an empty string when no ILogin is registered.
+                ret.Password = DecryptPassword(ret.Password);
+            }
+            return ret;
+        }
+
+        public static void SaveUserCulture(string culture)
+        {
+            // Stored as a JSON string literal, which GetUserCulture reads back the same way.
+            var jsonSerializedData = JsonConvert.SerializeObject(culture);
+            DependencyService.Get<IInternalStorage>()?.WriteFile(Consts.UserCultureFileName, jsonSerializedData, false);
+        }
+
+        public static string GetUserCulture()
+        {
+            var jsonSerializedData = DependencyService.Get<IInternalStorage>()?.ReadFile(Consts.UserCultureFileName);
+
+            if (!String.IsNullOrWhiteSpace(jsonSerializedData))
+                return JsonConvert.DeserializeObject<string>(jsonSerializedData);
+
+            return null;
+        }
+
+        /// <summary>
+        /// Returns an empty string when no ILogin is registered, so the saved password is lost
+        /// rather than kept as typed.
+        /// </summary>
+        public static string CryptPassword(string toMd5)
+        {
+            var listener = DependencyService.Get<ILogin>();
+            if (listener != null)
+                return listener.Crypt(toMd5);
+            return string.Empty;
+        }
+
+        public static string DecryptPassword(string fromMd5)
+        {
+            var listener = DependencyService.Get<ILogin>();
+            if (listener != null)
+                return listener.Decrypt(fromMd5);
+            return string.Empty;
+        }
+    }
+}

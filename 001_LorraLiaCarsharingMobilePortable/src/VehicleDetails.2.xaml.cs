@@ -1,0 +1,1501 @@
+using Scooter.Repo.Converters;
+using Scooter.Repo.Repositories;
+using Scooter.Repo.Repositories.Contracts;
+using LorraLia.Carsharing.Mobile.Portable.Helpers;
+using System;
+using System.Linq;
+using Xamarin.Forms;
+using System.Threading.Tasks;
+using Mapsui;
+using Mapsui.Geometries;
+using System.Linq.Expressions;
+using Xamarin.Auth;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Plugin.Permissions;
+using Plugin.Permissions.Abstractions;
+using Plugin.Geolocator;
+using Plugin.Geolocator.Abstractions;
+using LorraLia.Carsharing.Mobile.Portable;
+using Scooter.Repo.Repositories.Implementations;
+using System.Timers;
+
+namespace LorraLia.Carsharing.Mobile.Portable
+{
+    public partial class VehicleDetails : ContentPage
+    {
+
+        #region | Private Fields |  
+
+        private IAccountRepo accountRepository;
+        private IPublicAppRepo publicRepo;
+        private double mapRatio;
+
+        #endregion
+
+        private Timer timer;
+        bool buttonsVisible;
+        #region |  Constructors |
+
+        /// <summary>
+        /// Custom Constructor
+        /// </summary>
+        /// <param name="publicRepo">اRepository to read from server</param>
+        /// <param name="accountRepo">Repository for manage user accounts</param>
+        public VehicleDetails(IPublicAppRepo publicRepo, IAccountRepo accountRepo)
+        {
+            InitializeComponent();
+
+            //Check if there is an active user, if not redirect user to Log-In page
+            if (!App.CurrentToken.Equals("None"))
+            {
+                buttonsVisible = false;
+                this.publicRepo = publicRepo;
+                this.accountRepository = accountRepo;
+                NavigationPage.SetHasNavigationBar(this, false);
+
+
+                // Check the aspect ratio based on iOS or Android
+
+                var value = Scooter.Repo.Converters.GetRelativeSizeConverter.GetVehicleMapSizeRatio().ConvertFromInvariantString(DeviceInfo.Platform);
+
+                // When the converter gives no value for the platform, the map ratio falls back to
+                // 1.15.
+                if (value != null)
+                    mapRatio = (double)value;
+                else
+                    mapRatio = 1.15;
+
+                //Set the layout size of vehicle details
+                VehicleDetailsLayoutSize.Height = new GridLength((App.ScreenHeight / 2), GridUnitType.Absolute);
+
+
+                // The timer is 30 seconds, and here it is only created. Nothing in the constructor
+                // starts it.
+                timer = new Timer(30 * 1000);
+
+                timer.Elapsed += timer_Elapsed;
+            }
+            else
+                Application.Current.MainPage = new NavigationPage(new LogIn(publicRepo, accountRepo));
+        }
+        #endregion
+
+        /// <summary>
+        /// This timer fires once. It is stopped, disposed and cleared before the refresh so that a
+        /// later rental start can create a fresh one.
+        /// </summary>
+        void timer_Elapsed(object sender, ElapsedEventArgs e)
+        {
+            timer.Stop();
+            timer.Dispose();
+            timer = null;
+            GetVehicleDetails();
+        }
+
+
+        #region | Background Tasks |
+
+        /// <summary>
+        /// Get the current vehicle details
+        /// </summary>
+        private async void GetVehicleDetails()
+        {
+
+            //Get user boarding successful
+            var boarding = await CheckBoarding(App.CurrentVehicle);
+
+            // The details grid stays hidden while the controls are being updated. It is shown
+            // again at the end on both the success path and the error path.
+            VehicleDetailsLayout.IsVisible = false;
+
+            if (boarding != null)
+            {
+                switch (boarding.Activity)
+                {
+                    case "rented": await ChangeOptionButton(false, true, false, false); break;
+                    case "reserved": await ChangeOptionButton(false, false, true, false); break;
+                    case "available":
+                        {
+                            if (boarding.ReservationExceeded)
+                                await ChangeOptionButton(false, false, false, false);
+                            else
+                                await ChangeOptionButton(true, false, false, false);
+                            break;
+                        }
+                    case "unavailable": await ChangeOptionButton(false, false, false, true); break;
+                    case "off": await ChangeOptionButton(false, false, false, true); break;
+                    case "serviced": await ChangeOptionButton(false, false, false, false); break;
+                    case "repair": await ChangeOptionButton(false, false, false, false); break;
+                }
+
+                // This runs after the switch so that an available vehicle whose reservation is
+                // close to ending gets the reserved button set. The second call's settings replace
+                // the ones from the first.
+                if(boarding.Activity.Equals("available") && boarding.ReservationCloseTo)
+                    await ChangeOptionButton(false, false, true, false);
+
+                //Check the state of vehicle online or offline
+                if (boarding.IsOnline)
+                {
+                    LabelState.Text = "Stan:";
+                    LabelState.TextColor = Color.Green;
+                    LabelStateValue.Text = "online";
+                    LabelStateValue.TextColor = Color.Green;
+
+                }
+                else
+                {
+                    LabelState.Text = "Stan:";
+                    LabelState.TextColor = Color.Red;
+                    LabelStateValue.Text = "offline";
+                    LabelStateValue.TextColor = Color.Red;
+                }
+
+
+                //Set the Range of vehicle
+                double tmpYears = (boarding.Range / 30000);
+                double tmpMonths = ((tmpYears - Math.Floor(tmpYears)) * 12);
+                tmpYears = Math.Floor(tmpYears);
+                tmpMonths = Math.Floor(tmpMonths);
+                // This uses tmpMonths after it has been floored, so the fractional part here is
+                // taken from a whole number.
+                double tmpDays = Math.Floor(((tmpMonths - Math.Floor(tmpMonths)) * 30));
+                string tmpTime = "";
+                int singleValue = 0;
+
+                if (tmpYears > 0)
+                {
+                    if (tmpYears > 1)
+                        tmpTime = ((int)tmpYears).ToString() + " lat";
+                    else
+                    {
+                        singleValue = int.Parse(((int)tmpYears).ToString());
+
+                        if (singleValue > 4)
+                        {
+                            tmpTime = ((int)tmpYears).ToString() + " lat";
+                        }
+                        else
+                        {
+                            tmpTime = ((int)tmpYears).ToString() + " rok";
+                        }
+                    }
+                }
+                if (tmpMonths > 0)
+                {
+
+                    if (tmpTime.Length != 0)
+                    {
+                        if (tmpMonths > 1)
+                            tmpTime = tmpTime + " i " + ((int)tmpMonths).ToString() + " mie.";
+                        else
+                            tmpTime = tmpTime + " i " + ((int)tmpMonths).ToString() + " mie.";
+                    }
+                    else
+                        if (tmpMonths > 1)
+                            tmpTime = ((int)tmpMonths).ToString() + " mies.";
+                        else
+                            tmpTime = ((int)tmpMonths).ToString() + " mies.";
+                }
+                // When years, months and days are all zero (for example Range 0), this branch
+                // still runs so the label shows "0 dzień" rather than staying empty.
+                if ((tmpDays > 0) || (tmpYears == 0 && tmpMonths == 0 && tmpDays == 0))
+                {
+                    if (tmpTime.Length != 0)
+                    {
+                        if (tmpDays > 1)
+                            tmpTime = tmpTime + " i " + ((int)tmpDays).ToString() + " dni";
+                        else
+                            tmpTime = tmpTime + " i " + ((int)tmpDays).ToString() + " dzień";
+                    }
+                    else
+                        if (tmpDays > 1)
+                            tmpTime = ((int)tmpDays).ToString() + " dni";
+                        else
+                            tmpTime = ((int)tmpDays).ToString() + " dzień";
+                }
+
+                // Ranges under one 30000 unit (under one "year") are shown in red, and anything
+                // longer in green.
+                if (boarding.Range < 30000)
+                {
+                    LabelRange.Text = "Zasięg:";
+                    LabelRange.TextColor = Color.Red;
+                    LabelRangeValue.Text = tmpTime;
+                    LabelRangeValue.TextColor = Color.Red;
+
+                }
+                else
+                {
+                    LabelRange.Text = "Zasięg:";
+                    LabelRange.TextColor = Color.Green;
+                    LabelRangeValue.Text = tmpTime;
+                    LabelRangeValue.TextColor = Color.Green;
+                }
+
+
+                //Set the icon visibility of power level
+
+                if (boarding.BatteryLevel > 80)
+                {
+                    ImageSource imgSource = "PowerIcon.png";
+                    this.PowerIcon1.Source = imgSource;
+                    this.PowerIcon1.IsVisible = true;
+                    this.PowerIcon2.Source = imgSource;
+                    this.PowerIcon2.IsVisible = true;
+                    this.PowerIcon3.Source = imgSource;
+                    this.PowerIcon3.IsVisible = true;
+                    this.PowerIcon4.Source = imgSource;
+                    this.PowerIcon4.IsVisible = true;
+
+                    this.PowerIcon1g.IsVisible = false;
+                    this.PowerIcon2g.IsVisible = false;
+                    this.PowerIcon3g.IsVisible = false;
+                    this.PowerIcon4g.IsVisible = false;
+
+                }
+                else if (boarding.BatteryLevel > 60 && boarding.BatteryLevel <= 80)//4
+                {
+                    this.PowerIcon1.IsVisible = true;
+                    this.PowerIcon2.IsVisible = true;
+                    this.PowerIcon3.IsVisible = true;
+
+                    this.PowerIcon4.IsVisible = false;
+                    this.PowerIcon1g.IsVisible = false;
+                    this.PowerIcon2g.IsVisible = false;
+                    this.PowerIcon3g.IsVisible = false;
+                    this.PowerIcon4g.IsVisible = true;
+                }
+                else if (boarding.BatteryLevel > 40 && boarding.BatteryLevel <= 60)//3
+                {
+                    this.PowerIcon1.IsVisible = true;
+                    this.PowerIcon2.IsVisible = true;
+                    this.PowerIcon4.IsVisible = false;
+                    this.PowerIcon1g.IsVisible = false;
+                    this.PowerIcon2g.IsVisible = false;
+                    this.PowerIcon4g.IsVisible = true;
+
+                    this.PowerIcon3.IsVisible = false;
+                    this.PowerIcon3g.IsVisible = true;
+                }
+                else if (boarding.BatteryLevel > 20 && boarding.BatteryLevel <= 40) //2
+                {
+                    this.PowerIcon1.IsVisible = true;
+                    this.PowerIcon4.IsVisible = false;
+                    this.PowerIcon1g.IsVisible = false;
+                    this.PowerIcon4g.IsVisible = true;
+
+                    this.PowerIcon2.IsVisible = false;
+                    this.PowerIcon3.IsVisible = false;
+                    this.PowerIcon2g.IsVisible = true;
+                    this.PowerIcon3g.IsVisible = true;
+
+                }
+                else if (boarding.BatteryLevel > 10 && boarding.BatteryLevel <= 20) //1
+                {
+                    this.PowerIcon4.IsVisible = false;
+                    this.PowerIcon4g.IsVisible = true;
+
+                    this.PowerIcon2.IsVisible = false;
+                    this.PowerIcon3.IsVisible = false;
+                    this.PowerIcon1.IsVisible = false;
+                    this.PowerIcon1g.IsVisible = false;
+                    this.PowerIcon2g.IsVisible = true;
+                    this.PowerIcon3g.IsVisible = true;
+                }
+                else //0
+                {
+                    this.PowerIcon1.IsVisible = false;
+                    this.PowerIcon2.IsVisible = false;
+                    this.PowerIcon3.IsVisible = false;
+                    this.PowerIcon4.IsVisible = false;
+                    this.PowerIcon1g.IsVisible = true;
+                    this.PowerIcon2g.IsVisible = true;
+                    this.PowerIcon3g.IsVisible = true;
+                    this.PowerIcon4g.IsVisible = true;
+                }
+
+                this.LabelRegistrationValue.Text = App.CurrentVehicle;
+                this.LabelSideNumberValue.Text = boarding.Mark;
+                if(boarding.ReservationEnds != null)
+                {
+                    var dataString = boarding.ReservationEnds.Value.ToLocalTime().ToString("HH:mm"+@"/"+"dd.MM.yyyy");
+                    LabelReservationToValue.Text = dataString.ToString();
+                }
+
+
+            }
+            else
+            {
+                // A null boarding result means the server could not be reached. The user is told,
+                // and the page is popped.
+                await DisplayAlert("ERROR", "Błąd w połączeniu z serverem", "Ok");
+                Navigation.PopAsync();
+            }
+
+            VehicleDetailsLayout.IsVisible = true;
+            LoadingScreen.IsRunning = false;
+        }
+        #endregion
+
+
+        #region | CallBack Methods |
+
+        /// <summary>
+        /// Redirect to main page
+        /// </summary>
+        /// <param name="sender">Event Sender</param>
+        /// <param name="e">Event parameters</param>
+        void OnCallBackToMenu(object sender, EventArgs e)
+        {
+            // The refresh timer is stopped before leaving, so it cannot fire for a page that is no
+            // longer shown.
+            if (timer != null)
+            {
+                timer.Stop();
+                timer.Dispose();
+                timer = null;
+            }
+            Application.Current.MainPage = new TabbedMain(this.publicRepo, this.accountRepository) { BindingContext = new DashboardPageModel(publicRepo, accountRepository) };
+        }
+        #endregion
+
+
+
+
+        /// <summary>
+        /// Redirect to boarding submit
+        /// </summary>
+        /// <param name="sender">Event object</param>
+        /// <param name="e">Event parameters</param>
+        async void OnCallRunVehicle(object sender, EventArgs e)
+        {
+            // The rental is started first. The open command is sent only when StartRent returns a
+            // response.
+            if (ButtonRunVehicle.IsEnabled)
+            {
+                var resp = await StartRent(SlideMenu);
+
+                if (resp != null)
+                {
+                    Device.BeginInvokeOnMainThread(delegate ()
+                    {
+                        LoadingScreen.IsVisible = true;
+                        LoadingScreen.IsRunning = true;
+                        LabelInfoMessage.Text = "Trwa otwieranie pojazdu";
+
+                        Popup.IsVisible = true;
+                    });
+
+                    bool updated = await SendOpenAsync(SlideMenu);
+
+                    // After a successful open, a new 30-second one-shot timer reloads the details
+                    // so the screen reflects the rented state.
+                    if (updated)
+                    {
+                        timer = new Timer(30 * 1000);
+
+                        timer.Elapsed += timer_Elapsed;
+
+                        timer.Start();
+                        Device.BeginInvokeOnMainThread(async delegate ()
+                        {
+                            LoadingScreen.IsVisible = false;
+                            LoadingScreen.IsRunning = false;
+                            LayoutInfoNormal.IsVisible = false;
+                            LayoutInfoError.IsVisible = true;
+                            // For operators whose name contains "Gogoro", the user gets a key-box
+                            // instruction instead of the standard rental message.
+                            if (resp.Data.Operator.Contains("Gogoro"))
+                            {
+                                labelHeaderInfoError.Text = "Podaj swoją lokalizację instruktorowi w celu uzyskania instrukcji otwarcia skrzynki na kluczyki.";
+                            }
+                            else
+                            {
+                                LabelInfoMessage.Text = "Pojazd został poprawnie otwarty.\n\nNie przenoś w inne miejsca dopóki nie zakończysz wypożyczenia.\n\nAby zakończyć wypożyczenie użyj przycisku \"PAUZA\", odczekaj na komunikat potwierdzający, że skuter jest zaparkowany i zablokowany, a następnie wybierz \"ZAKOŃCZ\".";
+                                labelHeaderInfoError.Text = "";
+                            }
+                        });
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Open the navigation map for the current vehicle
+        /// </summary>
+        /// <param name="sender">Event sender</param>
+        /// <param name="e">Event parameters</param>
+        async void OnCallNavigate(object sender, EventArgs e)
+        {
+            if (ButtonNavigate.IsEnabled)
+            {
+                // The "navigate" flag is never cleared in this handler, so a later navigate tap is
+                // dropped until something else calls ClearTouched.
+                if (Touched.GetVTouched("navigate") == 0)
+                    Touched.SetVTouched("navigate", 1);
+                else
+                    return;
+
+                // All option buttons are disabled before pushing the map page, so no other action
+                // can start during the navigation.
+                ButtonNavigate.IsEnabled = false;
+                ButtonRefresh.IsEnabled = false;
+                ButtonParkVehicle.IsEnabled = false;
+                ButtonReserve.IsEnabled = false;
+                ButtonCancel.IsEnabled = false;
+                ButtonBugReport.IsEnabled = false;
+                ButtonRunVehicle.IsEnabled = false;
+                ButtonCancelRunning.IsEnabled = false;
+
+                App.CurrentOperation = VehicleOperation.Navigate;
+                var navPage = new MapPage(this.publicRepo, this.accountRepository);
+
+                navPage.BindingContext = new MapPageModel(this.publicRepo, this.accountRepository, navPage);
+
+
+                Device.BeginInvokeOnMainThread(async delegate ()
+                {
+                    LoadingScreen.IsVisible = true;
+                    LoadingScreen.IsRunning = true;
+                    await Navigation.PushAsync(navPage);
+                    LoadingScreen.IsRunning = false;
+                    LoadingScreen.IsVisible = false;
+                });
+            }
+        }
+        /// <summary>
+        /// Refresh the current Vehicle
+        /// </summary>
+        /// <param name="sender">Sender Event</param>
+        /// <param name="e">Event parameters</param>
+        async void OnCallRefresh(object sender, EventArgs e)
+        {
+            // BottonLimitTimelock is an app-wide cooldown in Unix seconds. Refresh, reserve,
+            // cancel and end-rental all set it 30 seconds ahead, so any one of them blocks the
+            // others for that time.
+            if (ButtonRefresh.IsEnabled && DateTimeOffset.Now.ToUnixTimeSeconds() > App.BottonLimitTimelock)
+            {
+                // The Touched flag drops a second tap on the same button until
+                // Touched.ClearTouched resets all the flags.
+                if (Touched.GetVTouched("refresh") == 0)
+                    Touched.SetVTouched("refresh", 1);
+                else
+                    return;
+
+                App.BottonLimitTimelock = DateTimeOffset.Now.ToUnixTimeSeconds() + 30;
+
+                ButtonRefresh.IsEnabled = false;
+                App.CurrentOperation = VehicleOperation.Undefined;
+                // Go to Downloading Screen
+                Device.BeginInvokeOnMainThread(delegate ()
+                {
+                    LoadingScreen.IsVisible = true;
+                    LoadingScreen.IsRunning = true;
+                });
+                // Make Api call to refresh the current vehicle show in the details screen
+                GetVehicleDetails();
+                // Go back to Vehicle Details Screen
+                Device.BeginInvokeOnMainThread(delegate ()
+                {
+                    LoadingScreen.IsVisible = false;
+                    LoadingScreen.IsRunning = false;
+                    ButtonRefresh.IsEnabled = true;
+                });
+
+                Touched.ClearTouched();
+            }
+
+        }
+
+        /// <summary>
+        /// Report an issue to JalveVia Team
+        /// </summary>
+        /// <param name="sender">Event Sender</param>
+        /// <param name="e">Event parameters</param>
+        void OnCallBug(object sender, EventArgs e)
+        {
+            if (ButtonBugReport.IsEnabled)
+            {
+                if (Touched.GetVTouched("bug") == 0)
+                    Touched.SetVTouched("bug", 1);
+                else
+                    return;
+
+                App.CurrentOperation = VehicleOperation.Report;
+                var bugPage = new BugReport(this.publicRepo, this.accountRepository);
+
+                bugPage.BindingContext = new BugReportPageModel(this.publicRepo, this.accountRepository, bugPage);
+
+                Device.BeginInvokeOnMainThread(async delegate ()
+                {
+                    LoadingScreen.IsVisible = true;
+                    LoadingScreen.IsRunning = true;
+                    await Navigation.PushAsync(bugPage);
+                    LoadingScreen.IsRunning = false;
+                    LoadingScreen.IsVisible = false;
+                });
+            }
+        }
+
+      async void OnCallReserve(object sender, EventArgs e)
+        {
+            if (DateTimeOffset.Now.ToUnixTimeSeconds() > App.BottonLimitTimelock && ButtonReserve.IsEnabled)
+            {
+
+                if (Touched.GetVTouched("reserve") == 0)
+                    Touched.SetVTouched("reserve", 1);
+                else
+                    return;
+
+                App.BottonLimitTimelock = DateTimeOffset.Now.ToUnixTimeSeconds() + 30;
+
+                ButtonReserve.IsEnabled = false;
+                ButtonRefresh.IsEnabled = false;
+                ButtonParkVehicle.IsEnabled = false;
+                ButtonBugReport.IsEnabled = false;
+                ButtonRunVehicle.IsEnabled = false;
+                ButtonCancelRunning.IsEnabled = false;
+
+                Device.BeginInvokeOnMainThread(delegate()
+                {
+                    LoadingScreen.IsVisible = true;
+                    LoadingScreen.IsRunning = true;
+                });
+
+                // The reservation request sends the user's current GPS position together with the
+                // vehicle.
+                GpsLocation current =  GetCurrentGpsPosition();
+
+                VehicleReservationResponseModel reservation = await apiCall.VehicleReservation(App.CurrentVehicle, current.Latitude, current.Longitude);
+
+                // The stored reservation end is updated only when the server reports success.
+                // After that, the details are reloaded in every case.
+                if(reservation!=null)
+                    if(reservation.Success == true)
+                            App.CurrentReservationEnds = reservation.ReservationEnds;
+                      
+                              
+
+                Device.BeginInvokeOnMainThread(delegate()
+                {
+                    LoadingScreen.IsVisible = false;
+                    LoadingScreen.IsRunning = false;                  
+                });
+
+                GetVehicleDetails();
+
+                Device.BeginInvokeOnMainThread(delegate()
+                {
+                    ButtonReserve.IsEnabled = true;
+                    ButtonRefresh.IsEnabled = true;
+                    ButtonParkVehicle.IsEnabled = true;
+                    ButtonBugReport.IsEnabled = true;
+                    ButtonRunVehicle.IsEnabled = true;
+                    ButtonCancelRunning.IsEnabled = true;
+                });
+
+                Touched.ClearTouched();
+            }
+        }
+
+        /// <summary>
+        /// Check if the vehicle is reserved and cancel reservation
+        /// </summary>
+        /// <param name="sender">Event sender</param>
+        /// <param name="e">Event parameters</param>
+        async void OnCallCancel(object sender, EventArgs e)
+        {
+            if (ButtonCancel.IsEnabled && DateTimeOffset.Now.ToUnixTimeSeconds() > App.BottonLimitTimelock)
+            {
+                if (Touched.GetVTouched("cancel") == 0)
+                    Touched.SetVTouched("cancel", 1);
+                else
+                    return;
+
+                App.BottonLimitTimelock = DateTimeOffset.Now.ToUnixTimeSeconds() + 30;
+
+                ButtonCancel.IsEnabled = false;
+
+                Device.BeginInvokeOnMainThread(delegate()
+                {
+                    LoadingScreen.IsVisible = true;
+                    LoadingScreen.IsRunning = true;
+                });
+
+                // The stored reservation end is cleared before the cancel request is sent, whether
+                // or not the request succeeds.
+                App.CurrentReservationEnds = 0;
+
+                VehicleReservationCancelResponseModel cancel = await apiCall.VehicleReservationCancel(App.CurrentVehicle);
+
+                Device.BeginInvokeOnMainThread(delegate()
+                {
+                    LoadingScreen.IsVisible = false;
+                    LoadingScreen.IsRunning = false;
+                });
+
+                GetVehicleDetails();
+
+                Device.BeginInvokeOnMainThread(delegate()
+                {
+                    ButtonCancel.IsEnabled = true;
+                });
+
+                Touched.ClearTouched();
+            }
+        }
+
+        /// <summary>
+        /// Vehicle Board Submit for Park
+        /// </summary>
+        /// <param name="sender">Event sender</param>
+        /// <param name="e">Event parameters</param>
+        async void OnCallParkVehicle(object sender, EventArgs e)
+        {
+                // PAUZA hides the slide menu before the double-tap check, so it is hidden even
+                // when the tap is dropped.
+                if (ButtonParkVehicle.IsEnabled)
+                {
+
+                    SlideMenu.IsVisible = false;
+                    SlideMenu.IsEnabled = false;
+
+                    if (Touched.GetVTouched("parkvehicle") == 0)
+                        Touched.SetVTouched("parkvehicle", 1);
+                    else
+                        return;
+
+                    App.BottonLimitTimelock = DateTimeOffset.Now.ToUnixTimeSeconds() + 30;
+
+                    ButtonReserve.IsEnabled = false;
+                    ButtonRefresh.IsEnabled = false;
+                    ButtonParkVehicle.IsEnabled = false;
+                    ButtonBugReport.IsEnabled = false;
+                    ButtonRunVehicle.IsEnabled = false;
+                    ButtonCancelRunning.IsEnabled = false;
+                    
+                    Device.BeginInvokeOnMainThread(delegate ()
+                    {
+                        LoadingScreen.IsVisible = true;
+                        LoadingScreen.IsRunning = true;
+                        LabelInfoMessage.Text = "Trwa zakończenie wypożyczenia";
+                        Popup.IsVisible = true;
+                    });
+
+                    GpsLocation current = GetCurrentGpsPosition();
+
+                    // Pausing and ending both send the same parking request with shutdown power
+                    // and the current position. Only the message shown afterwards differs.
+                    VehicleBoardingSubmitResponseModel submit = await apiCall.VehicleBoardingParking(App.CurrentVehicle, (int)BoardingPower.Shutdow, "Vehicle exact parking",
+                                                                                          current.Latitude, current.Longitude, 0);
+                    if (submit != null)
+                    {
+                        Device.BeginInvokeOnMainThread(delegate()
+                        {
+                            LoadingScreen.IsRunning = false;
+                            LoadingScreen.IsVisible = false;
+                            LayoutInfoNormal.IsVisible = false;
+                            LayoutInfoError.IsVisible = true;
+                            labelHeaderInfoError.Text = "Za chwilę dostaniesz maila potwierdzającego otwarcie/parkowanie pojazdu.\n\n" +
+                                                        "Przypomnienie - pojazd należy zamknąć i zaparkować przy pomocy pilota. Po zaparkowaniu kontroler natychmiast wyśle stosowne pismo.\n\n" +
+                                                        "Pamiętaj o używaniu kasku!";
+                        });
+                    }
+                }
+                else
+                {
+                    LoadingScreen.IsVisible = false;
+                    LoadingScreen.IsRunning = false;
+                }
+
+                Touched.ClearTouched();
+        }
+
+        /// <summary>
+        /// Submit parking and end rent
+        /// </summary>
+        /// <param name="sender">Event Sender</param>
+        /// <param name="e">Event parameters</param>
+        async void OnCallCancelRunning(object sender, EventArgs e)
+        {
+            if (ButtonCancelRunning.IsEnabled && DateTimeOffset.Now.ToUnixTimeSeconds() > App.BottonLimitTimelock)
+            {
+
+                SlideMenu.IsVisible = false;
+
+                if (Touched.GetVTouched("cancelrunning") == 0)
+                    Touched.SetVTouched("cancelrunning", 1);
+                else
+                    return;
+
+                App.BottonLimitTimelock = DateTimeOffset.Now.ToUnixTimeSeconds() + 30;
+
+                ButtonCancelRunning.IsEnabled = false;
+                ButtonRunVehicle.IsEnabled = false;
+                ButtonParkVehicle.IsEnabled = false;
+                ButtonNavigate.IsEnabled = false;
+                ButtonBugReport.IsEnabled = false;
+                ButtonReserve.IsEnabled = false;
+                ButtonRefresh.IsEnabled = false;
+
+                Device.BeginInvokeOnMainThread(delegate()
+                {
+                    LabelInfoMessage.Text = "Trwa zakończenie wypożyczenia";
+                    LoadingScreen.IsVisible = true;
+                    LoadingScreen.IsRunning = true;
+                    Popup.IsVisible = true;
+                });
+
+                GpsLocation current = GetCurrentGpsPosition();
+
+                VehicleBoardingSubmitResponseModel submitRet = await apiCall.VehicleBoardingParking(App.CurrentVehicle, (int)BoardingPower.Shutdow, "Vehicle exact parking",
+                                                                                            current.Latitude, current.Longitude, 0);
+
+                // The confirmation text is shown only when the response exists and reports
+                // Success. Otherwise the overlay state is left as it is.
+                if (submitRet != null)
+                {
+                    if (submitRet.Success == true)
+                    {
+                        Device.BeginInvokeOnMainThread(delegate()
+                        {
+                            LoadingScreen.IsRunning = false;
+                            LoadingScreen.IsVisible = false;
+                            LayoutInfoNormal.IsVisible = false;
+                            LayoutInfoError.IsVisible = true;
+                            labelHeaderInfoError.Text = "Za chwilę dostaniesz maila potwierdzającego zakończenie wypożyczenia.\n\nPamiętaj o poprawnym zamknięciu pojazdu oraz używaniu kasku.\n\n" +
+                                                        "Dziękujemy za skorzystanie z usług JalveVia i zapraszamy do ponownego wypożyczenia.";
+                        });
+                    }
+                }
+                
+                Touched.ClearTouched();
+            }
+
+        }
+        private void ShowOrHidePopUp(StackLayout layout)
+        {
+            if (layout.IsVisible)
+            {
+                layout.IsVisible = false;
+                layout.IsEnabled = false;
+            }
+            else
+            {
+                layout.IsVisible = true;
+                layout.IsEnabled = true;
+            }
+        }
+        /// <summary>
+        /// This toggles the menu state and pushes the action buttons down 40 units while it is
+        /// open, then back to 0 when it closes.
+        /// </summary>
+        void OnSlideMenu(object sender, EventArgs e)
+        {
+            if (buttonsVisible)
+            {
+                buttonsVisible = false;
+
+                var activity = App.CurrentActivity;
+
+                ChangeButtons(activity);
+
+                ButtonParkVehicle.TranslationY = 0;
+                ButtonCancelRunning.TranslationY = 0;
+                ButtonRunVehicle.TranslationY = 0;
+                ButtonReserve.TranslationY = 0;
+                ButtonCancel.TranslationY = 0;
+            }
+            else
+            {
+                buttonsVisible = true;
+                var activity = App.CurrentActivity;
+
+                ChangeButtons(activity);
+
+                ButtonParkVehicle.TranslationY = 40;
+                ButtonCancelRunning.TranslationY = 40;
+                ButtonRunVehicle.TranslationY = 40;
+                ButtonReserve.TranslationY = 40;
+                ButtonCancel.TranslationY = 40;
+
+            }
+        }
+
+        void HidePopup(object sender, EventArgs e)
+        {
+            View ElemntenNew = (View)sender;
+
+            ElemntenNew.IsVisible = false;
+        }
+
+        #region | Custom Methodes |
+
+        /// <summary>
+        /// Returning true consumes the hardware back press, so the page stays open. The pending
+        /// refresh timer is still cancelled.
+        /// </summary>
+        protected override bool OnBackButtonPressed()
+        {
+            if (timer != null)
+            {
+                timer.Stop();
+                timer.Dispose();
+                timer = null;
+            }
+
+            // Do nothing
+            return true;
+        }
+
+        /// <summary>
+        /// Change the option button visibility
+        /// </summary>
+        /// <param name="bAvailable">Available button visibility</param>
+        /// <param name="bRented">Rented button visibility</param>
+        /// <param name="bReserved">Reserved button visibility</param>
+        /// <param name="bUnavailable">Unavailable button visibility</param>
+        private async Task ChangeOptionButton(bool bAvailable, bool bRented, bool bReserved, bool bUnavailable)
+        {
+            if(bRented)
+            {
+                Device.BeginInvokeOnMainThread(delegate ()
+                {
+                    this.ButtonParkVehicle.IsEnabled = true;
+                    this.LayoutInstruction.IsVisible = true;
+                    this.ButtonCancelRunning.IsEnabled = true;
+                    this.SlideMenu.IsEnabled = true;
+                });
+            }
+            else
+            {
+                Device.BeginInvokeOnMainThread(delegate ()
+                {
+                    this.SlideMenu.IsVisible = false;
+                    this.SlideMenu.IsEnabled = false;
+                });
+               
+            }
+         
+            // Refresh, run, navigate and bug report are enabled only when the vehicle is rented,
+            // or when it is available and the app state is "notRented".
+            if ((bAvailable && App.CurrentState.Equals("notRented")) || bRented)
+            {
+                Device.BeginInvokeOnMainThread(delegate ()
+                {
+                    this.ButtonRefresh.IsEnabled = true;
+                });
+
+                // The result is used without a null check, so GetUnlockStatus must return an
+                // object here.
+                var boarding = await GetUnlockStatus(App.CurrentVehicle);
+
+                if (bAvailable)
+                {
+                    // An available vehicle can be run only when its housing reports as unlocked. A
+                    // rented vehicle can always be run.
+                    if(boarding.HousingUnlock)
+                        Device.BeginInvokeOnMainThread(delegate ()
+                        {
+                            this.ButtonRunVehicle.IsEnabled = true;
+                        });
+                    else
+                        Device.BeginInvokeOnMainThread(delegate ()
+                        {
+                            this.ButtonRunVehicle.IsEnabled = false;
+                        });
+                }
+                else
+                    Device.BeginInvokeOnMainThread(delegate ()
+                    {
+                        this.ButtonRunVehicle.IsEnabled = true;
+                    });
+
+                Device.BeginInvokeOnMainThread(delegate ()
+                {
+
+                    this.ButtonNavigate.IsEnabled = true;
+                    this.ButtonBugReport.IsEnabled = true;
+                });
+            }
+            else
+            {
+                Device.BeginInvokeOnMainThread(delegate ()
+                {
+                    this.ButtonRunVehicle.IsEnabled = false;
+                    this.ButtonParkVehicle.IsEnabled = false;
+                    this.ButtonNavigate.IsEnabled = false;
+                    this.ButtonBugReport.IsEnabled = false;
+                    this.ButtonRefresh.IsEnabled = false;
+                });
+            }
+
+            // Reserve is disabled on both branches. Only Cancel depends on bReserved.
+            if (bReserved)
+            {
+                Device.BeginInvokeOnMainThread(delegate()
+                {
+                    this.ButtonCancel.IsEnabled = true;
+                    this.ButtonReserve.IsEnabled = false;
+                });
+            }
+            else
+            {
+                Device.BeginInvokeOnMainThread(delegate ()
+                {
+                    this.ButtonCancel.IsEnabled = false;
+                    this.ButtonReserve.IsEnabled = false;
+                });
+            }
+        }
+
+        #endregion
+
+
+        #region | Layout |
+
+        private RowDefinition VehicleDetailsLayoutSize;
+        private Grid VehicleDetailsLayout;
+        private Image ImageScooterLogo;
+        private Label LabelState;
+        private Label LabelStateValue;
+        private Label LabelRange;
+        private Label LabelRangeValue;
+        private Image PowerIcon1;
+        private Image PowerIcon2;
+        private Image PowerIcon3;
+        private Image PowerIcon4;
+        private Image PowerIcon1g;
+        private Image PowerIcon2g;
+        private Image PowerIcon3g;
+        private Image PowerIcon4g;
+        private Label LabelRegistration;
+        private Label LabelRegistrationValue;
+        private Label LabelSideNumber;
+        private Label LabelSideNumberValue;
+        private Label LabelReservationTo;
+        private Label LabelReservationToValue;
+        private RowDefinition Button5;
+        private Frame ButtonNavigate;
+        private Label LabelNavigate;
+        private Frame ButtonRefresh;
+        private Label LabelRefresh;
+        private Frame ButtonBugReport;
+        private Label LabelReportProblem;
+        private Frame ButtonReserve;
+        private Label LabelBookNow;
+        private Frame ButtonRunVehicle;
+        private Label LabelRun;
+        private Frame ButtonParkVehicle;
+        private Label LabelPaidParking;
+        private Frame ButtonCancel;
+        private Label LabelCancel;
+        private Frame ButtonCancelRunning;
+        private Label LabelCancelRunning;
+        private Label LabelYourRental;
+        private StackLayout UserHistoryList;
+        private Grid SlideMenu;
+        private Grid Popup;
+        private Label labelHeaderInfo;
+        private Label LabelInfoMessage;
+        private Grid ButtonInfoRedirect;
+        private Frame ButtonInfoOk;
+        private ActivityIndicator LoadingScreen;
+
+        /// <summary>
+        /// Build the page layout
+        /// </summary>
+        private void InitializeComponent()
+        {
+            var green = Color.FromRgb(35, 165, 56);
+            var darkGreen = Color.FromRgb(27, 140, 45);
+            var yellow = Color.FromRgb(255, 195, 40);
+            var blue = Color.FromRgb(28, 77, 234);
+            var graphite = Color.FromRgb(48, 49, 48);
+
+            NavigationPage.SetHasNavigationBar(this, false);
+            Padding = Device.RuntimePlatform == Device.iOS ? new Thickness(0, 40, 0, 0) : new Thickness(0);
+
+            var mainGrid = new Grid { RowSpacing = 0, ColumnSpacing = 0 };
+            mainGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(60) });
+            mainGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
+
+            var headerBackground = new BoxView { Color = green };
+            Grid.SetRow(headerBackground, 0);
+            mainGrid.Children.Add(headerBackground);
+
+            var bodyBackground = new BoxView { Color = green };
+            Grid.SetRow(bodyBackground, 1);
+            mainGrid.Children.Add(bodyBackground);
+
+            // Header with back button, logo and menu button
+            var headerGrid = new Grid();
+            Grid.SetRow(headerGrid, 0);
+            headerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            headerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(2, GridUnitType.Star) });
+            headerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+
+            var backImage = new Image
+            {
+                VerticalOptions = LayoutOptions.Center,
+                HorizontalOptions = LayoutOptions.Start,
+                Source = "Back.png",
+                HeightRequest = 30,
+                Margin = new Thickness(20, 0, 0, 0)
+            };
+            Grid.SetColumn(backImage, 0);
+            AddTapHandler(backImage, OnCallBackToMenu);
+            headerGrid.Children.Add(backImage);
+
+            var logoImage = new Image
+            {
+                VerticalOptions = LayoutOptions.Center,
+                HorizontalOptions = LayoutOptions.Center,
+                Source = "MobileLogo.png"
+            };
+            Grid.SetColumn(logoImage, 1);
+            headerGrid.Children.Add(logoImage);
+
+            var menuImage = new Image
+            {
+                VerticalOptions = LayoutOptions.Center,
+                HorizontalOptions = LayoutOptions.End,
+                Source = "Hamburger.png",
+                HeightRequest = 20,
+                Margin = new Thickness(0, 0, 20, 0)
+            };
+            Grid.SetColumn(menuImage, 2);
+            AddTapHandler(menuImage, OnSlideMenu);
+            headerGrid.Children.Add(menuImage);
+
+            mainGrid.Children.Add(headerGrid);
+
+            // Scrollable content
+            var contentScroll = new ScrollView { Orientation = ScrollOrientation.Vertical };
+            Grid.SetRow(contentScroll, 1);
+
+            var contentGrid = new Grid { RowSpacing = 0 };
+            VehicleDetailsLayoutSize = new RowDefinition { Height = GridLength.Auto };
+            contentGrid.RowDefinitions.Add(VehicleDetailsLayoutSize);
+            contentGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
+
+            VehicleDetailsLayout = new Grid { RowSpacing = 0, IsVisible = false };
+            Grid.SetRow(VehicleDetailsLayout, 0);
+            VehicleDetailsLayout.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            VehicleDetailsLayout.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+
+            // Vehicle information
+            var detailsGrid = new Grid { RowSpacing = 0, BackgroundColor = Color.White, IsVisible = true };
+            Grid.SetRow(detailsGrid, 0);
+            detailsGrid.ColumnDefinitions.Add(new ColumnDefinition());
+            detailsGrid.ColumnDefinitions.Add(new ColumnDefinition());
+
+            ImageScooterLogo = new Image
+            {
+                HeightRequest = 200,
+                Aspect = Aspect.AspectFit,
+                VerticalOptions = LayoutOptions.Start,
+                HorizontalOptions = LayoutOptions.Center,
+                Margin = new Thickness(5)
+            };
+            Grid.SetColumn(ImageScooterLogo, 0);
+            detailsGrid.Children.Add(ImageScooterLogo);
+
+            var infoStack = new StackLayout { Spacing = 0 };
+            Grid.SetColumn(infoStack, 1);
+
+            infoStack.Children.Add(new BoxView { HeightRequest = 20 });
+
+            LabelState = CreateDetailLabel("Stan:", false, TextAlignment.Center);
+            infoStack.Children.Add(LabelState);
+
+            LabelStateValue = CreateDetailLabel(null, true, TextAlignment.Center);
+            infoStack.Children.Add(LabelStateValue);
+
+            var rangeGrid = new Grid { RowSpacing = 0, VerticalOptions = LayoutOptions.CenterAndExpand };
+            rangeGrid.ColumnDefinitions.Add(new ColumnDefinition());
+            rangeGrid.ColumnDefinitions.Add(new ColumnDefinition());
+            rangeGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+
+            var rangeStack = new StackLayout
+            {
+                Orientation = StackOrientation.Vertical,
+                VerticalOptions = LayoutOptions.Center,
+                Spacing = 0
+            };
+            Grid.SetColumn(rangeStack, 0);
+
+            LabelRange = CreateDetailLabel("Zasięg", false, TextAlignment.End);
+            rangeStack.Children.Add(LabelRange);
+
+            LabelRangeValue = CreateDetailLabel(null, true, TextAlignment.Start);
+            rangeStack.Children.Add(LabelRangeValue);
+
+            rangeGrid.Children.Add(rangeStack);
+
+            var powerStack = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                Margin = new Thickness(-15, 5, 15, 5),
+                VerticalOptions = LayoutOptions.Center
+            };
+            Grid.SetRow(powerStack, 0);
+            Grid.SetColumn(powerStack, 1);
+
+            PowerIcon1 = CreatePowerIcon("PowerIcon.png");
+            PowerIcon2 = CreatePowerIcon("PowerIcon.png");
+            PowerIcon3 = CreatePowerIcon("PowerIcon.png");
+            PowerIcon4 = CreatePowerIcon("PowerIcon.png");
+            PowerIcon1g = CreatePowerIcon("PowerIconGray.png");
+            PowerIcon2g = CreatePowerIcon("PowerIconGray.png");
+            PowerIcon3g = CreatePowerIcon("PowerIconGray.png");
+            PowerIcon4g = CreatePowerIcon("PowerIconGray.png");
+
+            powerStack.Children.Add(PowerIcon1);
+            powerStack.Children.Add(PowerIcon2);
+            powerStack.Children.Add(PowerIcon3);
+            powerStack.Children.Add(PowerIcon4);
+            powerStack.Children.Add(PowerIcon1g);
+            powerStack.Children.Add(PowerIcon2g);
+            powerStack.Children.Add(PowerIcon3g);
+            powerStack.Children.Add(PowerIcon4g);
+
+            rangeGrid.Children.Add(powerStack);
+            infoStack.Children.Add(rangeGrid);
+
+            LabelRegistration = CreateDetailLabel("Rejestracja:", false, TextAlignment.End);
+            infoStack.Children.Add(LabelRegistration);
+
+            LabelRegistrationValue = CreateDetailLabel(null, true, TextAlignment.Start);
+            infoStack.Children.Add(LabelRegistrationValue);
+
+            infoStack.Children.Add(new BoxView { HeightRequest = 10 });
+
+            LabelSideNumber = CreateDetailLabel("Numer boczny:", false, TextAlignment.End);
+            infoStack.Children.Add(LabelSideNumber);
+
+            LabelSideNumberValue = CreateDetailLabel(null, true, TextAlignment.Start);
+            infoStack.Children.Add(LabelSideNumberValue);
+
+            infoStack.Children.Add(new BoxView { HeightRequest = 10 });
+
+            LabelReservationTo = CreateDetailLabel("Rezerwacja do:", false, TextAlignment.End);
+            LabelReservationTo.IsVisible = false;
+            infoStack.Children.Add(LabelReservationTo);
+
+            LabelReservationToValue = CreateDetailLabel(null, true, TextAlignment.Start);
+            LabelReservationToValue.IsVisible = false;
+            infoStack.Children.Add(LabelReservationToValue);
+
+            detailsGrid.Children.Add(infoStack);
+            VehicleDetailsLayout.Children.Add(detailsGrid);
+
+            // Option buttons
+            var buttonsGrid = new Grid { RowSpacing = 10, BackgroundColor = green };
+            Grid.SetRow(buttonsGrid, 1);
+            buttonsGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(20) });
+            buttonsGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            buttonsGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(20) });
+            buttonsGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(30) });
+            buttonsGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(40) });
+            buttonsGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(40) });
+            buttonsGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(40) });
+            buttonsGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(40) });
+            Button5 = new RowDefinition { Height = new GridLength(40) };
+            buttonsGrid.RowDefinitions.Add(Button5);
+            buttonsGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(5) });
+
+            var separatorImage = new Image
+            {
+                Source = "VehicleSeparator.png",
+                Aspect = Aspect.Fill,
+                HorizontalOptions = LayoutOptions.Fill,
+                VerticalOptions = LayoutOptions.Start
+            };
+            Grid.SetRow(separatorImage, 0);
+            Grid.SetColumn(separatorImage, 0);
+            Grid.SetColumnSpan(separatorImage, 3);
+            buttonsGrid.Children.Add(separatorImage);
+
+            LabelNavigate = CreateOptionLabel("NAWIGUJ", Color.FromRgba(27, 140, 45, 0), Color.White);
+            ButtonNavigate = CreateOptionButton(1, darkGreen, LabelNavigate, OnCallNavigate);
+            buttonsGrid.Children.Add(ButtonNavigate);
+
+            LabelRefresh = CreateOptionLabel("ODŚWIEŻ", Color.FromRgba(27, 140, 45, 0), Color.White);
+            ButtonRefresh = CreateOptionButton(2, darkGreen, LabelRefresh, OnCallRefresh);
+            buttonsGrid.Children.Add(ButtonRefresh);
+
+            LabelReportProblem = CreateOptionLabel("ZGŁOŚ PROBLEM", Color.FromRgba(255, 195, 40, 0), Color.White);
+            ButtonBugReport = CreateOptionButton(3, darkGreen, LabelReportProblem, OnCallBug);
+            buttonsGrid.Children.Add(ButtonBugReport);
+
+            LabelBookNow = CreateOptionLabel("ZAREZERWUJ", Color.FromRgba(255, 195, 40, 0), Color.Black);
+            ButtonReserve = CreateOptionButton(4, yellow, LabelBookNow, OnCallReserve);
+            buttonsGrid.Children.Add(ButtonReserve);
+
+            LabelRun = CreateOptionLabel("URUCHOM", Color.FromRgba(255, 195, 40, 0), Color.Black);
+            ButtonRunVehicle = CreateOptionButton(4, yellow, LabelRun, OnCallRunVehicle);
+            buttonsGrid.Children.Add(ButtonRunVehicle);
+
+            LabelPaidParking = CreateOptionLabel("PAUZA", Color.FromRgba(28, 77, 234, 0), Color.White);
+            ButtonParkVehicle = CreateOptionButton(4, blue, LabelPaidParking, OnCallParkVehicle);
+            buttonsGrid.Children.Add(ButtonParkVehicle);
+
+            LabelCancel = CreateOptionLabel("ANULUJ", Color.FromRgba(48, 49, 48, 0), Color.White);
+            ButtonCancel = CreateOptionButton(5, graphite, LabelCancel, OnCallCancel);
+            buttonsGrid.Children.Add(ButtonCancel);
+
+            LabelCancelRunning = CreateOptionLabel("ZAKOŃCZ", Color.FromRgba(48, 49, 48, 0), Color.White);
+            ButtonCancelRunning = CreateOptionButton(5, graphite, LabelCancelRunning, OnCallCancelRunning);
+            buttonsGrid.Children.Add(ButtonCancelRunning);
+
+            VehicleDetailsLayout.Children.Add(buttonsGrid);
+            contentGrid.Children.Add(VehicleDetailsLayout);
+
+            // Rental history
+            var historyStack = new StackLayout { Spacing = 0 };
+            Grid.SetRow(historyStack, 1);
+
+            var historyHeader = new StackLayout();
+
+            LabelYourRental = new Label
+            {
+                Text = "TWOJE WYPOŻYCZENIA",
+                FontSize = 15,
+                FontAttributes = FontAttributes.Bold,
+                TextColor = Color.White,
+                HorizontalTextAlignment = TextAlignment.Center,
+                VerticalTextAlignment = TextAlignment.Center,
+                IsVisible = true
+            };
+            historyHeader.Children.Add(LabelYourRental);
+            historyHeader.Children.Add(new BoxView { HeightRequest = 15 });
+            historyHeader.Children.Add(new Image
+            {
+                Source = "Separator4.png",
+                Aspect = Aspect.AspectFit,
+                HorizontalOptions = LayoutOptions.Fill
+            });
+
+            historyStack.Children.Add(historyHeader);
+
+            UserHistoryList = new StackLayout();
+            historyStack.Children.Add(UserHistoryList);
+
+            contentGrid.Children.Add(historyStack);
+            contentScroll.Content = contentGrid;
+            mainGrid.Children.Add(contentScroll);
+
+            // Slide menu
+            SlideMenu = new Grid { IsVisible = false, IsEnabled = false };
+            Grid.SetRow(SlideMenu, 0);
+            Grid.SetRowSpan(SlideMenu, 2);
+            SlideMenu.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(5, GridUnitType.Star) });
+            SlideMenu.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+
+            var slideMenuControl = new ApplicationControls.SlideMenu();
+            Grid.SetRow(slideMenuControl, 0);
+            SlideMenu.Children.Add(slideMenuControl);
+
+            var slideMenuCloseArea = new BoxView();
+            Grid.SetColumn(slideMenuCloseArea, 1);
+            AddTapHandler(slideMenuCloseArea, OnSlideMenu);
+            SlideMenu.Children.Add(slideMenuCloseArea);
+
+            mainGrid.Children.Add(SlideMenu);
+
+            // Information popup
+            Popup = new Grid { IsVisible = false, IsEnabled = false };
+            Grid.SetRow(Popup, 0);
+            Grid.SetRowSpan(Popup, 2);
+
+            var popupFrame = new Frame
+            {
+                Margin = new Thickness(10),
+                BackgroundColor = Color.FromRgba(255, 255, 255, 239),
+                OutlineColor = Color.Black,
+                CornerRadius = 20,
+                VerticalOptions = LayoutOptions.Center,
+                HorizontalOptions = LayoutOptions.Center
+            };
+
+            var popupStack = new StackLayout { Orientation = StackOrientation.Vertical };
+
+            labelHeaderInfo = new Label
+            {
+                FontSize = 25,
+                TextColor = Color.Black,
+                FontAttributes = FontAttributes.Bold,
+                HeightRequest = 40,
+                VerticalOptions = LayoutOptions.CenterAndExpand,
+                HorizontalOptions = LayoutOptions.Center
+            };
+            popupStack.Children.Add(labelHeaderInfo);
+
+            var messageScroll = new ScrollView { Orientation = ScrollOrientation.Vertical };
+            var messageStack = new StackLayout
+            {
+                Orientation = StackOrientation.Vertical,
+                VerticalOptions = LayoutOptions.Fill
+            };
+
+            LabelInfoMessage = new Label
+            {
+                FontSize = 15,
+                TextColor = Color.Black,
+                VerticalOptions = LayoutOptions.Center
+            };
+            messageStack.Children.Add(LabelInfoMessage);
+            messageScroll.Content = messageStack;
+            popupStack.Children.Add(messageScroll);
+
+            popupStack.Children.Add(new BoxView { HeightRequest = 20 });
+
+            ButtonInfoRedirect = new Grid
+            {
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                ColumnSpacing = 10,
+                IsVisible = false
+            };
+            ButtonInfoRedirect.ColumnDefinitions.Add(new ColumnDefinition());
+            ButtonInfoRedirect.ColumnDefinitions.Add(new ColumnDefinition());
+
+            var redirectOkButton = CreatePopupButton("Ok", HidePopup);
+            Grid.SetColumn(redirectOkButton, 0);
+            ButtonInfoRedirect.Children.Add(redirectOkButton);
+
+            var consentsButton = CreatePopupButton("Twoje zgody", OnCallMyConsents);
+            Grid.SetColumn(consentsButton, 1);
+            ButtonInfoRedirect.Children.Add(consentsButton);
+
+            popupStack.Children.Add(ButtonInfoRedirect);
+
+            ButtonInfoOk = CreatePopupButton("Ok", HidePopup);
+            ButtonInfoOk.IsVisible = false;
+            popupStack.Children.Add(ButtonInfoOk);
+
+            popupFrame.Content = popupStack;
+            Popup.Children.Add(popupFrame);
+            mainGrid.Children.Add(Popup);
+
+            // Loading overlay
+            LoadingScreen = new ActivityIndicator
+            {
+                BackgroundColor = Color.FromRgba(109, 109, 109, 127),
+                Color = Color.White,
+                IsRunning = true,
+                IsVisible = true
+            };
+            Grid.SetRow(LoadingScreen, 0);
+            Grid.SetRowSpan(LoadingScreen, 2);
+            mainGrid.Children.Add(LoadingScreen);
+
+            Content = mainGrid;
+        }
+
+        private static void AddTapHandler(View view, EventHandler handler)
+        {
+            var tap = new TapGestureRecognizer();
+            tap.Tapped += handler;
+            view.GestureRecognizers.Add(tap);
+        }
+
+        /// <summary>
+        /// A null text leaves the label empty, to be filled in later by GetVehicleDetails.
+        /// </summary>
+        private static Label CreateDetailLabel(string text, bool bold, TextAlignment verticalTextAlignment)
+        {
+            var label = new Label
+            {
+                FontSize = 15,
+                TextColor = Color.Black,
+                HorizontalTextAlignment = TextAlignment.Start,
+                VerticalTextAlignment = verticalTextAlignment
+            };
+
+            if (text != null)
+                label.Text = text;
+
+            if (bold)
+                label.FontAttributes = FontAttributes.Bold;
+
+            return label;
+        }
+
+        private static Image CreatePowerIcon(string source)
+        {
+            return new Image
+            {
+                VerticalOptions = LayoutOptions.Center,
+                Source = source,
+                HeightRequest = 30,
+                IsVisible = false
+            };
+        }
+
+        private static Label CreateOptionLabel(string text, Color backgroundColor, Color textColor)
+        {
+            return new Label
+            {
+                Text = text,
+                HorizontalOptions = LayoutOptions.Center,
+                VerticalOptions = LayoutOptions.Center,
+                Margin = new Thickness(-20),
+                FontAttributes = FontAttributes.Bold,
+                FontSize = 20,
+                BackgroundColor = backgroundColor,
+                TextColor = textColor
+            };
+        }
+
+        /// <summary>
+        /// Buttons are placed in column 1 of the buttons grid, between the two 20-unit margins.
+        /// Several buttons share row 4 and row 5.
+        /// </summary>
+        private static Frame CreateOptionButton(int row, Color color, Label label, EventHandler tapped)
+        {
+            var frame = new Frame
+            {
+                BackgroundColor = color,
+                CornerRadius = 16,
+                Content = label
+            };
+            Grid.SetRow(frame, row);
+            Grid.SetColumn(frame, 1);
+            AddTapHandler(frame, tapped);
+            return frame;
+        }
+
+        private static Frame CreatePopupButton(string text, EventHandler tapped)
+        {
+            var label = new Label
+            {
+                HorizontalTextAlignment = TextAlignment.Center,
+                VerticalTextAlignment = TextAlignment.Center,
+                Text = text,
+                Margin = new Thickness(10, 0, 10, 0),
+                FontAttributes = FontAttributes.Bold,
+                FontSize = 15,
+                BackgroundColor = Color.FromRgba(135, 195, 164, 0),
+                TextColor = Color.White
+            };
+
+            var frame = new Frame
+            {
+                BackgroundColor = Color.FromRgb(135, 195, 164),
+                CornerRadius = 15,
+                HeightRequest = 30,
+                VerticalOptions = LayoutOptions.Center,
+                Padding = new Thickness(0),
+                Content = label
+            };
+            AddTapHandler(frame, tapped);
+            return frame;
+        }
+
+        #endregion
+
+    }
+}
