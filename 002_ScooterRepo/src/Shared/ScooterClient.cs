@@ -430,6 +430,12 @@ namespace Scooter.Repo.Shared
             return PostAsync<GetDeviceInfoResponse, GetDeviceInfoRequest>(request, Consts.RestApiGetDeviceInfo);
         }
 
+        public Task<DeviceInfo> GetDeviceInformation(int deviceId, IdentityToken identityToken)
+        {
+            var request = new GetDeviceInfoRequest {DeviceId = deviceId, IdentityToken = identityToken};
+            return PostAsync<DeviceInfo, GetDeviceInfoRequest>(request, Consts.RestApiGetDeviceInformation);
+        }
+
         /// <summary>
         /// Unlike the other anonymous lookups, this call takes the secret hash from the caller's
         /// token rather than from Consts. A null identityToken therefore throws

@@ -39,6 +39,7 @@ namespace Scooter.Repo.Shared.Tools
         public static string RestApiUnReservation;
         public static string RestApiGetAreas;
         public static string RestApiGetDeviceInfo;
+        public static string RestApiGetDeviceInformation;
         public static string RestApiGetDeviceInfoByNumber;
         public static string RestApiUpdateUser;
         public static string RestApiGetUserHistory;
@@ -96,6 +97,7 @@ namespace Scooter.Repo.Shared.Tools
         private static string GetAreas = "GetAreas";
         
         private static string GetDeviceInfo = "GetDeviceInfo";
+        private static string GetDeviceInformation = "GetDeviceInformation";
         private static string GetDeviceInfoByNumber = "GetDeviceInfoByNumber";
         private static string UpdateUser = "UpdateUser";
         private static string GetUserHistory = "GetUserHistory";
@@ -147,6 +149,7 @@ namespace Scooter.Repo.Shared.Tools
             RestApiGetAreas = Url + GetAreas;
             
             RestApiGetDeviceInfo= Url + GetDeviceInfo;
+            RestApiGetDeviceInformation = Url + GetDeviceInformation;
             RestApiGetDeviceInfoByNumber = Url + GetDeviceInfoByNumber;
             RestApiUpdateUser = Url + UpdateUser;
             RestApiGetUserHistory = Url + GetUserHistory;

@@ -48,6 +48,17 @@ namespace Scooter.Repo.Shared.ScooterServices.Common
         public List<UserHistoryDto> UserHistory { get; set; }
         [DataMember]
         public string Message { get; set; }
+        [DataMember]
+        public ErrorInfo ErrorInfo { get; set; }
+        /// <summary>
+        /// The vehicle's image as base64.
+        /// </summary>
+        [DataMember]
+        public string GraphicUri { get; set; }
+        [DataMember]
+        public int Battery { get; set; }
+        [DataMember]
+        public string SerialNumber { get; set; }
 
     }
 }
