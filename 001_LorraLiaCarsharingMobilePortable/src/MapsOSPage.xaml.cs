@@ -19,7 +19,9 @@ using Scooter.Repo.Shared.ScooterServices.Common;
 using Scooter.Repo.Shared.Tools;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Brush = Mapsui.Styles.Brush;
 using Color = Mapsui.Styles.Color;
+using CommonFunction = Scooter.Repo.Shared.CommonFunction;
 using Font = Xamarin.Forms.Font;
 using Point = Mapsui.Geometries.Point;
 
@@ -802,7 +804,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
             {
             }
         }
-        private void CenterMap(object sender, ToggledEventArgs e)
+        private void CenterMap(object sender, EventArgs e)
         {
             CreateActualLocalisation();
             mapControl.NativeMap.NavigateTo(GetLastKnownPosition());

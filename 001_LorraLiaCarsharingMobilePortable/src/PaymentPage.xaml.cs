@@ -551,5 +551,252 @@ namespace LorraLia.Carsharing.Mobile.Portable
             Content.IsEnabled = !isLoading;
             LoadingScreen.IsVisible = isLoading;
         }
+
+        private Label LabelAccountBallance;
+        private Label LabelAccountState;
+        private Label LabelPlus;
+        private Label LabelCard;
+        private Entry EntryZL;
+        private Label LabelAddCredits;
+        private Entry EntryPromoCode;
+        private Label LabelUseCode;
+        private Image CheckBoxAccept1False;
+        private Image CheckBoxAccept1True;
+        private Label LabelAccept1;
+        private Label LabelCurrentCardIdentity;
+        private Label LabelRemoveCardIdentity;
+        private Frame FrameRemoveCardIdentity;
+        private Entry EntryCardNumber;
+        private Label LabelCardNumber;
+        private Label LabelCardVerification;
+        private StackLayout StackLayoutExpiryMonthYear;
+        private Entry EntryExpiryMonth;
+        private Entry EntryExpiryYear;
+        private Label LabelExpiryDate;
+        private Entry EntryCVVCode;
+        private Label LabelCVVCode;
+        private StackLayout StackLayoutUseCard;
+        private Image CheckBoxAccept2False;
+        private Image CheckBoxAccept2True;
+        private Label LabelAccept2;
+        private Label LabelSaveCardData;
+        private Frame FrameSaveCardData;
+        private Grid Popup;
+        private Label LabelInfoPopup;
+        private Label LabelYes;
+        private Label LabelNo;
+        private Grid SlideMenu;
+        private ActivityIndicator LoadingScreen;
+
+        /// <summary>
+        /// Builds the whole layout in code. Popup, SlideMenu and LoadingScreen are added last and
+        /// span all four rows, so they draw over the payment controls when visible.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            Color GreenColor = Color.FromRgb(35, 165, 56);
+            Color YellowColor = Color.FromRgb(255, 195, 39);
+            Color TransparentYellowColor = Color.FromRgba(255, 195, 39, 0);
+            Color GrayColor = Color.FromRgb(88, 88, 90);
+            Color LightGreenColor = Color.FromRgb(118, 226, 135);
+            Color EntryBackgroundColor = Color.FromRgba(135, 195, 164, 0);
+
+            NavigationPage.SetHasNavigationBar(this, false);
+            Padding = Device.RuntimePlatform == Device.iOS ? new Thickness(0, 40, 0, 0) : new Thickness(0);
+
+            Grid MainGrid = new Grid { RowSpacing = 0 };
+            MainGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(60) });
+            MainGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            MainGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            MainGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
+
+            MainGrid.Children.Add(new BoxView { Color = GreenColor }, 0, 0);
+            MainGrid.Children.Add(new Image { Source = "CityBackgroundPayment.png", Aspect = Aspect.AspectFit, HorizontalOptions = LayoutOptions.Fill, Margin = new Thickness(0, 0, 0, 20) }, 0, 1);
+            MainGrid.Children.Add(new BoxView { Color = GreenColor }, 0, 2);
+            MainGrid.Children.Add(new BoxView { Color = GreenColor }, 0, 3);
+
+            Grid HeaderGrid = new Grid();
+            HeaderGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            HeaderGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(2, GridUnitType.Star) });
+            HeaderGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            Image BackImage = new Image { VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Start, Source = "Back.png", HeightRequest = 30, Margin = new Thickness(20, 0, 0, 0) };
+            TapGestureRecognizer BackTap = new TapGestureRecognizer();
+            BackTap.Tapped += OnCallBackToMenu;
+            BackImage.GestureRecognizers.Add(BackTap);
+            HeaderGrid.Children.Add(BackImage, 0, 0);
+            HeaderGrid.Children.Add(new Image { VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center, Source = "MobileLogo.png" }, 1, 0);
+            Image MenuImage = new Image { VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.End, Source = "Hamburger.png", HeightRequest = 20, Margin = new Thickness(0, 0, 20, 0) };
+            TapGestureRecognizer MenuTap = new TapGestureRecognizer();
+            MenuTap.Tapped += OnSlideMenu;
+            MenuImage.GestureRecognizers.Add(MenuTap);
+            HeaderGrid.Children.Add(MenuImage, 2, 0);
+            MainGrid.Children.Add(HeaderGrid, 0, 0);
+
+            Grid AccountGrid = new Grid { Padding = new Thickness(0, 10, 0, 0) };
+            LabelAccountBallance = new Label { Text = "0,00", HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center, FontAttributes = FontAttributes.Bold, FontSize = 20, TextColor = Color.White };
+            LabelAccountState = new Label { Text = "STAN KONTA", HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center, FontAttributes = FontAttributes.Bold, FontSize = 8, TextColor = Color.White };
+            StackLayout AccountStateLayout = new StackLayout { Spacing = 0, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center };
+            AccountStateLayout.Children.Add(LabelAccountBallance);
+            AccountStateLayout.Children.Add(LabelAccountState);
+            LabelPlus = new Label { Text = "   +   ", IsVisible = false, HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center, FontAttributes = FontAttributes.Bold, FontSize = 20, TextColor = Color.White };
+            LabelCard = new Label { Text = "KARTA", IsVisible = false, HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center, FontAttributes = FontAttributes.Bold, FontSize = 20, TextColor = Color.White };
+            StackLayout AccountLayout = new StackLayout { Orientation = StackOrientation.Horizontal, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center };
+            AccountLayout.Children.Add(AccountStateLayout);
+            AccountLayout.Children.Add(LabelPlus);
+            AccountLayout.Children.Add(LabelCard);
+            Frame AccountFrame = new Frame { VerticalOptions = LayoutOptions.Start, HorizontalOptions = LayoutOptions.Center, BackgroundColor = GreenColor, CornerRadius = 30, Padding = new Thickness(20, 0, 20, 0), HeightRequest = 60, Content = AccountLayout };
+            AccountGrid.Children.Add(AccountFrame);
+            MainGrid.Children.Add(AccountGrid, 0, 1);
+
+            Grid PaymentGrid = new Grid();
+            PaymentGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            PaymentGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(4, GridUnitType.Star) });
+            PaymentGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(4, GridUnitType.Star) });
+            PaymentGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            PaymentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            PaymentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            PaymentGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(20) });
+            PaymentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            PaymentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            PaymentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            PaymentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            PaymentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            PaymentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+
+            EntryZL = new Entry { Text = "30", HorizontalTextAlignment = TextAlignment.Center, FontSize = 20, Keyboard = Keyboard.Numeric, HorizontalOptions = LayoutOptions.Fill, VerticalOptions = LayoutOptions.Center, BackgroundColor = GreenColor, TextColor = Color.White };
+            PaymentGrid.Children.Add(EntryZL, 1, 0);
+
+            LabelAddCredits = new Label { Text = "DOŁADUJ", HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center, FontAttributes = FontAttributes.Bold, Margin = new Thickness(20, 0, 20, 0), FontSize = 15, BackgroundColor = TransparentYellowColor, TextColor = Color.White };
+            Frame AddCreditsFrame = new Frame { BackgroundColor = YellowColor, CornerRadius = 20, Padding = new Thickness(0), HorizontalOptions = LayoutOptions.Fill, VerticalOptions = LayoutOptions.Center, HeightRequest = 40, Content = LabelAddCredits };
+            TapGestureRecognizer AddCreditsTap = new TapGestureRecognizer();
+            AddCreditsTap.Tapped += OnPay;
+            AddCreditsFrame.GestureRecognizers.Add(AddCreditsTap);
+            PaymentGrid.Children.Add(AddCreditsFrame, 2, 0);
+
+            EntryPromoCode = new Entry { Placeholder = "KOD", PlaceholderColor = LightGreenColor, HorizontalTextAlignment = TextAlignment.Center, FontSize = 20, HorizontalOptions = LayoutOptions.Fill, VerticalOptions = LayoutOptions.Center, BackgroundColor = GreenColor, TextColor = Color.White };
+            PaymentGrid.Children.Add(EntryPromoCode, 1, 1);
+
+            LabelUseCode = new Label { Text = "UŻYJ KODU", HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center, FontAttributes = FontAttributes.Bold, FontSize = 15, Margin = new Thickness(20, 0, 20, 0), BackgroundColor = TransparentYellowColor, TextColor = Color.White };
+            Frame UseCodeFrame = new Frame { BackgroundColor = YellowColor, CornerRadius = 20, Padding = new Thickness(0), HorizontalOptions = LayoutOptions.Fill, VerticalOptions = LayoutOptions.Center, HeightRequest = 40, Content = LabelUseCode };
+            TapGestureRecognizer UseCodeTap = new TapGestureRecognizer();
+            UseCodeTap.Tapped += UsePromoCode;
+            UseCodeFrame.GestureRecognizers.Add(UseCodeTap);
+            PaymentGrid.Children.Add(UseCodeFrame, 2, 1);
+
+            StackLayout Accept1Layout = new StackLayout { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.Fill };
+            TapGestureRecognizer Accept1Tap = new TapGestureRecognizer();
+            Accept1Tap.Tapped += ChangeCheck1;
+            Accept1Layout.GestureRecognizers.Add(Accept1Tap);
+            CheckBoxAccept1False = new Image { Source = "CheckBoxFalse.png", HeightRequest = 30, VerticalOptions = LayoutOptions.Center, IsVisible = false, IsEnabled = false };
+            Accept1Layout.Children.Add(CheckBoxAccept1False);
+            CheckBoxAccept1True = new Image { Source = "CheckBoxTrue.png", HeightRequest = 30, VerticalOptions = LayoutOptions.Center, IsVisible = false, IsEnabled = false };
+            Accept1Layout.Children.Add(CheckBoxAccept1True);
+            LabelAccept1 = new Label { FontSize = 14, Text = "UŻYJ KARTY ZAMIAST PORTFELA", TextColor = Color.White, HorizontalTextAlignment = TextAlignment.Start, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Fill };
+            Accept1Layout.Children.Add(LabelAccept1);
+            PaymentGrid.Children.Add(Accept1Layout, 1, 3, 3, 4);
+
+            LabelCurrentCardIdentity = new Label { Text = "", HorizontalTextAlignment = TextAlignment.Start, HorizontalOptions = LayoutOptions.Fill, VerticalTextAlignment = TextAlignment.Center, FontSize = 15, BackgroundColor = TransparentYellowColor, IsVisible = false, TextColor = Color.White };
+            PaymentGrid.Children.Add(LabelCurrentCardIdentity, 1, 4);
+
+            LabelRemoveCardIdentity = new Label { Text = "USUŃ", HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center, FontAttributes = FontAttributes.Bold, FontSize = 15, BackgroundColor = TransparentYellowColor, TextColor = Color.White };
+            FrameRemoveCardIdentity = new Frame { BackgroundColor = GrayColor, CornerRadius = 20, Padding = new Thickness(0), VerticalOptions = LayoutOptions.Center, WidthRequest = 150, HeightRequest = 40, IsVisible = false, Content = LabelRemoveCardIdentity };
+            TapGestureRecognizer RemoveCardTap = new TapGestureRecognizer();
+            RemoveCardTap.Tapped += ShowPopup;
+            FrameRemoveCardIdentity.GestureRecognizers.Add(RemoveCardTap);
+            PaymentGrid.Children.Add(FrameRemoveCardIdentity, 2, 4);
+
+            EntryCardNumber = new Entry { PlaceholderColor = LightGreenColor, HorizontalTextAlignment = TextAlignment.Center, Keyboard = Keyboard.Numeric, FontSize = 15, HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.Center, BackgroundColor = EntryBackgroundColor, TextColor = Color.White };
+            PaymentGrid.Children.Add(EntryCardNumber, 1, 4);
+
+            LabelCardNumber = new Label { Text = "Numer karty", HorizontalTextAlignment = TextAlignment.Start, VerticalTextAlignment = TextAlignment.Center, FontSize = 15, BackgroundColor = TransparentYellowColor, TextColor = Color.White };
+            PaymentGrid.Children.Add(LabelCardNumber, 2, 4);
+
+            LabelCardVerification = new Label { Text = "TRWA WERYFIKACJA KARTY... ", IsVisible = false, HorizontalTextAlignment = TextAlignment.Start, VerticalTextAlignment = TextAlignment.Center, FontSize = 20, FontAttributes = FontAttributes.Bold, BackgroundColor = TransparentYellowColor, TextColor = Color.White };
+            PaymentGrid.Children.Add(LabelCardVerification, 1, 3, 5, 6);
+
+            StackLayoutExpiryMonthYear = new StackLayout { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.Fill };
+            EntryExpiryMonth = new Entry { HorizontalOptions = LayoutOptions.FillAndExpand, Keyboard = Keyboard.Numeric, VerticalOptions = LayoutOptions.Center, BackgroundColor = EntryBackgroundColor, TextColor = Color.White };
+            StackLayoutExpiryMonthYear.Children.Add(EntryExpiryMonth);
+            StackLayoutExpiryMonthYear.Children.Add(new Label { Text = "/", HorizontalTextAlignment = TextAlignment.Start, VerticalTextAlignment = TextAlignment.Center, FontSize = 15, BackgroundColor = TransparentYellowColor, TextColor = Color.White });
+            EntryExpiryYear = new Entry { Keyboard = Keyboard.Numeric, HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.Center, BackgroundColor = EntryBackgroundColor, TextColor = Color.White };
+            StackLayoutExpiryMonthYear.Children.Add(EntryExpiryYear);
+            PaymentGrid.Children.Add(StackLayoutExpiryMonthYear, 1, 5);
+
+            LabelExpiryDate = new Label { Text = "Data ważności MM/YY", HorizontalTextAlignment = TextAlignment.Start, VerticalTextAlignment = TextAlignment.Center, FontSize = 15, BackgroundColor = TransparentYellowColor, TextColor = Color.White };
+            PaymentGrid.Children.Add(LabelExpiryDate, 2, 5);
+
+            EntryCVVCode = new Entry { PlaceholderColor = LightGreenColor, HorizontalTextAlignment = TextAlignment.Center, Keyboard = Keyboard.Numeric, FontSize = 15, HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.Center, BackgroundColor = EntryBackgroundColor, TextColor = Color.White };
+            PaymentGrid.Children.Add(EntryCVVCode, 1, 6);
+
+            LabelCVVCode = new Label { Text = "Kod CVV", HorizontalTextAlignment = TextAlignment.Start, VerticalTextAlignment = TextAlignment.Center, FontSize = 15, BackgroundColor = TransparentYellowColor, TextColor = Color.White };
+            PaymentGrid.Children.Add(LabelCVVCode, 2, 6);
+
+            StackLayoutUseCard = new StackLayout { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.Fill };
+            TapGestureRecognizer Accept2Tap = new TapGestureRecognizer();
+            Accept2Tap.Tapped += ChangeCheck2;
+            StackLayoutUseCard.GestureRecognizers.Add(Accept2Tap);
+            CheckBoxAccept2False = new Image { Source = "CheckBoxFalse.png", HeightRequest = 30, VerticalOptions = LayoutOptions.Center, IsVisible = true, IsEnabled = true };
+            StackLayoutUseCard.Children.Add(CheckBoxAccept2False);
+            CheckBoxAccept2True = new Image { Source = "CheckBoxTrue.png", HeightRequest = 30, VerticalOptions = LayoutOptions.Center, IsVisible = false, IsEnabled = true };
+            StackLayoutUseCard.Children.Add(CheckBoxAccept2True);
+            LabelAccept2 = new Label { FontSize = 14, Text = "AKCEPTUJĘ UŻYCIE KARTY", TextColor = Color.White, HorizontalTextAlignment = TextAlignment.Start, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Fill };
+            StackLayoutUseCard.Children.Add(LabelAccept2);
+            PaymentGrid.Children.Add(StackLayoutUseCard, 1, 3, 7, 8);
+
+            LabelSaveCardData = new Label { Text = "ZAPISZ DANE KARTY", HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center, FontAttributes = FontAttributes.Bold, FontSize = 15, BackgroundColor = TransparentYellowColor, TextColor = Color.White };
+            FrameSaveCardData = new Frame { BackgroundColor = GrayColor, CornerRadius = 20, Padding = new Thickness(0), Margin = new Thickness(0, 20, 0, 0), VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Fill, HeightRequest = 40, Content = LabelSaveCardData };
+            TapGestureRecognizer SaveCardTap = new TapGestureRecognizer();
+            SaveCardTap.Tapped += SaveCard;
+            FrameSaveCardData.GestureRecognizers.Add(SaveCardTap);
+            PaymentGrid.Children.Add(FrameSaveCardData, 1, 3, 8, 9);
+
+            MainGrid.Children.Add(PaymentGrid, 0, 2);
+
+            Popup = new Grid { IsVisible = false, IsEnabled = false };
+            Popup.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            Popup.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(10, GridUnitType.Star) });
+            Popup.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            Popup.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
+            Popup.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            Popup.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
+            LabelInfoPopup = new Label { Text = "Czy na pewno?", HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center, FontAttributes = FontAttributes.Bold, FontSize = 20, BackgroundColor = TransparentYellowColor, TextColor = Color.Black };
+            LabelYes = new Label { Text = "Tak", HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center, FontAttributes = FontAttributes.Bold, FontSize = 15, Margin = new Thickness(40, 0, 40, 0), BackgroundColor = TransparentYellowColor, TextColor = Color.White };
+            Frame YesFrame = new Frame { BackgroundColor = GrayColor, CornerRadius = 20, Padding = new Thickness(0), HorizontalOptions = LayoutOptions.Start, VerticalOptions = LayoutOptions.Center, HeightRequest = 40, Content = LabelYes };
+            TapGestureRecognizer YesTap = new TapGestureRecognizer();
+            YesTap.Tapped += RemoveCardIdentity;
+            YesFrame.GestureRecognizers.Add(YesTap);
+            LabelNo = new Label { Text = "Nie", HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center, FontAttributes = FontAttributes.Bold, FontSize = 15, Margin = new Thickness(40, 0, 40, 0), BackgroundColor = TransparentYellowColor, TextColor = Color.White };
+            Frame NoFrame = new Frame { BackgroundColor = GrayColor, CornerRadius = 20, Padding = new Thickness(0), HorizontalOptions = LayoutOptions.EndAndExpand, VerticalOptions = LayoutOptions.Center, HeightRequest = 40, Content = LabelNo };
+            Grid.SetRow(NoFrame, 1);
+            Grid.SetColumn(NoFrame, 2);
+            TapGestureRecognizer NoTap = new TapGestureRecognizer();
+            NoTap.Tapped += HidePopup;
+            NoFrame.GestureRecognizers.Add(NoTap);
+            StackLayout PopupButtonsLayout = new StackLayout { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.Fill };
+            PopupButtonsLayout.Children.Add(YesFrame);
+            PopupButtonsLayout.Children.Add(NoFrame);
+            StackLayout PopupLayout = new StackLayout();
+            PopupLayout.Children.Add(LabelInfoPopup);
+            PopupLayout.Children.Add(PopupButtonsLayout);
+            Frame PopupFrame = new Frame { BackgroundColor = Color.FromRgba(255, 255, 255, 239), OutlineColor = Color.Black, CornerRadius = 20, VerticalOptions = LayoutOptions.Fill, HorizontalOptions = LayoutOptions.Fill, Content = PopupLayout };
+            Popup.Children.Add(PopupFrame, 1, 1);
+            MainGrid.Children.Add(Popup, 0, 1, 0, 4);
+
+            SlideMenu = new Grid { IsVisible = false, IsEnabled = false };
+            SlideMenu.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(5, GridUnitType.Star) });
+            SlideMenu.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            SlideMenu.Children.Add(new ApplicationControls.SlideMenu(), 0, 0);
+            BoxView SlideMenuClose = new BoxView();
+            TapGestureRecognizer SlideMenuCloseTap = new TapGestureRecognizer();
+            SlideMenuCloseTap.Tapped += OnSlideMenu;
+            SlideMenuClose.GestureRecognizers.Add(SlideMenuCloseTap);
+            SlideMenu.Children.Add(SlideMenuClose, 1, 0);
+            MainGrid.Children.Add(SlideMenu, 0, 1, 0, 4);
+
+            LoadingScreen = new ActivityIndicator { BackgroundColor = Color.FromRgba(109, 109, 109, 127), Color = Color.White, IsRunning = true, IsVisible = false };
+            MainGrid.Children.Add(LoadingScreen, 0, 1, 0, 4);
+
+            Content = MainGrid;
+        }
     }
 }

@@ -583,7 +583,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
         /// <summary>
         /// Hides the popup and clears its texts.
         /// </summary>
-        void HidePopup()
+        void HidePopup(object sender, EventArgs e)
         {
             this.Popup.IsEnabled = false;
             this.Popup.IsVisible = false;
@@ -730,5 +730,548 @@ namespace LorraLia.Carsharing.Mobile.Portable
 			this.Content.IsEnabled = !isLoading;
 			LoadingScreen.IsVisible = isLoading;
 		}
+
+        #region | Layout |
+
+        private RowDefinition VehicleDetailsLayoutSize;
+        private Grid VehicleDetailsLayout;
+        private Image ImageScooterLogo;
+        private Label LabelState;
+        private Label LabelStateValue;
+        private Label LabelRange;
+        private Label LabelRangeValue;
+        private Image PowerIcon1;
+        private Image PowerIcon2;
+        private Image PowerIcon3;
+        private Image PowerIcon4;
+        private Image PowerIcon1g;
+        private Image PowerIcon2g;
+        private Image PowerIcon3g;
+        private Image PowerIcon4g;
+        private Label LabelRegistration;
+        private Label LabelRegistrationValue;
+        private Label LabelSideNumber;
+        private Label LabelSideNumberValue;
+        private Label LabelReservationTo;
+        private Label LabelReservationToValue;
+        private RowDefinition Button5;
+        private Frame ButtonNavigate;
+        private Label LabelNavigate;
+        private Frame ButtonRefresh;
+        private Label LabelRefresh;
+        private Frame ButtonBugReport;
+        private Label LabelReportProblem;
+        private Frame ButtonReserve;
+        private Label LabelBookNow;
+        private Frame ButtonRunVehicle;
+        private Label LabelRun;
+        private Frame ButtonParkVehicle;
+        private Label LabelPaidParking;
+        private Frame ButtonCancel;
+        private Label LabelCancel;
+        private Frame ButtonCancelRunning;
+        private Label LabelCancelRunning;
+        private Label LabelYourRental;
+        private StackLayout UserHistoryList;
+        private Grid SlideMenu;
+        private Grid Popup;
+        private Label labelHeaderInfo;
+        private Label LabelInfoMessage;
+        private Grid ButtonInfoRedirect;
+        private Frame ButtonInfoOk;
+        private ActivityIndicator LoadingScreen;
+
+        /// <summary>
+        /// Build the page layout
+        /// </summary>
+        private void InitializeComponent()
+        {
+            var green = Color.FromRgb(35, 165, 56);
+            var darkGreen = Color.FromRgb(27, 140, 45);
+            var yellow = Color.FromRgb(255, 195, 40);
+            var blue = Color.FromRgb(28, 77, 234);
+            var graphite = Color.FromRgb(48, 49, 48);
+
+            NavigationPage.SetHasNavigationBar(this, false);
+            Padding = Device.RuntimePlatform == Device.iOS ? new Thickness(0, 40, 0, 0) : new Thickness(0);
+
+            var mainGrid = new Grid { RowSpacing = 0, ColumnSpacing = 0 };
+            mainGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(60) });
+            mainGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
+
+            var headerBackground = new BoxView { Color = green };
+            Grid.SetRow(headerBackground, 0);
+            mainGrid.Children.Add(headerBackground);
+
+            var bodyBackground = new BoxView { Color = green };
+            Grid.SetRow(bodyBackground, 1);
+            mainGrid.Children.Add(bodyBackground);
+
+            // Header with back button, logo and menu button
+            var headerGrid = new Grid();
+            Grid.SetRow(headerGrid, 0);
+            headerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            headerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(2, GridUnitType.Star) });
+            headerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+
+            var backImage = new Image
+            {
+                VerticalOptions = LayoutOptions.Center,
+                HorizontalOptions = LayoutOptions.Start,
+                Source = "Back.png",
+                HeightRequest = 30,
+                Margin = new Thickness(20, 0, 0, 0)
+            };
+            Grid.SetColumn(backImage, 0);
+            AddTapHandler(backImage, OnCallBackToMenu);
+            headerGrid.Children.Add(backImage);
+
+            var logoImage = new Image
+            {
+                VerticalOptions = LayoutOptions.Center,
+                HorizontalOptions = LayoutOptions.Center,
+                Source = "MobileLogo.png"
+            };
+            Grid.SetColumn(logoImage, 1);
+            headerGrid.Children.Add(logoImage);
+
+            var menuImage = new Image
+            {
+                VerticalOptions = LayoutOptions.Center,
+                HorizontalOptions = LayoutOptions.End,
+                Source = "Hamburger.png",
+                HeightRequest = 20,
+                Margin = new Thickness(0, 0, 20, 0)
+            };
+            Grid.SetColumn(menuImage, 2);
+            AddTapHandler(menuImage, OnSlideMenu);
+            headerGrid.Children.Add(menuImage);
+
+            mainGrid.Children.Add(headerGrid);
+
+            // Scrollable content
+            var contentScroll = new ScrollView { Orientation = ScrollOrientation.Vertical };
+            Grid.SetRow(contentScroll, 1);
+
+            var contentGrid = new Grid { RowSpacing = 0 };
+            VehicleDetailsLayoutSize = new RowDefinition { Height = GridLength.Auto };
+            contentGrid.RowDefinitions.Add(VehicleDetailsLayoutSize);
+            contentGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
+
+            VehicleDetailsLayout = new Grid { RowSpacing = 0, IsVisible = false };
+            Grid.SetRow(VehicleDetailsLayout, 0);
+            VehicleDetailsLayout.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            VehicleDetailsLayout.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+
+            // Vehicle information
+            var detailsGrid = new Grid { RowSpacing = 0, BackgroundColor = Color.White, IsVisible = true };
+            Grid.SetRow(detailsGrid, 0);
+            detailsGrid.ColumnDefinitions.Add(new ColumnDefinition());
+            detailsGrid.ColumnDefinitions.Add(new ColumnDefinition());
+
+            ImageScooterLogo = new Image
+            {
+                HeightRequest = 200,
+                Aspect = Aspect.AspectFit,
+                VerticalOptions = LayoutOptions.Start,
+                HorizontalOptions = LayoutOptions.Center,
+                Margin = new Thickness(5)
+            };
+            Grid.SetColumn(ImageScooterLogo, 0);
+            detailsGrid.Children.Add(ImageScooterLogo);
+
+            var infoStack = new StackLayout { Spacing = 0 };
+            Grid.SetColumn(infoStack, 1);
+
+            infoStack.Children.Add(new BoxView { HeightRequest = 20 });
+
+            LabelState = CreateDetailLabel("Stan:", false, TextAlignment.Center);
+            infoStack.Children.Add(LabelState);
+
+            LabelStateValue = CreateDetailLabel(null, true, TextAlignment.Center);
+            infoStack.Children.Add(LabelStateValue);
+
+            var rangeGrid = new Grid { RowSpacing = 0, VerticalOptions = LayoutOptions.CenterAndExpand };
+            rangeGrid.ColumnDefinitions.Add(new ColumnDefinition());
+            rangeGrid.ColumnDefinitions.Add(new ColumnDefinition());
+            rangeGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+
+            var rangeStack = new StackLayout
+            {
+                Orientation = StackOrientation.Vertical,
+                VerticalOptions = LayoutOptions.Center,
+                Spacing = 0
+            };
+            Grid.SetColumn(rangeStack, 0);
+
+            LabelRange = CreateDetailLabel("Zasięg", false, TextAlignment.End);
+            rangeStack.Children.Add(LabelRange);
+
+            LabelRangeValue = CreateDetailLabel(null, true, TextAlignment.Start);
+            rangeStack.Children.Add(LabelRangeValue);
+
+            rangeGrid.Children.Add(rangeStack);
+
+            var powerStack = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                Margin = new Thickness(-15, 5, 15, 5),
+                VerticalOptions = LayoutOptions.Center
+            };
+            Grid.SetRow(powerStack, 0);
+            Grid.SetColumn(powerStack, 1);
+
+            PowerIcon1 = CreatePowerIcon("PowerIcon.png");
+            PowerIcon2 = CreatePowerIcon("PowerIcon.png");
+            PowerIcon3 = CreatePowerIcon("PowerIcon.png");
+            PowerIcon4 = CreatePowerIcon("PowerIcon.png");
+            PowerIcon1g = CreatePowerIcon("PowerIconGray.png");
+            PowerIcon2g = CreatePowerIcon("PowerIconGray.png");
+            PowerIcon3g = CreatePowerIcon("PowerIconGray.png");
+            PowerIcon4g = CreatePowerIcon("PowerIconGray.png");
+
+            powerStack.Children.Add(PowerIcon1);
+            powerStack.Children.Add(PowerIcon2);
+            powerStack.Children.Add(PowerIcon3);
+            powerStack.Children.Add(PowerIcon4);
+            powerStack.Children.Add(PowerIcon1g);
+            powerStack.Children.Add(PowerIcon2g);
+            powerStack.Children.Add(PowerIcon3g);
+            powerStack.Children.Add(PowerIcon4g);
+
+            rangeGrid.Children.Add(powerStack);
+            infoStack.Children.Add(rangeGrid);
+
+            LabelRegistration = CreateDetailLabel("Rejestracja:", false, TextAlignment.End);
+            infoStack.Children.Add(LabelRegistration);
+
+            LabelRegistrationValue = CreateDetailLabel(null, true, TextAlignment.Start);
+            infoStack.Children.Add(LabelRegistrationValue);
+
+            infoStack.Children.Add(new BoxView { HeightRequest = 10 });
+
+            LabelSideNumber = CreateDetailLabel("Numer boczny:", false, TextAlignment.End);
+            infoStack.Children.Add(LabelSideNumber);
+
+            LabelSideNumberValue = CreateDetailLabel(null, true, TextAlignment.Start);
+            infoStack.Children.Add(LabelSideNumberValue);
+
+            infoStack.Children.Add(new BoxView { HeightRequest = 10 });
+
+            LabelReservationTo = CreateDetailLabel("Rezerwacja do:", false, TextAlignment.End);
+            LabelReservationTo.IsVisible = false;
+            infoStack.Children.Add(LabelReservationTo);
+
+            LabelReservationToValue = CreateDetailLabel(null, true, TextAlignment.Start);
+            LabelReservationToValue.IsVisible = false;
+            infoStack.Children.Add(LabelReservationToValue);
+
+            detailsGrid.Children.Add(infoStack);
+            VehicleDetailsLayout.Children.Add(detailsGrid);
+
+            // Option buttons
+            var buttonsGrid = new Grid { RowSpacing = 10, BackgroundColor = green };
+            Grid.SetRow(buttonsGrid, 1);
+            buttonsGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(20) });
+            buttonsGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            buttonsGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(20) });
+            buttonsGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(30) });
+            buttonsGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(40) });
+            buttonsGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(40) });
+            buttonsGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(40) });
+            buttonsGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(40) });
+            Button5 = new RowDefinition { Height = new GridLength(40) };
+            buttonsGrid.RowDefinitions.Add(Button5);
+            buttonsGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(5) });
+
+            var separatorImage = new Image
+            {
+                Source = "VehicleSeparator.png",
+                Aspect = Aspect.Fill,
+                HorizontalOptions = LayoutOptions.Fill,
+                VerticalOptions = LayoutOptions.Start
+            };
+            Grid.SetRow(separatorImage, 0);
+            Grid.SetColumn(separatorImage, 0);
+            Grid.SetColumnSpan(separatorImage, 3);
+            buttonsGrid.Children.Add(separatorImage);
+
+            LabelNavigate = CreateOptionLabel("NAWIGUJ", Color.FromRgba(27, 140, 45, 0), Color.White);
+            ButtonNavigate = CreateOptionButton(1, darkGreen, LabelNavigate, OnCallNavigate);
+            buttonsGrid.Children.Add(ButtonNavigate);
+
+            LabelRefresh = CreateOptionLabel("ODŚWIEŻ", Color.FromRgba(27, 140, 45, 0), Color.White);
+            ButtonRefresh = CreateOptionButton(2, darkGreen, LabelRefresh, OnCallRefresh);
+            buttonsGrid.Children.Add(ButtonRefresh);
+
+            LabelReportProblem = CreateOptionLabel("ZGŁOŚ PROBLEM", Color.FromRgba(255, 195, 40, 0), Color.White);
+            ButtonBugReport = CreateOptionButton(3, darkGreen, LabelReportProblem, OnCallBug);
+            buttonsGrid.Children.Add(ButtonBugReport);
+
+            LabelBookNow = CreateOptionLabel("ZAREZERWUJ", Color.FromRgba(255, 195, 40, 0), Color.Black);
+            ButtonReserve = CreateOptionButton(4, yellow, LabelBookNow, OnCallReserve);
+            buttonsGrid.Children.Add(ButtonReserve);
+
+            LabelRun = CreateOptionLabel("URUCHOM", Color.FromRgba(255, 195, 40, 0), Color.Black);
+            ButtonRunVehicle = CreateOptionButton(4, yellow, LabelRun, OnCallRunVehicle);
+            buttonsGrid.Children.Add(ButtonRunVehicle);
+
+            LabelPaidParking = CreateOptionLabel("PAUZA", Color.FromRgba(28, 77, 234, 0), Color.White);
+            ButtonParkVehicle = CreateOptionButton(4, blue, LabelPaidParking, OnCallParkVehicle);
+            buttonsGrid.Children.Add(ButtonParkVehicle);
+
+            LabelCancel = CreateOptionLabel("ANULUJ", Color.FromRgba(48, 49, 48, 0), Color.White);
+            ButtonCancel = CreateOptionButton(5, graphite, LabelCancel, OnCallCancel);
+            buttonsGrid.Children.Add(ButtonCancel);
+
+            LabelCancelRunning = CreateOptionLabel("ZAKOŃCZ", Color.FromRgba(48, 49, 48, 0), Color.White);
+            ButtonCancelRunning = CreateOptionButton(5, graphite, LabelCancelRunning, OnCallCancelRunning);
+            buttonsGrid.Children.Add(ButtonCancelRunning);
+
+            VehicleDetailsLayout.Children.Add(buttonsGrid);
+            contentGrid.Children.Add(VehicleDetailsLayout);
+
+            // Rental history
+            var historyStack = new StackLayout { Spacing = 0 };
+            Grid.SetRow(historyStack, 1);
+
+            var historyHeader = new StackLayout();
+
+            LabelYourRental = new Label
+            {
+                Text = "TWOJE WYPOŻYCZENIA",
+                FontSize = 15,
+                FontAttributes = FontAttributes.Bold,
+                TextColor = Color.White,
+                HorizontalTextAlignment = TextAlignment.Center,
+                VerticalTextAlignment = TextAlignment.Center,
+                IsVisible = true
+            };
+            historyHeader.Children.Add(LabelYourRental);
+            historyHeader.Children.Add(new BoxView { HeightRequest = 15 });
+            historyHeader.Children.Add(new Image
+            {
+                Source = "Separator4.png",
+                Aspect = Aspect.AspectFit,
+                HorizontalOptions = LayoutOptions.Fill
+            });
+
+            historyStack.Children.Add(historyHeader);
+
+            UserHistoryList = new StackLayout();
+            historyStack.Children.Add(UserHistoryList);
+
+            contentGrid.Children.Add(historyStack);
+            contentScroll.Content = contentGrid;
+            mainGrid.Children.Add(contentScroll);
+
+            // Slide menu
+            SlideMenu = new Grid { IsVisible = false, IsEnabled = false };
+            Grid.SetRow(SlideMenu, 0);
+            Grid.SetRowSpan(SlideMenu, 2);
+            SlideMenu.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(5, GridUnitType.Star) });
+            SlideMenu.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+
+            var slideMenuControl = new ApplicationControls.SlideMenu();
+            Grid.SetRow(slideMenuControl, 0);
+            SlideMenu.Children.Add(slideMenuControl);
+
+            var slideMenuCloseArea = new BoxView();
+            Grid.SetColumn(slideMenuCloseArea, 1);
+            AddTapHandler(slideMenuCloseArea, OnSlideMenu);
+            SlideMenu.Children.Add(slideMenuCloseArea);
+
+            mainGrid.Children.Add(SlideMenu);
+
+            // Information popup
+            Popup = new Grid { IsVisible = false, IsEnabled = false };
+            Grid.SetRow(Popup, 0);
+            Grid.SetRowSpan(Popup, 2);
+
+            var popupFrame = new Frame
+            {
+                Margin = new Thickness(10),
+                BackgroundColor = Color.FromRgba(255, 255, 255, 239),
+                OutlineColor = Color.Black,
+                CornerRadius = 20,
+                VerticalOptions = LayoutOptions.Center,
+                HorizontalOptions = LayoutOptions.Center
+            };
+
+            var popupStack = new StackLayout { Orientation = StackOrientation.Vertical };
+
+            labelHeaderInfo = new Label
+            {
+                FontSize = 25,
+                TextColor = Color.Black,
+                FontAttributes = FontAttributes.Bold,
+                HeightRequest = 40,
+                VerticalOptions = LayoutOptions.CenterAndExpand,
+                HorizontalOptions = LayoutOptions.Center
+            };
+            popupStack.Children.Add(labelHeaderInfo);
+
+            var messageScroll = new ScrollView { Orientation = ScrollOrientation.Vertical };
+            var messageStack = new StackLayout
+            {
+                Orientation = StackOrientation.Vertical,
+                VerticalOptions = LayoutOptions.Fill
+            };
+
+            LabelInfoMessage = new Label
+            {
+                FontSize = 15,
+                TextColor = Color.Black,
+                VerticalOptions = LayoutOptions.Center
+            };
+            messageStack.Children.Add(LabelInfoMessage);
+            messageScroll.Content = messageStack;
+            popupStack.Children.Add(messageScroll);
+
+            popupStack.Children.Add(new BoxView { HeightRequest = 20 });
+
+            ButtonInfoRedirect = new Grid
+            {
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                ColumnSpacing = 10,
+                IsVisible = false
+            };
+            ButtonInfoRedirect.ColumnDefinitions.Add(new ColumnDefinition());
+            ButtonInfoRedirect.ColumnDefinitions.Add(new ColumnDefinition());
+
+            var redirectOkButton = CreatePopupButton("Ok", HidePopup);
+            Grid.SetColumn(redirectOkButton, 0);
+            ButtonInfoRedirect.Children.Add(redirectOkButton);
+
+            var consentsButton = CreatePopupButton("Twoje zgody", OnCallMyConsents);
+            Grid.SetColumn(consentsButton, 1);
+            ButtonInfoRedirect.Children.Add(consentsButton);
+
+            popupStack.Children.Add(ButtonInfoRedirect);
+
+            ButtonInfoOk = CreatePopupButton("Ok", HidePopup);
+            ButtonInfoOk.IsVisible = false;
+            popupStack.Children.Add(ButtonInfoOk);
+
+            popupFrame.Content = popupStack;
+            Popup.Children.Add(popupFrame);
+            mainGrid.Children.Add(Popup);
+
+            // Loading overlay
+            LoadingScreen = new ActivityIndicator
+            {
+                BackgroundColor = Color.FromRgba(109, 109, 109, 127),
+                Color = Color.White,
+                IsRunning = true,
+                IsVisible = true
+            };
+            Grid.SetRow(LoadingScreen, 0);
+            Grid.SetRowSpan(LoadingScreen, 2);
+            mainGrid.Children.Add(LoadingScreen);
+
+            Content = mainGrid;
+        }
+
+        private static void AddTapHandler(View view, EventHandler handler)
+        {
+            var tap = new TapGestureRecognizer();
+            tap.Tapped += handler;
+            view.GestureRecognizers.Add(tap);
+        }
+
+        /// <summary>
+        /// A null text leaves the label empty, to be filled in later by GetVehicleDetails.
+        /// </summary>
+        private static Label CreateDetailLabel(string text, bool bold, TextAlignment verticalTextAlignment)
+        {
+            var label = new Label
+            {
+                FontSize = 15,
+                TextColor = Color.Black,
+                HorizontalTextAlignment = TextAlignment.Start,
+                VerticalTextAlignment = verticalTextAlignment
+            };
+
+            if (text != null)
+                label.Text = text;
+
+            if (bold)
+                label.FontAttributes = FontAttributes.Bold;
+
+            return label;
+        }
+
+        private static Image CreatePowerIcon(string source)
+        {
+            return new Image
+            {
+                VerticalOptions = LayoutOptions.Center,
+                Source = source,
+                HeightRequest = 30,
+                IsVisible = false
+            };
+        }
+
+        private static Label CreateOptionLabel(string text, Color backgroundColor, Color textColor)
+        {
+            return new Label
+            {
+                Text = text,
+                HorizontalOptions = LayoutOptions.Center,
+                VerticalOptions = LayoutOptions.Center,
+                Margin = new Thickness(-20),
+                FontAttributes = FontAttributes.Bold,
+                FontSize = 20,
+                BackgroundColor = backgroundColor,
+                TextColor = textColor
+            };
+        }
+
+        /// <summary>
+        /// Buttons are placed in column 1 of the buttons grid, between the two 20-unit margins.
+        /// Several buttons share row 4 and row 5.
+        /// </summary>
+        private static Frame CreateOptionButton(int row, Color color, Label label, EventHandler tapped)
+        {
+            var frame = new Frame
+            {
+                BackgroundColor = color,
+                CornerRadius = 16,
+                Content = label
+            };
+            Grid.SetRow(frame, row);
+            Grid.SetColumn(frame, 1);
+            AddTapHandler(frame, tapped);
+            return frame;
+        }
+
+        private static Frame CreatePopupButton(string text, EventHandler tapped)
+        {
+            var label = new Label
+            {
+                HorizontalTextAlignment = TextAlignment.Center,
+                VerticalTextAlignment = TextAlignment.Center,
+                Text = text,
+                Margin = new Thickness(10, 0, 10, 0),
+                FontAttributes = FontAttributes.Bold,
+                FontSize = 15,
+                BackgroundColor = Color.FromRgba(135, 195, 164, 0),
+                TextColor = Color.White
+            };
+
+            var frame = new Frame
+            {
+                BackgroundColor = Color.FromRgb(135, 195, 164),
+                CornerRadius = 15,
+                HeightRequest = 30,
+                VerticalOptions = LayoutOptions.Center,
+                Padding = new Thickness(0),
+                Content = label
+            };
+            AddTapHandler(frame, tapped);
+            return frame;
+        }
+
+        #endregion
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using LorraLia.Carsharing.Mobile.Portable.Resources;
-using LorraLia.Carsharing.Mobile.Portable.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

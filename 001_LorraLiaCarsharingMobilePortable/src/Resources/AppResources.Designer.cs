@@ -1206,6 +1206,15 @@ namespace LorraLia.Carsharing.Mobile.Portable.Resources {
         }
         
         /// <summary>
+        ///   Wyszukuje zlokalizowany ciąg znaków podobny do km.
+        /// </summary>
+        internal static string VehicleDetails_Km {
+            get {
+                return ResourceManager.GetString("VehicleDetails_Km", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Wyszukuje zlokalizowany ciąg znaków podobny do Launched.
         /// </summary>
         internal static string VehicleDetails_Launched {

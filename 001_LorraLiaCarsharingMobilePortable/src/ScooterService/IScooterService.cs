@@ -1,5 +1,13 @@
 namespace LorraLia.Carsharing.Mobile.Portable.ScooterService {
     using System;
+    using Scooter.Repo.ScooterServices;
+    using Scooter.Repo.ScooterServices.Common;
+    using Scooter.Repo.ScooterServices.GetAllReservationDevices;
+    using Scooter.Repo.ScooterServices.Parking;
+    using Scooter.Repo.ScooterServices.Reservation;
+    using Scooter.Repo.ScooterServices.StartUsing;
+    using Scooter.Repo.ScooterServices.StopUsing;
+    using Scooter.Repo.ScooterServices.UnReservation;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

@@ -1,5 +1,6 @@
 // Stand-in for Mapsui 1.x's Point: a position in map units (X, Y) with its real distance.
 using System;
+using System.Collections.Generic;
 
 namespace Mapsui.Geometries
 {
@@ -21,6 +22,11 @@ namespace Mapsui.Geometries
             var dx = X - point.X;
             var dy = Y - point.Y;
             return Math.Sqrt(dx * dx + dy * dy);
+        }
+
+        public override IEnumerable<Point> AllPoints()
+        {
+            yield return this;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Scooter.Repo.Shared.CommonFunction
         /// Copies the stream until Read returns 0; the caller still owns and must dispose the
         /// input.
         /// </summary>
-        public static byte[] ReadFully(Stream input)
+        public static byte[] ReadFully(this Stream input)
         {
             // Allocates a 16 MB buffer on every call regardless of stream size.
             var buffer = new byte[16 * 1024 * 1024];

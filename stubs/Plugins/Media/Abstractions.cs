@@ -1,0 +1,28 @@
+// Stand-in for Plugin.Media.Abstractions: the photo options and the file a photo returns.
+using System;
+using System.IO;
+
+namespace Plugin.Media.Abstractions
+{
+    public class StoreCameraMediaOptions
+    {
+    }
+
+    public class MediaFile
+    {
+        private readonly Func<Stream> _streamGetter;
+
+        public MediaFile(string path, Func<Stream> streamGetter)
+        {
+            Path = path;
+            _streamGetter = streamGetter;
+        }
+
+        public string Path { get; }
+
+        public Stream GetStream()
+        {
+            return _streamGetter();
+        }
+    }
+}
