@@ -10,7 +10,7 @@ namespace Carsharing.Phone
     public static class Program
     {
         /// <summary>The secret hash in the stub server's data file.</summary>
-        public const string DefaultSecretHash = "SECRET";
+        public const string DefaultSecretHash = "stand-in-secret-7c1e";
 
         public static void Main()
         {
