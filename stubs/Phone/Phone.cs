@@ -195,8 +195,7 @@ namespace Carsharing.Phone
 
         private static void SetFocused(VisualElement element, bool focused)
         {
-            var key = (BindablePropertyKey)typeof(VisualElement).GetField("IsFocusedPropertyKey", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            ((IVisualElementController)element).SetValueFromRenderer(key, focused);
+            ((IVisualElementController)element).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
         }
 
         /// <summary>The visible elements of the page, parents before children.</summary>
