@@ -50,6 +50,7 @@ namespace Carsharing.Tests
         {
             Phone.Dispose();
             Server.Dispose();
+            if (Directory.Exists(Storage)) Directory.Delete(Storage, true);
         }
     }
 }
