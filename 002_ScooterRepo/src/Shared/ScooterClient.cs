@@ -567,14 +567,14 @@ namespace Scooter.Repo.Shared
         }
         #endregion
         /// <summary>
-        /// Returns one entry from a fixed list of coordinates, picked by Random.Next(0, 4). The
-        /// upper bound is exclusive, so the index falls in 0..3. A new Random is seeded on each
+        /// Returns one entry from a fixed list of coordinates, picked by Random.Next(0, 5). The
+        /// upper bound is exclusive, so the index falls in 0..4. A new Random is seeded on each
         /// call, so calls made in quick succession can return the same point.
         /// </summary>
         public GpsPoints GetActualLocalisation()
         {
             var rnd = new Random();
-            int next = rnd.Next(0, 4);
+            int next = rnd.Next(0, 5);
             List<GpsPoints> lista = new List<GpsPoints>();
             lista.Add(new GpsPoints
             {
