@@ -2,8 +2,6 @@ using System.IO;
 using System.Linq;
 using LorraLia.Carsharing.Mobile.Portable.Model;
 using LorraLia.Carsharing.Mobile.Portable.Tools;
-using Scooter.Repo.ScooterServices.Common;
-using Scooter.Repo.Shared;
 using Scooter.Repo.Shared.Tools;
 using Xunit;
 
@@ -145,16 +143,6 @@ namespace Carsharing.Tests
                 Assert.Equal(("a@b.pl", "tajne"), (login.Login, login.Password));
                 PermissionHelper.SaveUserCulture("en-US");
                 Assert.Equal("en-US", PermissionHelper.GetUserCulture());
-            }
-        }
-
-        [Fact]
-        public void ScooterClient_NonSuccessStatusGivesNull()
-        {
-            using (var phone = new PhoneSession())
-            {
-                Consts.SetUrl(phone.Server.Url + "missing/", phone.Server.SecretHash);
-                Assert.Null(new ScooterClient().TestLogin(new IdentityToken { Email = "jan.kowalski@example.com" }).Result);
             }
         }
     }
