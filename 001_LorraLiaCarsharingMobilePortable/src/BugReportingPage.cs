@@ -31,16 +31,18 @@ namespace LorraLia.Carsharing.Mobile.Portable
             // handlers first means only this instance's GetImageEvent receives the picked image.
             picturePicker.ResetEventHendlersList();
             picturePicker.YourEvent += GetImageEvent;
-            VehicleRegistrationNumberInput.Text = registerNumber;
             // Take over any note left in the static field, then clear it so the next page instance
             // starts without it.
             _deviceNoteDto = deviceNoteDto;
             deviceNoteDto = null;
+            VehicleRegistrationNumberInput.Text = _deviceNoteDto?.DeviceRegistrationNumber ?? registerNumber;
+            ProblemDescriptionInput.Text = _deviceNoteDto?.ProblemDescription;
         }
 
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            SetResources();
         }
         protected override bool OnBackButtonPressed()
         {
@@ -57,14 +59,14 @@ namespace LorraLia.Carsharing.Mobile.Portable
             await Navigation.PopToRootAsync();
             SetLoading(false);
         }
-        async void BtnPickFoto()
+        async void BtnPickFoto(object sender, EventArgs e)
         {
             // Stage the current note in the static field before picking. An image already staged
             // there wins over the one this page holds.
             deviceNoteDto = new DeviceNote
             {
-                DeviceRegistrationNumber = _deviceNoteDto.DeviceRegistrationNumber,
-                ProblemDescription = _deviceNoteDto.ProblemDescription,
+                DeviceRegistrationNumber = VehicleRegistrationNumberInput.Text,
+                ProblemDescription = ProblemDescriptionInput.Text,
                 ImageBase64 = deviceNoteDto?.ImageBase64 ?? _deviceNoteDto?.ImageBase64
             };
 
