@@ -189,6 +189,8 @@ namespace LorraLia.Carsharing.Mobile.Portable
 						if (DateTime.TryParseExact(_myAccountDataDto.ExpirationDate, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out time))
 						{
 							MyAccountExpirationDateInput.Date = time;
+							// A date kept in the backup was not indefinite, whatever the server's data ticked above.
+							if (UnlimitedTimeCheckBox) ChangeCheck(null, null);
 						}
 						InputName.Text = _myAccountDataDto.Name;
 						InputLastName.Text = _myAccountDataDto.LastName;
