@@ -17,6 +17,8 @@ namespace LorraLia.Carsharing.Mobile.Portable
         public App(string apiUrl, string secretHash)
         {
             Consts.SetUrl(apiUrl, secretHash);
+            // The font families the pages name; the platform heads ship the fonts.
+            Resources = new ResourceDictionary { { "Tahoma", "Tahoma" }, { "Geosans", "Geosans" } };
             MainPage = new NavigationPage(new MainPage());
         }
     }
