@@ -183,10 +183,10 @@ namespace LorraLia.Carsharing.Mobile.Portable
 						this.PowerIcon4g.IsVisible = true;
 					}
 
-					this.LabelRegistration.Text = deviceInfo.RegisterNumber;
+					this.LabelRegistration.Text = Resx.AppResources.VehicleDetails_VehicleRegister;
 					this.LabelRegistrationValue.Text = deviceInfo.RegisterNumber;
 
-					this.LabelSideNumber.Text = deviceInfo.SerialNumber.ToString() ;
+					this.LabelSideNumber.Text = Resx.AppResources.VehicleDetails_SideNumber;
 					this.LabelSideNumberValue.Text = deviceInfo.SerialNumber.ToString();
 
 					if (deviceInfo.ReservationTo != null) 
@@ -199,6 +199,8 @@ namespace LorraLia.Carsharing.Mobile.Portable
 					{
 						this.LabelReservationToValue.Text = string.Empty;
 					}
+
+					this.VehicleDetailsLayout.IsVisible = true;
 
 				}
 			}
