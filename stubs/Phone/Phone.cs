@@ -36,6 +36,10 @@ namespace Carsharing.Phone
             _secretHash = secretHash;
             _storageFolder = storageFolder;
             _output = output;
+            // A new phone: its device knows no permission, position or photo yet.
+            CrossPermissions.Current = new PermissionsImplementation();
+            CrossGeolocator.Current = new GeolocatorImplementation();
+            CrossMedia.Current = new MediaImplementation();
         }
 
         public MainLoop Loop { get; } = new MainLoop();

@@ -18,16 +18,16 @@ namespace Carsharing.Phone
             var secretHash = Environment.GetEnvironmentVariable("SCOOTER_SECRET_HASH") ?? DefaultSecretHash;
             var storage = Environment.GetEnvironmentVariable("PHONE_STORAGE")
                 ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "carsharing-phone");
-            var position = Environment.GetEnvironmentVariable("PHONE_POSITION");
-            if (!string.IsNullOrEmpty(position))
-            {
-                var parts = position.Split(',');
-                CrossGeolocator.Current.SetPosition(double.Parse(parts[0], CultureInfo.InvariantCulture), double.Parse(parts[1], CultureInfo.InvariantCulture));
-            }
             Console.WriteLine($"Phone stand-in: API {apiUrl}, storage {storage}. Commands: tap NAME-or-HANDLER, type NAME TEXT, clear NAME, " +
                 "toggle NAME, pick NAME INDEX, date NAME yyyy-MM-dd, answer yes|no, back, map ID, position LAT LON, gallery PATH, camera PATH, deny PERMISSION, quit");
             using (var phone = new Phone(apiUrl, secretHash, storage, Console.Out))
             {
+                var position = Environment.GetEnvironmentVariable("PHONE_POSITION");
+                if (!string.IsNullOrEmpty(position))
+                {
+                    var parts = position.Split(',');
+                    CrossGeolocator.Current.SetPosition(double.Parse(parts[0], CultureInfo.InvariantCulture), double.Parse(parts[1], CultureInfo.InvariantCulture));
+                }
                 Console.Write(phone.Start());
                 string line;
                 while ((line = Console.ReadLine()) != null && line.Trim() != "quit")

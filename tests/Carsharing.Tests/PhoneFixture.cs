@@ -31,6 +31,8 @@ namespace Carsharing.Tests
             App.IdentityToken = null;
             App.MyAccount = null;
             App.DeviceDto = null;
+            BugReportingPage.deviceNoteDto = null;
+            MyAccountPage.myAccountDataDto = null;
             Phone = new Phone.Phone(Server.BaseUrl, Server.SecretHash, Storage, Output);
             Screen = Phone.Start();
         }

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using LorraLia.Carsharing.Mobile.Portable;
-using Plugin.Permissions;
 using Scooter.Repo.Shared.ScooterServices.Common;
 using SixLabors.ImageSharp;
 using SixLabors.ImageSharp.PixelFormats;
@@ -12,21 +11,9 @@ using Xunit;
 namespace Carsharing.Tests
 {
     /// <summary>Jobs 12-17: report a problem, payment, my account, my consents, contact, links.</summary>
-    public class ServiceJobsTests : IDisposable
+    public class ServiceJobsTests
     {
         const string Jan = "jan.kowalski@example.com";
-
-        // The pages keep a note or account data staged for a gallery pick in static fields, and the
-        // phone's permission answers live as long as the process.
-        public ServiceJobsTests() => Dispose();
-
-        public void Dispose()
-        {
-            BugReportingPage.deviceNoteDto = null;
-            MyAccountPage.myAccountDataDto = null;
-            foreach (var field in new[] { "_statuses", "_denied" }.Select(n => CrossPermissions.Current.GetType().GetField(n, BindingFlags.NonPublic | BindingFlags.Instance)))
-                field.FieldType.GetMethod("Clear").Invoke(field.GetValue(CrossPermissions.Current), null);
-        }
 
         static string Png(int width, int height)
         {

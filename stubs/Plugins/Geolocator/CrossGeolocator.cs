@@ -9,7 +9,7 @@ namespace Plugin.Geolocator
 {
     public static class CrossGeolocator
     {
-        public static GeolocatorImplementation Current { get; } = new GeolocatorImplementation();
+        public static GeolocatorImplementation Current { get; set; } = new GeolocatorImplementation();
     }
 
     public class GeolocatorImplementation

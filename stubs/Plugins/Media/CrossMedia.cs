@@ -9,7 +9,7 @@ namespace Plugin.Media
 {
     public static class CrossMedia
     {
-        public static MediaImplementation Current { get; } = new MediaImplementation();
+        public static MediaImplementation Current { get; set; } = new MediaImplementation();
     }
 
     public class MediaImplementation

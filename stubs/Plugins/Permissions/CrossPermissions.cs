@@ -8,7 +8,7 @@ namespace Plugin.Permissions
 {
     public static class CrossPermissions
     {
-        public static PermissionsImplementation Current { get; } = new PermissionsImplementation();
+        public static PermissionsImplementation Current { get; set; } = new PermissionsImplementation();
     }
 
     public class PermissionsImplementation
