@@ -40,7 +40,7 @@ namespace Mapsui
             {
                 var feature = layer.GetFeatures().FirstOrDefault(f => f["Id"]?.ToString() == id);
                 if (feature == null) continue;
-                Info?.Invoke(this, new InfoEventArgs { Feature = feature, Layer = layer });
+                Info?.Invoke(this, new InfoEventArgs { Feature = feature });
                 return true;
             }
             return false;
@@ -50,6 +50,5 @@ namespace Mapsui
     public class InfoEventArgs : EventArgs
     {
         public IFeature Feature { get; set; }
-        public ILayer Layer { get; set; }
     }
 }

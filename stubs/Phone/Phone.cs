@@ -255,7 +255,6 @@ namespace Carsharing.Phone
                 var handlers = Handlers(element);
                 var text = Text(element);
                 if (name == null && handlers.Count == 0) continue;
-                if (name == null && text == null && handlers.Count == 0) continue;
                 var line = new StringBuilder("  ");
                 line.Append(name ?? "-");
                 if (text != null) line.Append(" \"" + text.Replace("\r", "").Replace("\n", "\\n") + "\"");
@@ -280,7 +279,7 @@ namespace Carsharing.Phone
                 case MainMenuButton button: return button.Label;
                 case Label label: return label.FormattedText?.ToString() ?? label.Text;
                 case Button button: return button.Text;
-                case InputView input: return string.IsNullOrEmpty(input.Text) ? "" : input.Text;
+                case InputView input: return input.Text ?? "";
                 case Switch toggle: return toggle.IsToggled ? "on" : "off";
                 case CheckBox box: return box.IsChecked ? "checked" : "unchecked";
                 case Picker picker: return picker.SelectedItem?.ToString() ?? "";

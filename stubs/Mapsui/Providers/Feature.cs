@@ -10,7 +10,6 @@ namespace Mapsui.Providers
         Geometry Geometry { get; set; }
         IDictionary<IStyle, object> RenderedGeometry { get; }
         ICollection<IStyle> Styles { get; }
-        IEnumerable<string> Fields { get; }
         object this[string key] { get; set; }
     }
 
@@ -21,7 +20,6 @@ namespace Mapsui.Providers
         public Geometry Geometry { get; set; }
         public IDictionary<IStyle, object> RenderedGeometry { get; } = new Dictionary<IStyle, object>();
         public ICollection<IStyle> Styles { get; } = new List<IStyle>();
-        public IEnumerable<string> Fields => _fields.Keys;
 
         public object this[string key]
         {

@@ -12,13 +12,10 @@ namespace Plugin.Media.Abstractions
     {
         private readonly Func<Stream> _streamGetter;
 
-        public MediaFile(string path, Func<Stream> streamGetter)
+        public MediaFile(Func<Stream> streamGetter)
         {
-            Path = path;
             _streamGetter = streamGetter;
         }
-
-        public string Path { get; }
 
         public Stream GetStream()
         {

@@ -21,7 +21,7 @@ namespace Plugin.Media
         {
             var path = NextPhotoPath;
             NextPhotoPath = null;
-            return Task.FromResult(path == null ? null : new MediaFile(path, () => File.OpenRead(path)));
+            return Task.FromResult(path == null ? null : new MediaFile(() => File.OpenRead(path)));
         }
     }
 }
