@@ -37,6 +37,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
         private int SelectedDeviceTypeId = 0;
         private int SelectedDeviceId = 0;
         private bool EventAdded = false;
+        private List<DeviceDto> allDevices;
         public ObservableCollection<Plugin.Geolocator.Abstractions.Position> Positions { get; } =
             new ObservableCollection<Plugin.Geolocator.Abstractions.Position>();
 
@@ -139,7 +140,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
 
                     // The reserved and in-use devices are appended so that a tap on their icons
                     // can also be resolved by Id below.
-                    var allDevices = devices.Devices;
+                    allDevices = devices.Devices;
                     allDevices.AddRange(reservedDevices);
                     allDevices.AddRange(usedDevices);
 

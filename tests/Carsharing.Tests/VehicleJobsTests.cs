@@ -43,10 +43,12 @@ namespace Carsharing.Tests
             using (var phone = new PhoneSession())
             {
                 phone.Server.State.Users[0].Discount = 10;
+                Vehicle(phone, 6).Service = true;
                 phone.Do("tap OnSlideMenu", "tap OnCallGoToOsMap", "position 51.1 17.02");
                 Assert.StartsWith("== MapsOSPage", phone.Screen);
+                Assert.DoesNotContain("Id=6", phone.Screen);
                 AssertLines(phone.Screen, phone.Server.State.Areas.Select(a => "map Areas: Type=Area Id= Label=" + a.Name)
-                    .Concat(phone.Server.State.Vehicles.Select(v => $"map Icon: Type=Device Id={v.Id} Label={v.Name}")).ToArray());
+                    .Concat(phone.Server.State.Vehicles.Where(v => v.Id != 6).Select(v => $"map Icon: Type=Device Id={v.Id} Label={v.Name}")).ToArray());
                 AssertAt(51.1, 17.02, (Point)Map(phone).Layers.Single(l => l.Name == "User").GetFeatures().Single().Geometry);
                 phone.Do("tap CenterMap");
                 AssertAt(51.1, 17.02, Map(phone).Center);
@@ -58,8 +60,10 @@ namespace Carsharing.Tests
                 Assert.StartsWith("== PermisionsPage", phone.Screen);
                 phone.Do("type InputLogin jan.kowalski@example.com", "type InputPassword Haslo123", "tap OnLogin");
                 AssertLines(phone.Screen, "== VehicleDetails", "LabelRegistrationValue \"DW 2011A\"");
-                phone.Do("back", "map 3");
-                Assert.Contains("DiscountValue \"10%\"", phone.Screen);
+                // A vehicle freed after the first load opens its info window too.
+                Vehicle(phone, 6).Service = false;
+                phone.Do("back", "map 6");
+                AssertLines(phone.Screen, "RegistrationNumberValue \"" + Vehicle(phone, 6).RegisterNumber + "\"", "DiscountValue \"10%\"");
             }
         }
 
