@@ -135,8 +135,9 @@ namespace Carsharing.Phone
             GalleryShown?.Invoke(true);
             var path = NextPath;
             NextPath = null;
-            var container = path == null ? null : new ImageTaskContainer { Stream = File.OpenRead(path) };
-            if (container != null) CallEvent(container);
+            // A cancelled pick (no file given) raises the event too, with no stream.
+            var container = new ImageTaskContainer { Stream = path == null ? null : File.OpenRead(path) };
+            CallEvent(container);
             GalleryShown?.Invoke(false);
             return Task.FromResult(container);
         }
