@@ -105,6 +105,8 @@ namespace Carsharing.Phone
         private string Command(string[] words)
         {
             string Arg(int i) => words.Length > i ? words[i] : throw new ArgumentException("missing argument");
+            if ("type clear toggle pick date".Split(' ').Contains(words[0]) && Disabled(Find(Arg(1))))
+                return "DISABLED " + words[1];
             switch (words[0])
             {
                 case "tap":
@@ -121,10 +123,8 @@ namespace Carsharing.Phone
                     }
                     return null;
                 case "toggle":
-                    var element = Find(Arg(1));
-                    if (element is Switch toggle) toggle.IsToggled = !toggle.IsToggled;
-                    else if (element is CheckBox box) box.IsChecked = !box.IsChecked;
-                    else return "NOT FOUND " + words[1];
+                    if (!(Find(Arg(1)) is Switch toggle)) return "NOT FOUND " + words[1];
+                    toggle.IsToggled = !toggle.IsToggled;
                     return null;
                 case "pick":
                     if (!(Find(Arg(1)) is Picker picker)) return "NOT FOUND " + words[1];
@@ -171,14 +171,10 @@ namespace Carsharing.Phone
                 names.TryGetValue(element, out var name);
                 var handlers = Handlers(element);
                 if (name != target && !handlers.Contains(target)) continue;
+                if (Disabled(element)) return "DISABLED " + target;
                 // A named part of a tappable control passes the tap to the control.
                 for (var e = element; e != null; e = e.Parent)
                 {
-                    if (e is Button button)
-                    {
-                        button.SendClicked();
-                        return null;
-                    }
                     var tap = (e as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
                     if (tap != null)
                     {
@@ -195,6 +191,14 @@ namespace Carsharing.Phone
         {
             var names = Names(CurrentPage);
             return Walk(CurrentPage).FirstOrDefault(e => names.TryGetValue(e, out var n) && n == name);
+        }
+
+        /// <summary>A disabled view, or one inside a disabled parent, takes no tap and no input.</summary>
+        private static bool Disabled(Element element)
+        {
+            for (var e = element; e != null; e = e.Parent)
+                if (e is VisualElement visual && !visual.IsEnabled) return true;
+            return false;
         }
 
         private static void SetFocused(VisualElement element, bool focused)
@@ -232,8 +236,6 @@ namespace Carsharing.Phone
             if (element is View view)
                 foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>())
                     delegates.Add(EventDelegate(tap, typeof(TapGestureRecognizer), "Tapped"));
-            if (element is Button)
-                delegates.Add(EventDelegate(element, typeof(Button), "Clicked"));
             return delegates.Where(d => d != null).SelectMany(d => d.GetInvocationList()).Select(d => d.Method.Name).ToList();
         }
 
@@ -277,11 +279,9 @@ namespace Carsharing.Phone
             switch (element)
             {
                 case MainMenuButton button: return button.Label;
-                case Label label: return label.FormattedText?.ToString() ?? label.Text;
-                case Button button: return button.Text;
+                case Label label: return label.Text;
                 case InputView input: return input.Text ?? "";
                 case Switch toggle: return toggle.IsToggled ? "on" : "off";
-                case CheckBox box: return box.IsChecked ? "checked" : "unchecked";
                 case Picker picker: return picker.SelectedItem?.ToString() ?? "";
                 case DatePicker datePicker: return datePicker.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
                 case Image image: return (image.Source as FileImageSource)?.File ?? (image.Source != null ? "image" : null);
