@@ -11,10 +11,10 @@ namespace Carsharing.Phone
         private readonly BlockingCollection<Action> _queue = new BlockingCollection<Action>();
         private int _operations;
 
-        /// <summary>True while the app waits on the user (an alert), so running handlers may stay open.</summary>
         /// <summary>Exceptions that escaped the app's handlers, for the screen.</summary>
         public ConcurrentQueue<string> Crashes { get; } = new ConcurrentQueue<string>();
 
+        /// <summary>True while the app waits on the user (an alert), so running handlers may stay open.</summary>
         public Func<bool> WaitsOnUser { get; set; } = () => false;
 
         public override void Post(SendOrPostCallback d, object state) => _queue.Add(() => d(state));

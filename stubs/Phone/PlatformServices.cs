@@ -1,7 +1,6 @@
 // Phone stand-in: the Xamarin.Forms platform services that the Android head would provide.
 using System;
 using System.IO;
-using System.Net.Http;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
@@ -39,26 +38,11 @@ namespace Carsharing.Phone
 
         public string GetMD5Hash(string input) => GetHash(input);
 
-        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
-        {
-            switch (size)
-            {
-                case NamedSize.Micro: return 10;
-                case NamedSize.Small: return 12;
-                case NamedSize.Large: return 22;
-                case NamedSize.Title: return 24;
-                case NamedSize.Header: return 96;
-                default: return 14;
-            }
-        }
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => 14;
 
         public Color GetNamedColor(string name) => Color.Default;
 
-        public async Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken)
-        {
-            using (var client = new HttpClient())
-                return new MemoryStream(await client.GetByteArrayAsync(uri, cancellationToken));
-        }
+        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => throw new NotSupportedException();
 
         public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
 
