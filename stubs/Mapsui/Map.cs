@@ -19,7 +19,6 @@ namespace Mapsui
             Enumerable.Range(0, 20).Select(z => 2 * Math.PI * 6378137 / 256 / Math.Pow(2, z)).ToList();
 
         public Point Center { get; private set; } = new Point(0, 0);
-        public double Resolution { get; private set; }
 
         public event EventHandler<InfoEventArgs> Info;
 
@@ -28,9 +27,9 @@ namespace Mapsui
             Center = center;
         }
 
+        /// <summary>Zooms to a resolution; nothing is drawn, so nothing keeps it.</summary>
         public void NavigateTo(double resolution)
         {
-            Resolution = resolution;
         }
 
         /// <summary>A tap on the feature with this Id in one of the info layers; false when none has it.</summary>

@@ -6,8 +6,6 @@ namespace Mapsui.Geometries
 {
     public class Point : Geometry
     {
-        public Point() { }
-
         public Point(double x, double y)
         {
             X = x;

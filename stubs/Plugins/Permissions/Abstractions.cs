@@ -3,19 +3,15 @@ namespace Plugin.Permissions.Abstractions
 {
     public enum Permission
     {
-        Unknown,
         Camera,
         Location,
-        LocationWhenInUse,
-        Storage
+        LocationWhenInUse
     }
 
     public enum PermissionStatus
     {
         Denied,
-        Disabled,
         Granted,
-        Restricted,
         Unknown
     }
 }
