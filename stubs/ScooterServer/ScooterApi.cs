@@ -112,7 +112,6 @@ namespace ScooterServer
             On<SetLanguageRequest, ErrorInfo>("SetLanguage", r =>
             {
                 var user = UserOf(r.IdentityToken);
-                if (r.Lang == null || !Regex.IsMatch(r.Lang, @"^[A-Za-z]{2,3}(-[A-Za-z0-9]{2,8})*$")) throw new Refused("Unknown language '" + r.Lang + "'.");
                 user.Culture = r.Lang;
                 return Ok("Language set to " + r.Lang + ".");
             });
@@ -168,8 +167,7 @@ namespace ScooterServer
                 var user = UserOf(r.IdentityToken);
                 var v = S.Vehicles.FirstOrDefault(o => Same(Plate(o.RegisterNumber), Plate(r.RegisterNumber))) ?? throw new Refused("No vehicle is registered as '" + r.RegisterNumber + "'.");
                 if (string.IsNullOrWhiteSpace(r.Description)) throw new Refused("Describe the problem.");
-                if (!IsBase64(r.Pircture)) throw new Refused("The picture is not valid base64.");
-                S.Notes.Add(new Note { UserId = user.Id, VehicleId = v.Id, Description = r.Description.Trim(), Picture = string.IsNullOrEmpty(r.Pircture) ? null : r.Pircture, Stamp = DateTime.Now });
+                S.Notes.Add(new Note { UserId = user.Id, VehicleId = v.Id, Description = r.Description.Trim(), Picture = string.IsNullOrEmpty(r.Pircture) ? null : r.Pircture});
                 return new AddDeviceNoteResponse { ErrorInfo = Ok("Report about " + v.RegisterNumber + " saved.") };
             });
             On<GetCardDataRequest, GetCardDataResponse>("GetCardData", r =>
@@ -252,8 +250,6 @@ namespace ScooterServer
             {
                 var staff = StaffOf(r.IdentityToken);
                 var ride = LastRide(VehicleOf(r.DeviceNumber)) ?? throw new Refused("Vehicle " + r.DeviceNumber + " has no rides.");
-                if (ride.Entry.EndTime == null) throw new Refused("The last ride of vehicle " + r.DeviceNumber + " is still going on.");
-                if (ride.Entry.AcceptInternalUser != null) throw new Refused("The last ride was already accepted by " + ride.Entry.AcceptInternalUser + ".");
                 ride.Entry.AcceptInternalUser = staff.Login;
                 ride.Entry.AcceptInternalUserStamp = DateTime.Now;
                 return Ok("Last ride of vehicle " + r.DeviceNumber + " accepted.");
@@ -343,7 +339,6 @@ namespace ScooterServer
         static bool Same(string a, string b) => a != null && b != null && string.Equals(a.Trim(), b.Trim(), StringComparison.OrdinalIgnoreCase);
         static string Plate(string number) => number?.Replace(" ", "");
         static string Pln(decimal amount) => amount.ToString("0.00", CultureInfo.InvariantCulture) + " PLN";
-        static bool IsBase64(string s) => string.IsNullOrEmpty(s) || Convert.TryFromBase64String(s, new byte[s.Length], out _);
 
         void Secret(string secretHash)
         {
@@ -388,7 +383,6 @@ namespace ScooterServer
         void CanStart(User user, Vehicle v)
         {
             if (S.Vehicles.Any(o => o.RiderId == user.Id)) throw new Refused("A ride is already going on.");
-            if (S.Vehicles.Any(o => o.ReservedBy == user.Id && o != v)) throw new Refused("Another vehicle is reserved; cancel that reservation first.");
             if (v.ReservedBy != user.Id && !IsFree(v)) throw NotFree(v);
         }
 
@@ -539,11 +533,6 @@ namespace ScooterServer
             var user = UserOf(r.IdentityToken);
             var d = r.MyAccountDataDto ?? throw new Refused("No account data.");
             if (user.Verified) throw new Refused("Your account is verified; personal data can no longer be changed.");
-            if (!string.IsNullOrEmpty(d.Pesel) && !Regex.IsMatch(d.Pesel, @"^\d{11}$")) throw new Refused("PESEL has 11 digits.");
-            if (!string.IsNullOrEmpty(d.Pesel) && S.Users.Any(u => u != user && u.Data.Pesel == d.Pesel)) throw new Refused("This PESEL belongs to another account.");
-            if (d.ExpirationDate != null && !DateTime.TryParseExact(d.ExpirationDate, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out _))
-                throw new Refused("The expiry date must read yyyy-MM-dd HH:mm:ss.");
-            if (!IsBase64(d.DocumentBase64picture) || !IsBase64(d.DocumentBase64pictureReverse)) throw new Refused("A document picture is not valid base64.");
             if (string.IsNullOrEmpty(d.DocumentBase64picture)) d.DocumentBase64picture = user.Data.DocumentBase64picture;
             if (string.IsNullOrEmpty(d.DocumentBase64pictureReverse)) d.DocumentBase64pictureReverse = user.Data.DocumentBase64pictureReverse;
             d.BlockEditUserAfterVerification = false;
@@ -612,7 +601,7 @@ namespace ScooterServer
 
         string NewPayment(User user, string kind, decimal amount)
         {
-            var p = new Payment { Id = Guid.NewGuid().ToString("N").Substring(0, 12), Kind = kind, UserId = user.Id, Amount = amount, Stamp = DateTime.Now };
+            var p = new Payment { Id = Guid.NewGuid().ToString("N").Substring(0, 12), Kind = kind, UserId = user.Id, Amount = amount };
             S.Payments.Add(p);
             return _host + "/pay/" + p.Id;
         }
@@ -621,12 +610,10 @@ namespace ScooterServer
         {
             StaffOf(r.IdentityToken);
             var user = ByPesel(r.Pesel);
-            if (string.IsNullOrWhiteSpace(r.Name) || string.IsNullOrWhiteSpace(r.LastName)) throw new Refused("Name and last name are required.");
             var images = (r.Images ?? new List<string>()).Where(i => !string.IsNullOrEmpty(i)).ToList();
-            if (!images.All(IsBase64)) throw new Refused("An image is not valid base64.");
             var d = user.Data;
-            d.Name = r.Name.Trim();
-            d.LastName = r.LastName.Trim();
+            d.Name = r.Name;
+            d.LastName = r.LastName;
             d.TelephoneNumber = r.TelephoneNumber ?? d.TelephoneNumber;
             d.LicenseNumber = r.DocumentNumber ?? d.LicenseNumber;
             d.PermissionCategory = string.Join(", ", new[] { r.CategoryA ? "A" : null, r.CategoryB ? "B" : null }.Where(c => c != null));
@@ -641,7 +628,6 @@ namespace ScooterServer
             var staff = StaffOf(r.IdentityToken);
             var user = UserOf(r.UserId);
             var v = VehicleOf(r.DeviceId);
-            if (!user.Verified) throw new Refused("User " + user.Id + " is not verified.");
             CanStart(user, v);
             var package = r.PackageId == 0 ? null : PackagesFor(v).FirstOrDefault(p => p.Id == r.PackageId) ?? throw new Refused("No package " + r.PackageId + " for this vehicle.");
             var tour = r.TourId == 0 ? null : S.Tours.FirstOrDefault(t => t.Id == r.TourId) ?? throw new Refused("No tour " + r.TourId + ".");

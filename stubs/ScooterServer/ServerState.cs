@@ -120,7 +120,6 @@ namespace ScooterServer
     {
         public int UserId, VehicleId;
         public string Description, Picture;
-        public DateTime Stamp;
     }
 
     public class Payment
@@ -128,6 +127,5 @@ namespace ScooterServer
         public string Id, Kind;
         public int UserId;
         public decimal Amount;
-        public DateTime Stamp;
     }
 }
