@@ -181,15 +181,14 @@ namespace LorraLia.Carsharing.Mobile.Portable
 					CheckBoxIsForeignerFalse.IsEnabled = AccountVerified;
 					CheckBoxIsForeignerTrue.IsEnabled = AccountVerified;
 					LabelIsForeigner.TextColor = AccountVerified ? LabelInfinite.TextColor : Color.LightGray;
-					// The backup overrides server values only for the text fields, the date, the
-					// foreigner flag and the pictures. The enabled and locked state still comes
-					// from the server.
+					// The backup overrides server values only for the text fields, the date and its
+					// indefinite box, the foreigner flag and the pictures. The enabled and locked
+					// state still comes from the server.
 					if (_myAccountDataDto != null)
 					{
 						if (DateTime.TryParseExact(_myAccountDataDto.ExpirationDate, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out time))
 						{
 							MyAccountExpirationDateInput.Date = time;
-							// A date kept in the backup was not indefinite, whatever the server's data ticked above.
 							if (UnlimitedTimeCheckBox) ChangeCheck(null, null);
 						}
 						InputName.Text = _myAccountDataDto.Name;

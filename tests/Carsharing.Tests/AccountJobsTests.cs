@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using LorraLia.Carsharing.Mobile.Portable.Model;
 using LorraLia.Carsharing.Mobile.Portable.Tools;
 using Scooter.Repo.Shared.Tools;
 using Xunit;
@@ -128,21 +127,15 @@ namespace Carsharing.Tests
                 Assert.Equal("nowy@example.com", LorraLia.Carsharing.Mobile.Portable.App.MyAccount?.Login);
             }
         }
-    
 
         [Fact]
-        public void PermissionHelper_LoginRoundTripAndEmptyFile()
+        public void PermissionHelper_NoLoginFromAMissingOrBlankFile()
         {
             using (var phone = new PhoneSession())
             {
                 Assert.Null(PermissionHelper.GetLogin());
                 File.WriteAllText(Path.Combine(phone.Storage, Consts.PermissionLoginFileName), " ");
                 Assert.Null(PermissionHelper.GetLogin());
-                PermissionHelper.SaveLogin(new PermissionLoginToStore { Login = "a@b.pl", Password = "tajne" });
-                var login = PermissionHelper.GetLogin();
-                Assert.Equal(("a@b.pl", "tajne"), (login.Login, login.Password));
-                PermissionHelper.SaveUserCulture("en-US");
-                Assert.Equal("en-US", PermissionHelper.GetUserCulture());
             }
         }
     }

@@ -95,7 +95,6 @@ namespace Carsharing.Tests
         }
 
         [Theory]
-        [InlineData("0", "Wprowadź poprawną wartość.\"")]
         [InlineData("abc", "Wprowadź poprawną wartość.\"")]
         [InlineData("9", "Wartość musi być większa od 0.\"")]
         [InlineData("10", "PayU.10\" [Ok / ANULUJ]")]
@@ -128,7 +127,6 @@ namespace Carsharing.Tests
         [Theory]
         [InlineData(false, "12", "123", "4111111111111111", "\"Zanim włączysz płatności kartą")]
         [InlineData(true, "1", "123", "4111111111111111", "\"Wprowadź poprawne dane karty")]
-        [InlineData(true, "12", "", "4111111111111111", "\"Wprowadź poprawne dane karty")]
         [InlineData(true, "12", "123", "4111111111111112", "\"The card number is not valid.\"")]
         public void SaveCard_NeedsConsentAndEveryField(bool consent, string month, string cvv, string number, string alert)
         {

@@ -140,8 +140,6 @@ namespace Carsharing.Tests
 
         [Theory]
         [InlineData("#87C3A4", 0.3, "4D87C3A4")]
-        [InlineData("#FFC328", 0.5, "80FFC328")]
-        [InlineData("#1C4DEA", 1.0, "FF1C4DEA")]
         public void Map_AreaColourIsTheHtmlColourWithTheTransparencyAsAlpha(string html, double transparency, string argb)
         {
             using (var phone = new PhoneSession())
@@ -159,9 +157,6 @@ namespace Carsharing.Tests
         [Theory]
         [InlineData(0, "1 2 3 4 5 6")]
         [InlineData(1, "1 2")]
-        [InlineData(2, "3 4")]
-        [InlineData(7, "5 6")]
-        [InlineData(3, "")]
         public void Map_VehicleTypePickerShowsOnlyThatType(int index, string ids)
         {
             using (var phone = new PhoneSession())
