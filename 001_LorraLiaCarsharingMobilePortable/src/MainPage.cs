@@ -157,6 +157,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
     {
       App.MyAccount = null;
       App.IdentityToken = null;
+      PermissionHelper.RemoveLogin();
       await this.Navigation.PopToRootAsync();
     }
 

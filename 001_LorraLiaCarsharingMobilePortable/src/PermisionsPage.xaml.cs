@@ -118,6 +118,10 @@ namespace LorraLia.Carsharing.Mobile.Portable
                         {
                             OnSaveLoginPassword();
                         }
+                        else
+                        {
+                            PermissionHelper.RemoveLogin();
+                        }
 
                         if (_redirectPageAfterLogin.Equals("MainPage"))
                         {

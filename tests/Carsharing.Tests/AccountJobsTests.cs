@@ -76,17 +76,38 @@ namespace Carsharing.Tests
         {
             using (var phone = new PhoneSession())
             {
-                phone.Do("tap OnSlideMenu", "tap OnMainMenuButtonLogin", "type InputLogin jan.kowalski@example.com",
-                    "type InputPassword Haslo123", "toggle SwitchSaveLoginPassword", "tap OnLogin");
+                phone.LogIn(remember: true);
                 var saved = string.Concat(Directory.GetFiles(phone.Storage).Select(File.ReadAllText));
                 Assert.Contains("jan.kowalski@example.com", saved);
                 Assert.DoesNotContain("Haslo123", saved);
 
                 phone.Start();
                 Assert.Equal("jan.kowalski@example.com", LorraLia.Carsharing.Mobile.Portable.App.MyAccount?.Login);
+                // Logging out forgets the saved login: neither the main page nor the next start logs in again.
                 phone.Do("tap OnSlideMenu", "tap OnMainMenuButtonLogout");
+                Assert.Contains("SwitchSaveLoginPassword \"off\"", phone.Screen);
+                phone.Do("back");
+                Assert.Null(LorraLia.Carsharing.Mobile.Portable.App.MyAccount);
+                phone.Start();
+                Assert.Null(LorraLia.Carsharing.Mobile.Portable.App.MyAccount);
+            }
+        }
+
+        [Fact]
+        public void RememberMe_SwitchedOffAtLoginForgetsTheSavedLogin()
+        {
+            using (var phone = new PhoneSession())
+            {
+                phone.LogIn(remember: true);
+                // The password changed elsewhere, so the next start cannot log in by itself.
+                phone.Server.State.Users[0].PassMd5 = ScooterServer.ServerState.Md5("Nowe123");
+                phone.Start();
+                phone.Do("tap OnSlideMenu", "tap OnMainMenuButtonLogin");
                 Assert.Contains("InputPassword \"Haslo123\"", phone.Screen);
                 Assert.Contains("SwitchSaveLoginPassword \"on\"", phone.Screen);
+                phone.Do("toggle SwitchSaveLoginPassword", "clear InputPassword", "type InputPassword Nowe123", "tap OnLogin");
+                Assert.NotNull(LorraLia.Carsharing.Mobile.Portable.App.MyAccount);
+                Assert.Null(PermissionHelper.GetLogin());
             }
         }
 

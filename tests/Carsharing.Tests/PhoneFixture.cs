@@ -44,9 +44,10 @@ namespace Carsharing.Tests
             return Screen;
         }
 
-        /// <summary>Logs in from the slide menu of the main page.</summary>
-        public string LogIn(string email = "jan.kowalski@example.com", string password = "Haslo123") =>
-            Do("tap OnSlideMenu", "tap OnMainMenuButtonLogin", "type InputLogin " + email, "type InputPassword " + password, "tap OnLogin");
+        /// <summary>Logs in from the slide menu of the main page, remembering the login if asked.</summary>
+        public string LogIn(string email = "jan.kowalski@example.com", string password = "Haslo123", bool remember = false) =>
+            Do("tap OnSlideMenu", "tap OnMainMenuButtonLogin", "type InputLogin " + email, "type InputPassword " + password,
+                remember ? "toggle SwitchSaveLoginPassword" : "", "tap OnLogin");
 
         public void Dispose()
         {

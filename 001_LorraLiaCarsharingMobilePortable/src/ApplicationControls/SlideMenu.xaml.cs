@@ -82,6 +82,7 @@ namespace LorraLia.Carsharing.Mobile.Portable.ApplicationControls
             // state before the next page is pushed.
             App.MyAccount = null;
             App.IdentityToken = null;
+            Tools.PermissionHelper.RemoveLogin();
             SetLogin();
             await Navigation.PushAsync(new PermisionsPage("MainPage"));
         }       

@@ -18,6 +18,14 @@ namespace LorraLia.Carsharing.Mobile.Portable.Tools
             DependencyService.Get<IInternalStorage>()?.WriteFile(Consts.PermissionLoginFileName, jsonSerializedData, false);
         }
 
+        /// <summary>
+        /// Empties the stored login, which GetLogin then reads as none.
+        /// </summary>
+        public static void RemoveLogin()
+        {
+            DependencyService.Get<IInternalStorage>()?.WriteFile(Consts.PermissionLoginFileName, string.Empty, false);
+        }
+
         public static PermissionLoginToStore GetLogin()
         {
             // Read file
