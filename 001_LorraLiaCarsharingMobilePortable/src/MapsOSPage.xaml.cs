@@ -102,7 +102,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
                 var devices = await client.GetAllFreeDevices(App.IdentityToken == null ? "Anonim" : App.IdentityToken.Email,
                     Device.RuntimePlatform, (decimal)Consts.LastKnowPosition.Y, (decimal)Consts.LastKnowPosition.X);
 
-                discount = devices.Discount;
+                discount = devices?.Discount ?? 0;
                 DiscountValue.Text = $"{discount}%";
 
                 List<DeviceDto> reservedDevices = new List<DeviceDto>();
@@ -110,7 +110,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
 
                 // A type id of 0 or less means no filter. The list is replaced with only the
                 // devices of the selected type.
-                if (SelectedDeviceTypeId > 0)
+                if (SelectedDeviceTypeId > 0 && devices != null)
                 {
                     devices.Devices = devices.Devices.Where(d => d.DeviceTypeId == SelectedDeviceTypeId).ToList();
                 }
@@ -195,6 +195,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
             catch (Exception ex)
             {
                 SetLoading(false);
+                await DisplayAlert(AppResources.Common_Error, ex.Message, AppResources.Common_Ok);
             }
             SetLoading(false);
         }
@@ -517,7 +518,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
             {
                 Fill = backGround,
                 Outline = border,
-                Opacity = (int)Math.Round(255 * BackGroundTransparent, MidpointRounding.AwayFromZero),
+                Opacity = (double)BackGroundTransparent,
                 SymbolScale = Configuration.SymbolScale
             };
             return symbol;

@@ -38,7 +38,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
 		{
 			InitializeComponent();
 			// The page starts in the loading state. It is cleared only at the end of SetResources
-			// or on one of its error paths.
+			// or on an error path.
 			this.SetLoading(true);
 			this._client = new ScooterClient();
 			this._deviceId = deviceId ?? -1;
@@ -55,7 +55,17 @@ namespace LorraLia.Carsharing.Mobile.Portable
 			// the account fetched to find the vehicle the user is bound to.
 			if (this._deviceId == -1)
 			{
-				var myaccount = await this._client.GetMyAccount(App.IdentityToken);
+				MyAccount myaccount;
+				try
+				{
+					myaccount = await this._client.GetMyAccount(App.IdentityToken);
+				}
+				catch (Exception ex)
+				{
+					this.SetLoading(false);
+					await DisplayAlert(Resx.AppResources.Common_Error, ex.Message, Resx.AppResources.Common_Ok);
+					return;
+				}
 				App.MyAccount = myaccount;
 				if (myaccount != null)
 				{
@@ -537,9 +547,9 @@ namespace LorraLia.Carsharing.Mobile.Portable
         }
         async void OnCallBug(object sender, EventArgs e)
         {
-            // _deviceInfo is set only after a successful device load. Before that, this line
-            // throws NullReferenceException.
-            await this.Navigation.PushAsync(new BugReportingPage(_deviceInfo.RegisterNumber));
+            // _deviceInfo is set only after a successful device load; before that the report starts
+            // without a registration number.
+            await this.Navigation.PushAsync(new BugReportingPage(_deviceInfo?.RegisterNumber ?? ""));
         }
 
         async void OnCallMyConsents(object sender, EventArgs e)
@@ -682,9 +692,11 @@ namespace LorraLia.Carsharing.Mobile.Portable
         /// <param name="e">E.</param>
         void OnCallNavigate(object sender, EventArgs e)
         {
-            // Lat and Lon use Value, so a missing coordinate throws. Commas are replaced with dots
-            // because cultures with a decimal comma would otherwise break the "lat,lon" pair. For
-            // example, 52,23 and 21,01 become "52.23,21.01".
+            // Without a loaded position there is nothing to navigate to.
+            if (_deviceInfo?.Position?.Lat == null || _deviceInfo.Position.Lon == null)
+                return;
+            // Commas are replaced with dots because cultures with a decimal comma would otherwise
+            // break the "lat,lon" pair. For example, 52,23 and 21,01 become "52.23,21.01".
             var coordinates = _deviceInfo.Position.Lat.Value.ToString().Replace(",", ".") + "," + _deviceInfo.Position.Lon.Value.ToString().Replace(",", ".");
 
             string webUrl;

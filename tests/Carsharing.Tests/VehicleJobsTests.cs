@@ -82,6 +82,10 @@ namespace Carsharing.Tests
                     "LabelRegistration \"Rejestracja pojazdu\"", "LabelRegistrationValue \"DW 2022B\"", "LabelSideNumber \"Numer boczny\"", "LabelSideNumberValue \"202\"",
                     "LabelReservationToValue \"30-01-02 13:14:15\"", "ListButtonSideNumberValue \"NUMER 102\\nNUMER REJESTRACYJNY WR 102H\"",
                     "ListButtonDistanceValue \"3.2 km\"", "ListButtonCostValue \"35.40 zł\"");
+                // Without the server the page tells so.
+                phone.Server.Dispose();
+                phone.Do("back", "tap OnCallGoToVehicleDetails");
+                AssertLines(phone.Screen, "== VehicleDetails", "ALERT \"Błąd\"");
             }
         }
 
@@ -151,6 +155,7 @@ namespace Carsharing.Tests
                 var style = (SymbolStyle)Map(phone).Layers.Single(l => l.Name == "Areas").GetFeatures().Single(f => (string)f["Label"] == area.Name).Styles.Single();
                 foreach (var c in new[] { style.Fill.Color, style.Outline.Color })
                     Assert.Equal(argb, $"{c.A:X2}{c.R:X2}{c.G:X2}{c.B:X2}");
+                Assert.Equal(transparency, style.Opacity, 3);
             }
         }
 
