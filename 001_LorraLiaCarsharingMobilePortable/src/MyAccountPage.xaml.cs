@@ -333,7 +333,10 @@ namespace LorraLia.Carsharing.Mobile.Portable
 					}
 				}
 			}
-			catch (Exception) { }
+			catch (Exception ex)
+			{
+				await DisplayAlert(AppResources.Common_Error, ex.Message, AppResources.Common_Ok);
+			}
 			SetLoading(false);
 		}
 
@@ -465,7 +468,9 @@ namespace LorraLia.Carsharing.Mobile.Portable
 			MediaFile photo = await Plugin.Media.CrossMedia.Current.TakePhotoAsync(new StoreCameraMediaOptions { });
 			if (photo != null)
 			{
-				var imageBytes = photo.GetStream().ReadFully();
+				byte[] imageBytes;
+				using (var stream = photo.GetStream())
+					imageBytes = stream.ReadFully();
 				imageBytes = mediaService.ResizeImage(imageBytes, 600, 600);
 				_myAccountDataDto.DocumentBase64picture = Convert.ToBase64String(imageBytes);
 				
@@ -508,7 +513,9 @@ namespace LorraLia.Carsharing.Mobile.Portable
 			MediaFile photo = await Plugin.Media.CrossMedia.Current.TakePhotoAsync(new StoreCameraMediaOptions { });
 			if (photo != null)
 			{
-				var imageBytes = photo.GetStream().ReadFully();
+				byte[] imageBytes;
+				using (var stream = photo.GetStream())
+					imageBytes = stream.ReadFully();
 				imageBytes = mediaService.ResizeImage(imageBytes, 600, 600);
 				_myAccountDataDto.DocumentBase64pictureReverse = Convert.ToBase64String(imageBytes);
 				ImageGetPicture2.Source = ImageSource.FromStream(() =>

@@ -159,6 +159,10 @@ namespace Carsharing.Tests
                     Assert.Contains(shown, phone.Screen);
                 var picture = Image.Identify(Convert.FromBase64String(User(phone).Data.DocumentBase64picture));
                 Assert.Equal((600, 400), (picture.Width, picture.Height));
+                // A save that cannot reach the server says so.
+                phone.Server.Dispose();
+                phone.Do("tap OnCallSave");
+                Assert.Contains("ALERT \"Błąd\"", phone.Screen);
             }
         }
 
