@@ -131,7 +131,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
 
                 AddDeviceNoteResponse resp = await client.AddDeviceNote(App.IdentityToken, dto);
 
-                if (!resp.ErrorInfo.IsError)
+                if (resp?.ErrorInfo?.IsError == false)
                 {
                     await DisplayAlert(AppResources.Common_Info, "Poprawnie wysłano zgłoszenie.", AppResources.Common_Ok);
                     VehicleRegistrationNumberInput.Text = string.Empty;
@@ -141,7 +141,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
                     if (_deviceNoteDto != null)
                         _deviceNoteDto.ImageBase64 = string.Empty;
                 }
-                else if (resp.ErrorInfo != null && resp.ErrorInfo.IsError)
+                else if (resp?.ErrorInfo != null && resp.ErrorInfo.IsError)
                     await DisplayAlert(AppResources.Common_Error, resp.ErrorInfo.ErrorMessage, AppResources.Common_Ok);
                 else
                     await DisplayAlert(AppResources.Common_Error, "Nie udało się zapisać. Spróbuj później", AppResources.Common_Ok);

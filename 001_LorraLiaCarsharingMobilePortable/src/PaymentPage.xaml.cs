@@ -77,7 +77,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
             // check2 copies that state so SaveCard can test it.
             check2 = CheckBoxAccept2True.IsVisible;
 
-            // Blocks the page while card data loads. Because the catch below swallows every
+            // Blocks the page while card data loads. Because the catch below takes every
             // exception, the page is always unlocked afterwards.
             SetLoading(true);
 
@@ -93,7 +93,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
                 if (cardResult != null)
                 {
                     // ErrorInfo is dereferenced without a null check, so a result without it
-                    // throws and is swallowed by the catch.
+                    // throws into the catch.
                     if (cardResult.ErrorInfo.IsError)
                     {
                         await DisplayAlert(AppResources.Common_Info, cardResult.ErrorInfo.ErrorMessage, AppResources.Common_Ok);
@@ -137,7 +137,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
             }
             catch (Exception ex)
             {
-
+                await DisplayAlert(AppResources.Common_CommunicationError, ex.Message, AppResources.Common_Ok);
             }
 
             SetLoading(false);
@@ -340,6 +340,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
             catch (Exception ex)
             {
                 SetLoading(false);
+                await DisplayAlert(AppResources.Common_CommunicationError, ex.Message, AppResources.Common_Ok);
             }
         }
 
@@ -489,7 +490,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
                 }
                 catch (Exception ex)
                 {
-
+                    await DisplayAlert(AppResources.Common_CommunicationError, ex.Message, AppResources.Common_Ok);
                 }
 
                 SetLoading(false);
