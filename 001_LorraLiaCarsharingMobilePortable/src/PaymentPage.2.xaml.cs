@@ -153,8 +153,18 @@ namespace LorraLia.Carsharing.Mobile.Portable
                 // short.
                 client.DefaultRequestHeaders.Add(Account.Split(new[] { ": " }, StringSplitOptions.None)[0], Account.Split(new[] { ": " }, StringSplitOptions.None)[1]);
                 client.DefaultRequestHeaders.Add(XCode.Split(new[] { ": " }, StringSplitOptions.None)[0], XCode.Split(new[] { ": " }, StringSplitOptions.None)[1]);
-                // If this throws, nothing here catches it, and the client is not disposed.
-                HttpResponseMessage response = await client.GetAsync(Url);
+                // A failed request gets the connection toast, and the client is disposed.
+                HttpResponseMessage response;
+                try
+                {
+                    response = await client.GetAsync(Url);
+                }
+                catch (Exception)
+                {
+                    client.Dispose();
+                    UserDialogs.Instance.ShowToast("Nie udało się połączyć. Sprawdź połączenie z internetem", TimeSpan.FromSeconds(2));
+                    return;
+                }
                 System.Net.HttpStatusCode ResultCode = response.StatusCode;
                 if (ResultCode == System.Net.HttpStatusCode.OK)
                 {
@@ -172,8 +182,9 @@ namespace LorraLia.Carsharing.Mobile.Portable
         }
 
         /// <summary>
-        /// Any exception in this flow, including a null status result or an unparsable amount, ends
-        /// in the same connection toast.
+        /// Any exception in this flow hides the loading dialog; a failed request ends in the
+        /// connection toast, anything else (a null status result, an unparsable amount) in an
+        /// error toast with its message.
         /// </summary>
         public async void OnPay(object sender, EventArgs eventArgs)
         {
@@ -230,7 +241,8 @@ namespace LorraLia.Carsharing.Mobile.Portable
             }
             catch (Exception e)
             {
-                UserDialogs.Instance.ShowToast("Nie udało się połączyć. Sprawdź połączenie z internetem", TimeSpan.FromSeconds(2));
+                UserDialogs.Instance.HideLoading();
+                UserDialogs.Instance.ShowToast(e is HttpRequestException ? "Nie udało się połączyć. Sprawdź połączenie z internetem" : GlobalResource.BaseError + ": " + e.Message, TimeSpan.FromSeconds(2));
             }
         }
         /// <summary>
@@ -364,29 +376,38 @@ namespace LorraLia.Carsharing.Mobile.Portable
                 FrameSaveCardData.IsVisible = true;
                 FrameRemoveCardIdentity.IsVisible = false;
                 SaveCardData(true);
-                PaymentPage.IsPaymentScreenActive = false;
+                PopupActive = false;
                 Popup.IsVisible = false;
             }
             else
             {
-                // Reads the entry fields, and int.Parse throws on empty or non-numeric text.
-                // Nothing in this handler catches that.
+                // Reads the entry fields; empty or non-numeric ones get the card input alert.
                 SaveCardData(false);
             }
         }
         public async void SaveCard(object sender, EventArgs eventArgs)
         {
-            SaveCardData(false);
+            // The page stays open when the card was not saved or the request failed.
+            try
+            {
+                if (await SaveCardData(false) == false)
+                    return;
+            }
+            catch (Exception)
+            {
+                UserDialogs.Instance.ShowToast("Nie udało się połączyć. Sprawdź połączenie z internetem", TimeSpan.FromSeconds(2));
+                return;
+            }
             // Not awaited; the page is popped without waiting for cards to be disabled.
             new UserCreditsRequestClient().DisabledCards();
             // Assumes this page was pushed modally.
             await Navigation.PopModalAsync();
         }
         /// <summary>
-        /// Sends card data to the account with no amount to pay. The verification flags are cleared
-        /// both before and after the record is built.
+        /// Sends card data to the account with no amount to pay and returns whether it was saved.
+        /// The verification flags are cleared both before and after the record is built.
         /// </summary>
-        public void SaveCardData(bool IsCurrentCardSelected)
+        public async Task<bool> SaveCardData(bool IsCurrentCardSelected)
         {
             MessagingCenter.Send(new PageActionsEventArgs(MainGesture, GestureClass.Tapped, true, false, this), "PageAction");
             CardVerificationInformation.IsCheckerActionCorrect = false;
@@ -398,19 +419,23 @@ namespace LorraLia.Carsharing.Mobile.Portable
             UserCredits TemporaryUserCredits = new UserCredits();
             if (IsCurrentCardSelected == false)
             {
-                // MonthFill holds the day of the month. PadLeft(1) never adds a character.
                 DateTime DateTimeInformation = DateTime.Now;
-                string MonthFill = DateTimeInformation.Day.ToString().PadLeft(1, '0');
+                string MonthFill = DateTimeInformation.Month.ToString().PadLeft(2, '0');
                 string YearFill = DateTimeInformation.Year.ToString().PadLeft(4, '0');
                 TemporaryUserCredits.CreditCurrency = "PLN";
                 TemporaryUserCredits.CreditAccountKey = new UserLogin().AccountCode;
-                // Spaces are removed so a grouped card number is sent as digits only. A null Text
-                // throws here.
+                if (EntryCardNumber.Text == null || !int.TryParse(EntryExpiryMonth.Text, out int CreditMonth)
+                    || !int.TryParse(EntryExpiryYear.Text, out int CreditYear) || !int.TryParse(EntryCVVCode.Text, out int CreditCVV))
+                {
+                    await UserDialogs.Instance.AlertAsync(GlobalResource.PaymentCardInputError, GlobalResource.BaseError + ":", GlobalResource.BaseYes);
+                    return false;
+                }
+                // Spaces are removed so a grouped card number is sent as digits only.
                 string EntryCardNumberCleared = EntryCardNumber.Text.Replace(" ", string.Empty);
                 TemporaryUserCredits.CreditNumber = EntryCardNumberCleared;
-                TemporaryUserCredits.CreditMonthDate = int.Parse(EntryExpiryMonth.Text);
-                TemporaryUserCredits.CreditYearDate = int.Parse(EntryExpiryYear.Text);
-                TemporaryUserCredits.CreditCVV = int.Parse(EntryCVVCode.Text);
+                TemporaryUserCredits.CreditMonthDate = CreditMonth;
+                TemporaryUserCredits.CreditYearDate = CreditYear;
+                TemporaryUserCredits.CreditCVV = CreditCVV;
                 TemporaryUserCredits.CreditSettlement = 0;
                 TemporaryUserCredits.CreditFullname = new UserLogin().Name + " " + new UserLogin().Surname;
                 TemporaryUserCredits.CreditOperationMonth = MonthFill;
@@ -431,7 +456,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
             // These overwrite the operation fields in both branches, so the values set above never
             // reach the request.
             DateTime DateTimeInformationNow = DateTime.Now;
-            TemporaryUserCredits.CreditOperationMonth = DateTimeInformationNow.Day.ToString().PadLeft(1, '0');
+            TemporaryUserCredits.CreditOperationMonth = DateTimeInformationNow.Month.ToString().PadLeft(2, '0');
             TemporaryUserCredits.CreditOperationYear = DateTimeInformationNow.Year.ToString().PadLeft(4, '0');
             TemporaryUserCredits.CreditValue = ReservationGross.ToString();
             // Always zero: this call records the card and charges nothing.
@@ -443,8 +468,10 @@ namespace LorraLia.Carsharing.Mobile.Portable
             CardVerificationInformation.IsCheckerVerificationYearInformation = false;
             CardVerificationInformation.IsCheckerVerificationCVVInformation = false;
             CardVerificationInformation.IsCheckerVerificationNumberCorrect = false;
-            // Not awaited, so failures are not reported and the caller continues immediately.
-            new UserCredits().SetUserAccountCredit(TemporaryUserCredits, false);
+            bool IsCreditOperationCorrect = await new UserCredits().SetUserAccountCredit(TemporaryUserCredits, false);
+            if (IsCreditOperationCorrect == false)
+                UserDialogs.Instance.ShowToast(GlobalResource.PaymentInfo + ": " + GlobalResource.PaymentServerResponse, TimeSpan.FromSeconds(3));
+            return IsCreditOperationCorrect;
         }
     }
 }
