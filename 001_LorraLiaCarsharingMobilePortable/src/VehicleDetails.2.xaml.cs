@@ -83,15 +83,22 @@ namespace LorraLia.Carsharing.Mobile.Portable
         #endregion
 
         /// <summary>
-        /// This timer fires once. It is stopped, disposed and cleared before the refresh so that a
-        /// later rental start can create a fresh one.
+        /// This timer fires once, on a pool thread, so its work runs on the main thread. It is
+        /// stopped, disposed and cleared before the refresh so that a later rental start can
+        /// create a fresh one.
         /// </summary>
         void timer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            timer.Stop();
-            timer.Dispose();
-            timer = null;
-            GetVehicleDetails();
+            Device.BeginInvokeOnMainThread(delegate ()
+            {
+                // A back press or menu tap may have cleared the timer already.
+                if (timer == null)
+                    return;
+                timer.Stop();
+                timer.Dispose();
+                timer = null;
+                GetVehicleDetails();
+            });
         }
 
 
@@ -100,7 +107,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
         /// <summary>
         /// Get the current vehicle details
         /// </summary>
-        private async void GetVehicleDetails()
+        private async Task GetVehicleDetails()
         {
 
             //Get user boarding successful
@@ -158,10 +165,9 @@ namespace LorraLia.Carsharing.Mobile.Portable
                 double tmpYears = (boarding.Range / 30000);
                 double tmpMonths = ((tmpYears - Math.Floor(tmpYears)) * 12);
                 tmpYears = Math.Floor(tmpYears);
-                tmpMonths = Math.Floor(tmpMonths);
-                // This uses tmpMonths after it has been floored, so the fractional part here is
-                // taken from a whole number.
+                // The days come from the part of a month left before tmpMonths is floored.
                 double tmpDays = Math.Floor(((tmpMonths - Math.Floor(tmpMonths)) * 30));
+                tmpMonths = Math.Floor(tmpMonths);
                 string tmpTime = "";
                 int singleValue = 0;
 
@@ -321,7 +327,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
                 this.LabelSideNumberValue.Text = boarding.Mark;
                 if(boarding.ReservationEnds != null)
                 {
-                    var dataString = boarding.ReservationEnds.Value.ToLocalTime().ToString("HH:mm"+@"/"+"dd.MM.yyyy");
+                    var dataString = boarding.ReservationEnds.Value.ToLocalTime().ToString("HH:mm"+@"\/"+"dd.MM.yyyy");
                     LabelReservationToValue.Text = dataString.ToString();
                 }
 
@@ -496,7 +502,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
                     LoadingScreen.IsRunning = true;
                 });
                 // Make Api call to refresh the current vehicle show in the details screen
-                GetVehicleDetails();
+                await GetVehicleDetails();
                 // Go back to Vehicle Details Screen
                 Device.BeginInvokeOnMainThread(delegate ()
                 {
@@ -585,7 +591,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
                     LoadingScreen.IsRunning = false;                  
                 });
 
-                GetVehicleDetails();
+                await GetVehicleDetails();
 
                 Device.BeginInvokeOnMainThread(delegate()
                 {
@@ -637,7 +643,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
                     LoadingScreen.IsRunning = false;
                 });
 
-                GetVehicleDetails();
+                await GetVehicleDetails();
 
                 Device.BeginInvokeOnMainThread(delegate()
                 {
@@ -691,7 +697,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
                     // and the current position. Only the message shown afterwards differs.
                     VehicleBoardingSubmitResponseModel submit = await apiCall.VehicleBoardingParking(App.CurrentVehicle, (int)BoardingPower.Shutdow, "Vehicle exact parking",
                                                                                           current.Latitude, current.Longitude, 0);
-                    if (submit != null)
+                    if (submit != null && submit.Success == true)
                     {
                         Device.BeginInvokeOnMainThread(delegate()
                         {
@@ -704,6 +710,8 @@ namespace LorraLia.Carsharing.Mobile.Portable
                                                         "Pamiętaj o używaniu kasku!";
                         });
                     }
+                    else
+                        await ShowRequestFailed("Nie udało się zaparkować pojazdu");
                 }
                 else
                 {
@@ -755,8 +763,10 @@ namespace LorraLia.Carsharing.Mobile.Portable
                                                                                             current.Latitude, current.Longitude, 0);
 
                 // The confirmation text is shown only when the response exists and reports
-                // Success. Otherwise the overlay state is left as it is.
-                if (submitRet != null)
+                // Success. Otherwise the user is told and the buttons are set again.
+                if (submitRet == null || submitRet.Success != true)
+                    await ShowRequestFailed("Nie udało się zakończyć wypożyczenia");
+                else
                 {
                     if (submitRet.Success == true)
                     {
@@ -776,6 +786,19 @@ namespace LorraLia.Carsharing.Mobile.Portable
             }
 
         }
+        /// <summary>
+        /// Takes down the overlay and popup of a refused or failed request, tells the user, and
+        /// reloads the details so the option buttons match the vehicle again.
+        /// </summary>
+        private async Task ShowRequestFailed(string message)
+        {
+            LoadingScreen.IsRunning = false;
+            LoadingScreen.IsVisible = false;
+            Popup.IsVisible = false;
+            await DisplayAlert("ERROR", message, "Ok");
+            await GetVehicleDetails();
+        }
+
         private void ShowOrHidePopUp(StackLayout layout)
         {
             if (layout.IsVisible)
@@ -933,7 +956,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
                 });
             }
 
-            // Reserve is disabled on both branches. Only Cancel depends on bReserved.
+            // A reserved vehicle can be cancelled; an available one can be reserved.
             if (bReserved)
             {
                 Device.BeginInvokeOnMainThread(delegate()
@@ -947,7 +970,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
                 Device.BeginInvokeOnMainThread(delegate ()
                 {
                     this.ButtonCancel.IsEnabled = false;
-                    this.ButtonReserve.IsEnabled = false;
+                    this.ButtonReserve.IsEnabled = bAvailable;
                 });
             }
         }
