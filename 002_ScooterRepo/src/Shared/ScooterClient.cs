@@ -54,7 +54,6 @@ namespace Scooter.Repo.Shared
     public class ScooterClient
     {
         private HttpClient _client;
-        private HttpResponseMessage _response;
 
         #region private
 
@@ -69,12 +68,11 @@ namespace Scooter.Repo.Shared
             _client = new HttpClient();
             _client.Timeout = new TimeSpan(0, 2, 30);
             var httpContent = new StringContent(JsonConvert.SerializeObject(request), Encoding.UTF8, "application/json");
-            // _response is overwritten on every call, so after an await it holds the reply of the
-            // most recent request made through this instance.
-            _response = await _client.PostAsync(restApiUrl, httpContent);
-            if (_response.IsSuccessStatusCode)
+            // Each call keeps its own reply, so calls made at the same time do not read each other's.
+            var response = await _client.PostAsync(restApiUrl, httpContent);
+            if (response.IsSuccessStatusCode)
             {
-                var data = await _response.Content.ReadAsStringAsync();
+                var data = await response.Content.ReadAsStringAsync();
                 // The body is deserialized straight into T1. Fields missing from the JSON keep
                 // their defaults, and a body of "null" also yields null.
                 return JsonConvert.DeserializeObject<T1>(data);
