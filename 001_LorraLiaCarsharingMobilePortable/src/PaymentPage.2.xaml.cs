@@ -14,6 +14,8 @@ namespace LorraLia.Carsharing.Mobile.Portable
 {
     public partial class PaymentPage : ContentPage
     {
+        const string ConnectionToast = "Nie udało się połączyć. Sprawdź połączenie z internetem";
+
         /// <summary>
         /// Builds the page and works out the ride total. InitializeComponent must run first,
         /// because every control set below is created there.
@@ -162,7 +164,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
                 catch (Exception)
                 {
                     client.Dispose();
-                    UserDialogs.Instance.ShowToast("Nie udało się połączyć. Sprawdź połączenie z internetem", TimeSpan.FromSeconds(2));
+                    UserDialogs.Instance.ShowToast(ConnectionToast, TimeSpan.FromSeconds(2));
                     return;
                 }
                 System.Net.HttpStatusCode ResultCode = response.StatusCode;
@@ -242,7 +244,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
             catch (Exception e)
             {
                 UserDialogs.Instance.HideLoading();
-                UserDialogs.Instance.ShowToast(e is HttpRequestException ? "Nie udało się połączyć. Sprawdź połączenie z internetem" : GlobalResource.BaseError + ": " + e.Message, TimeSpan.FromSeconds(2));
+                UserDialogs.Instance.ShowToast(e is HttpRequestException ? ConnectionToast : GlobalResource.BaseError + ": " + e.Message, TimeSpan.FromSeconds(2));
             }
         }
         /// <summary>
@@ -395,7 +397,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
             }
             catch (Exception)
             {
-                UserDialogs.Instance.ShowToast("Nie udało się połączyć. Sprawdź połączenie z internetem", TimeSpan.FromSeconds(2));
+                UserDialogs.Instance.ShowToast(ConnectionToast, TimeSpan.FromSeconds(2));
                 return;
             }
             // Not awaited; the page is popped without waiting for cards to be disabled.

@@ -764,23 +764,20 @@ namespace LorraLia.Carsharing.Mobile.Portable
 
                 // The confirmation text is shown only when the response exists and reports
                 // Success. Otherwise the user is told and the buttons are set again.
-                if (submitRet == null || submitRet.Success != true)
-                    await ShowRequestFailed("Nie udało się zakończyć wypożyczenia");
-                else
+                if (submitRet != null && submitRet.Success == true)
                 {
-                    if (submitRet.Success == true)
+                    Device.BeginInvokeOnMainThread(delegate()
                     {
-                        Device.BeginInvokeOnMainThread(delegate()
-                        {
-                            LoadingScreen.IsRunning = false;
-                            LoadingScreen.IsVisible = false;
-                            LayoutInfoNormal.IsVisible = false;
-                            LayoutInfoError.IsVisible = true;
-                            labelHeaderInfoError.Text = "Za chwilę dostaniesz maila potwierdzającego zakończenie wypożyczenia.\n\nPamiętaj o poprawnym zamknięciu pojazdu oraz używaniu kasku.\n\n" +
-                                                        "Dziękujemy za skorzystanie z usług JalveVia i zapraszamy do ponownego wypożyczenia.";
-                        });
-                    }
+                        LoadingScreen.IsRunning = false;
+                        LoadingScreen.IsVisible = false;
+                        LayoutInfoNormal.IsVisible = false;
+                        LayoutInfoError.IsVisible = true;
+                        labelHeaderInfoError.Text = "Za chwilę dostaniesz maila potwierdzającego zakończenie wypożyczenia.\n\nPamiętaj o poprawnym zamknięciu pojazdu oraz używaniu kasku.\n\n" +
+                                                    "Dziękujemy za skorzystanie z usług JalveVia i zapraszamy do ponownego wypożyczenia.";
+                    });
                 }
+                else
+                    await ShowRequestFailed("Nie udało się zakończyć wypożyczenia");
                 
                 Touched.ClearTouched();
             }
