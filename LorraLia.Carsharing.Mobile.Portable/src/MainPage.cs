@@ -52,34 +52,34 @@ namespace LorraLia.Carsharing.Mobile.Portable
 
     private void SetResources()
     {
-      string s = PermissionHelper.GetUserCulture();
-      if (string.IsNullOrEmpty(s))
+      string cultureName = PermissionHelper.GetUserCulture();
+      if (string.IsNullOrEmpty(cultureName))
       {
-        s = "pl-PL";
+        cultureName = "pl-PL";
       }
-      CultureInfo culture = !string.IsNullOrWhiteSpace(s) ? new CultureInfo(s) : DependencyService.Get<ILocalize>().GetCurrentCultureInfo();
+      CultureInfo culture = !string.IsNullOrWhiteSpace(cultureName) ? new CultureInfo(cultureName) : DependencyService.Get<ILocalize>().GetCurrentCultureInfo();
       AppResources.Culture = culture;
       switch (culture.ToString())
       {
         case "en-US":
-          this.SelectedLanguage.Source = (ImageSource) "UnitedKingdomIcon.png";
+          this.SelectedLanguage.Source = "UnitedKingdomIcon.png";
           break;
         case "pl-PL":
-          this.SelectedLanguage.Source = (ImageSource) "PolandIcon.png";
+          this.SelectedLanguage.Source = "PolandIcon.png";
           break;
         default:
-          this.SelectedLanguage.Source = (ImageSource) "PolandIcon.png";
+          this.SelectedLanguage.Source = "PolandIcon.png";
           break;
       }
-      this.LabelCurrentAppVersion.Text = ((string) AppResources.MainPage_CurrentAppVersion + "  19.04.25");
-      this.LabelAppName.Text = (string) AppResources.MainPage_AppName;
-      this.LabelInfoContents.Text = (string) AppResources.MainPage_InfoContent;
-      this.LabelRightsReserved.Text = (string) AppResources.MainPage_RightsReserved;
-      this.LabelMap.Label = (string) AppResources.Common_Map;
-      this.LabelMyAccount.Label = (string) AppResources.MainPage_MyAccount;
-      this.LabelVehicles.Label = (string) AppResources.MainPage_Vehicles;
-      this.labelHeaderInfo.Text = (string) AppResources.MainPage_AppVersion;
-      this.ButtonInfoOk.Text = (string) AppResources.Common_Ok;
+      this.LabelCurrentAppVersion.Text = AppResources.MainPage_CurrentAppVersion + "  19.04.25";
+      this.LabelAppName.Text = AppResources.MainPage_AppName;
+      this.LabelInfoContents.Text = AppResources.MainPage_InfoContent;
+      this.LabelRightsReserved.Text = AppResources.MainPage_RightsReserved;
+      this.LabelMap.Label = AppResources.Common_Map;
+      this.LabelMyAccount.Label = AppResources.MainPage_MyAccount;
+      this.LabelVehicles.Label = AppResources.MainPage_Vehicles;
+      this.labelHeaderInfo.Text = AppResources.MainPage_AppVersion;
+      this.ButtonInfoOk.Text = AppResources.Common_Ok;
       this.SlideMenuControl.SetResources();
     }
 
@@ -87,13 +87,13 @@ namespace LorraLia.Carsharing.Mobile.Portable
     {
       if (MyAccountPage.myAccountDataDto != null)
       {
-        this.Navigation.PushAsync((Page) new MyAccountPage());
+        this.Navigation.PushAsync(new MyAccountPage());
       }
       else
       {
         if (BugReportingPage.deviceNoteDto != null)
         {
-          this.Navigation.PushAsync((Page) new BugReportingPage(""));
+          this.Navigation.PushAsync(new BugReportingPage(""));
           return;
         }
         base.OnAppearing();
@@ -164,7 +164,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
     private async void OnMainMenuButtonLogin(object sender, EventArgs e)
     {
       this.SetLoading(true);
-      await this.Navigation.PushAsync((Page) new PermisionsPage("MainPage", -1));
+      await this.Navigation.PushAsync(new PermisionsPage("MainPage", -1));
       this.SetLoading(false);
     }
 
@@ -173,7 +173,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
       try
       {
         this.SetLoading(true);
-        await this.Navigation.PushAsync((Page) new MapsOSPage());
+        await this.Navigation.PushAsync(new MapsOSPage());
       }
       catch (Exception)
       {
@@ -186,9 +186,9 @@ namespace LorraLia.Carsharing.Mobile.Portable
     {
       this.SetLoading(true);
       if (App.IdentityToken == null)
-        await this.Navigation.PushAsync((Page) new PermisionsPage("VehicleDetails", -1));
+        await this.Navigation.PushAsync(new PermisionsPage("VehicleDetails", -1));
       else
-        await this.Navigation.PushAsync((Page) new VehicleDetails(null));
+        await this.Navigation.PushAsync(new VehicleDetails(null));
       this.SetLoading(false);
     }
 
@@ -196,9 +196,9 @@ namespace LorraLia.Carsharing.Mobile.Portable
     {
       this.SetLoading(true);
       if (App.IdentityToken == null)
-        await this.Navigation.PushAsync((Page) new PermisionsPage("PaymentPage", -1));
+        await this.Navigation.PushAsync(new PermisionsPage("PaymentPage", -1));
       else
-        await this.Navigation.PushAsync((Page) new PaymentPage());
+        await this.Navigation.PushAsync(new PaymentPage());
       this.SetLoading(false);
     }
 
@@ -206,16 +206,16 @@ namespace LorraLia.Carsharing.Mobile.Portable
     {
       this.SetLoading(true);
       if (App.IdentityToken == null)
-        await this.Navigation.PushAsync((Page) new PermisionsPage("MyAccountPage", -1));
+        await this.Navigation.PushAsync(new PermisionsPage("MyAccountPage", -1));
       else
-        await this.Navigation.PushAsync((Page) new MyAccountPage());
+        await this.Navigation.PushAsync(new MyAccountPage());
       this.SetLoading(false);
     }
 
     private async void OnCallContact(object sender, EventArgs e)
     {
       this.SetLoading(true);
-      await this.Navigation.PushAsync((Page) new ContactPage());
+      await this.Navigation.PushAsync(new ContactPage());
       this.SetLoading(false);
     }
 
@@ -232,21 +232,19 @@ namespace LorraLia.Carsharing.Mobile.Portable
       }
       catch (Exception)
       {
-        await this.DisplayAlert((string) AppResources.Common_Error, (string) AppResources.MainPage_LanguageChangeError, (string) AppResources.Common_Ok);
+        await this.DisplayAlert(AppResources.Common_Error, AppResources.MainPage_LanguageChangeError, AppResources.Common_Ok);
       }
       this.SetResources();
     }
 
     private void OnUkClick(object sender, EventArgs e)
     {
-      CultureInfo ci = new CultureInfo("en-US");
-      this.SetCulture(ci);
+      this.SetCulture(new CultureInfo("en-US"));
     }
 
     private void OnPolandClick(object sender, EventArgs e)
     {
-      CultureInfo ci = new CultureInfo("pl-PL");
-      this.SetCulture(ci);
+      this.SetCulture(new CultureInfo("pl-PL"));
     }
 
     private void OnCallFacebookLink(object sender, EventArgs e)
