@@ -30,7 +30,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
             // The picker comes from the dependency service and may outlive this page. Clearing its
             // handlers first means only this instance's GetImageEvent receives the picked image.
             picturePicker.ResetEventHendlersList();
-            picturePicker.YourEvent += GetImageEvent;
+            picturePicker.ImagePicked += GetImageEvent;
             // Take over any note left in the static field, then clear it so the next page instance
             // starts without it.
             _deviceNoteDto = deviceNoteDto;

@@ -41,7 +41,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
 			// Called before this page adds its own handler, so a picker result goes to the handler
 			// added here.
 			picturePicker.ResetEventHendlersList();
-			picturePicker.YourEvent += Tmp_YourEvent;
+			picturePicker.ImagePicked += PicturePicker_ImagePicked;
 			mediaService = DependencyService.Get<IMediaService>();
 			InputTelephoneNumber.Focused += (s,e) => { GetPhoneNumberPrefix(); };
 			// Copied before the static is cleared; FillPage uses this copy to put unsaved edits
@@ -122,10 +122,9 @@ namespace LorraLia.Carsharing.Mobile.Portable
 				SetLoading(false);
 				if (myAccountData != null)
 				{
-					// This is true when editing is allowed, that is, when the server does not
-					// block edits after verification. Every field's IsEnabled and gray text follow
-					// it.
-					var AccountVerified = !myAccountData.MyAccountDataDto.BlockEditUserAfterVerification;
+					// Editing is allowed when the server does not block edits after verification.
+					// Every field's IsEnabled and gray text follow it.
+					var editable = !myAccountData.MyAccountDataDto.BlockEditUserAfterVerification;
 					LabelAccountVerified.IsVisible = myAccountData.MyAccountDataDto.BlockEditUserAfterVerification;
 					DateTime time;
 					// A date that is missing or not in this exact format is treated as indefinite.
@@ -133,7 +132,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
 					if (DateTime.TryParseExact(myAccountData.MyAccountDataDto.ExpirationDate, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out time))
 					{
 						MyAccountExpirationDateInput.Date = time;
-						MyAccountExpirationDateInput.IsEnabled = AccountVerified;
+						MyAccountExpirationDateInput.IsEnabled = editable;
 					}
 					else
 					{
@@ -142,45 +141,45 @@ namespace LorraLia.Carsharing.Mobile.Portable
 						UnlimitedTimeCheckBox = true;
 						CheckBoxAcceptFalse.IsVisible = false;
 						CheckBoxAcceptTrue.IsVisible = true;
-						CheckBoxAcceptTrue.IsEnabled = AccountVerified;
+						CheckBoxAcceptTrue.IsEnabled = editable;
 					}
-					LabelInfinite.TextColor = AccountVerified ? LabelInfinite.TextColor : Color.LightGray;
+					LabelInfinite.TextColor = editable ? LabelInfinite.TextColor : Color.LightGray;
 					InputName.Text = myAccountData.MyAccountDataDto.Name;
-					InputName.IsEnabled = AccountVerified;
-					InputName.TextColor = AccountVerified ? InputName.TextColor : Color.Gray;
+					InputName.IsEnabled = editable;
+					InputName.TextColor = editable ? InputName.TextColor : Color.Gray;
 					InputLastName.Text = myAccountData.MyAccountDataDto.LastName;
-					InputLastName.IsEnabled = AccountVerified;
-					InputLastName.TextColor = AccountVerified ? InputLastName.TextColor : Color.Gray;
+					InputLastName.IsEnabled = editable;
+					InputLastName.TextColor = editable ? InputLastName.TextColor : Color.Gray;
 					InputPostalCode.Text = myAccountData.MyAccountDataDto.PostalCode;
-					InputPostalCode.IsEnabled = AccountVerified;
-					InputPostalCode.TextColor = AccountVerified ? InputPostalCode.TextColor : Color.Gray;
+					InputPostalCode.IsEnabled = editable;
+					InputPostalCode.TextColor = editable ? InputPostalCode.TextColor : Color.Gray;
 					InputCity.Text = myAccountData.MyAccountDataDto.City;
-					InputCity.IsEnabled = AccountVerified;
-					InputCity.TextColor = AccountVerified ? InputCity.TextColor : Color.Gray;
+					InputCity.IsEnabled = editable;
+					InputCity.TextColor = editable ? InputCity.TextColor : Color.Gray;
 					InputStreet.Text = myAccountData.MyAccountDataDto.Street;
-					InputStreet.IsEnabled = AccountVerified;
-					InputStreet.TextColor = AccountVerified ? InputStreet.TextColor : Color.Gray;
+					InputStreet.IsEnabled = editable;
+					InputStreet.TextColor = editable ? InputStreet.TextColor : Color.Gray;
 					InputHouseNumber.Text = myAccountData.MyAccountDataDto.HouseNumber;
-					InputHouseNumber.IsEnabled = AccountVerified;
-					InputHouseNumber.TextColor = AccountVerified ? InputHouseNumber.TextColor : Color.Gray;
+					InputHouseNumber.IsEnabled = editable;
+					InputHouseNumber.TextColor = editable ? InputHouseNumber.TextColor : Color.Gray;
 					InputLicenseNumber.Text = myAccountData.MyAccountDataDto.LicenseNumber;
-					InputLicenseNumber.IsEnabled = AccountVerified;
-					InputLicenseNumber.TextColor = AccountVerified ? InputLicenseNumber.TextColor : Color.Gray;
+					InputLicenseNumber.IsEnabled = editable;
+					InputLicenseNumber.TextColor = editable ? InputLicenseNumber.TextColor : Color.Gray;
 					InputPermissionCategory.Text = myAccountData.MyAccountDataDto.PermissionCategory;
-					InputPermissionCategory.IsEnabled = AccountVerified;
-					InputPermissionCategory.TextColor = AccountVerified ? InputPermissionCategory.TextColor : Color.Gray;
+					InputPermissionCategory.IsEnabled = editable;
+					InputPermissionCategory.TextColor = editable ? InputPermissionCategory.TextColor : Color.Gray;
 					InputTelephoneNumber.Text = myAccountData.MyAccountDataDto.TelephoneNumber;
-					InputTelephoneNumber.IsEnabled = AccountVerified;
-					InputTelephoneNumber.TextColor = AccountVerified ? InputTelephoneNumber.TextColor : Color.Gray;
+					InputTelephoneNumber.IsEnabled = editable;
+					InputTelephoneNumber.TextColor = editable ? InputTelephoneNumber.TextColor : Color.Gray;
 					InputPesel.Text = myAccountData.MyAccountDataDto.Pesel;
-					InputPesel.IsEnabled = AccountVerified;
-					InputPesel.TextColor = AccountVerified ? InputTelephoneNumber.TextColor : Color.Gray;
+					InputPesel.IsEnabled = editable;
+					InputPesel.TextColor = editable ? InputTelephoneNumber.TextColor : Color.Gray;
 					LabelSendedPictures.Text = AppResources.MyAccount_NumberAddedPhotos + " " + myAccountData.MyAccountDataDto.PictureCount;
 					CheckBoxIsForeignerFalse.IsVisible = !myAccountData.MyAccountDataDto.IsForeigner;
 					CheckBoxIsForeignerTrue.IsVisible = myAccountData.MyAccountDataDto.IsForeigner;
-					CheckBoxIsForeignerFalse.IsEnabled = AccountVerified;
-					CheckBoxIsForeignerTrue.IsEnabled = AccountVerified;
-					LabelIsForeigner.TextColor = AccountVerified ? LabelInfinite.TextColor : Color.LightGray;
+					CheckBoxIsForeignerFalse.IsEnabled = editable;
+					CheckBoxIsForeignerTrue.IsEnabled = editable;
+					LabelIsForeigner.TextColor = editable ? LabelInfinite.TextColor : Color.LightGray;
 					// The backup overrides server values only for the text fields, the date and its
 					// indefinite box, the foreigner flag and the pictures. The enabled and locked
 					// state still comes from the server.
@@ -309,7 +308,6 @@ namespace LorraLia.Carsharing.Mobile.Portable
 					await DisplayAlert(AppResources.Common_Info, AppResources.Common_DataSaved, AppResources.Common_Ok);
 					// After a successful save both backups are cleared and the picture boxes go
 					// back to their placeholders, so FillPage shows only server data.
-					model = null;
 					myAccountDataDto = null;
 					_myAccountDataDto = null;
 					ImageGetPicture1.IsVisible = false;
@@ -371,11 +369,11 @@ namespace LorraLia.Carsharing.Mobile.Portable
 
 		private async void BtnPickFoto1(object sender, EventArgs e)
 		{
-			// The backup must exist before the picker returns, because Tmp_YourEvent writes the
-			// picture into the static object.
+			// The backup must exist before the picker returns, because PicturePicker_ImagePicked
+			// writes the picture into the static object.
 			DataBackup();
-			// Tells Tmp_YourEvent which slot the result fills: true means the front, false means
-			// the back.
+			// Tells PicturePicker_ImagePicked which slot the result fills: true means the front,
+			// false means the back.
 			FirstPhoto = true;
 			await picturePicker.GetImageStreamAsync();
 		}
@@ -391,7 +389,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
 		/// Handles the gallery result. Empty or missing streams are ignored. The image is resized
 		/// to 600 by 600 and then stored as Base64 in the backup, which OnCallSave sends.
 		/// </summary>
-		private async void Tmp_YourEvent(object sender, EventArgs e)
+		private async void PicturePicker_ImagePicked(object sender, EventArgs e)
 		{
 			try
 			{

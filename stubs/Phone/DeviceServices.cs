@@ -123,7 +123,7 @@ namespace Carsharing.Phone
     /// <summary>The gallery: returns the file given for the next pick; the page leaves and comes back around it.</summary>
     public class PicturePicker : IPicturePicker
     {
-        public event EventHandler YourEvent;
+        public event EventHandler ImagePicked;
 
         public string NextPath { get; set; }
 
@@ -142,8 +142,8 @@ namespace Carsharing.Phone
             return Task.FromResult(container);
         }
 
-        public void ResetEventHendlersList() => YourEvent = null;
+        public void ResetEventHendlersList() => ImagePicked = null;
 
-        public void CallEvent(ImageTaskContainer container) => YourEvent?.Invoke(container, EventArgs.Empty);
+        public void CallEvent(ImageTaskContainer container) => ImagePicked?.Invoke(container, EventArgs.Empty);
     }
 }

@@ -11,7 +11,7 @@ namespace LorraLia.Carsharing.Mobile.Portable.Interfaces
         /// Subscribers persist until ResetEventHendlersList is called, so reset before
         /// resubscribing to avoid duplicate handlers.
         /// </summary>
-        event EventHandler YourEvent;
+        event EventHandler ImagePicked;
         void ResetEventHendlersList();
         void CallEvent(ImageTaskContainer container);
     }
