@@ -154,13 +154,13 @@ namespace LorraLia.Carsharing.Mobile.Portable
                             // user-position features fall through and only refresh the position
                             // marker.
                             var typeFeature = args?.Feature?["Type"]?.ToString();
-                            var typeFeatureString = args?.Feature?["DeviceTypeTranslated"]?.ToString();
+                            var deviceTypeTranslated = args?.Feature?["DeviceTypeTranslated"]?.ToString();
 
                             if (typeFeature == "Device")
                             {
                                 var id = args?.Feature?["Id"]?.ToString();
                                 var device = allDevices.First(a => a.Id.ToString() == id);
-                                ShowPopup(device, typeFeatureString);
+                                ShowPopup(device, deviceTypeTranslated);
 
                                 var devicePosition = Mapsui.Projection.SphericalMercator.FromLonLat(Convert.ToDouble(device.Position.Lon),
                                     Convert.ToDouble(device.Position.Lat));
@@ -261,7 +261,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
                 if (position == null) position = Configuration.DefaultPoint;
                 centralFeature = activeFeature[0];
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
@@ -325,7 +325,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
             {
                 switch (device.DeviceTypeId)
                 {
-                    case 2:
+                    case (int)Tools.Enums.DeviceTypeLogo.White:
                         ImageScooterLogo.Source = "ScooterLogo2.png";
                         break;
                     default:
@@ -389,20 +389,20 @@ namespace LorraLia.Carsharing.Mobile.Portable
             // Holds the Id of the rider's reserved vehicle, or otherwise of the vehicle in use,
             // and stays 0 when there is neither. When it matches the tapped device, the button
             // offers details instead of booking.
-            var isReservered = 0;
+            var reservedDeviceId = 0;
 
             if (App.MyAccount != null)
             {
                 if (App.MyAccount.ReservationDevice != null || App.MyAccount.UsingDevice != null)
                 {
-                    isReservered = App.MyAccount.ReservationDevice != null
+                    reservedDeviceId = App.MyAccount.ReservationDevice != null
                         ? App.MyAccount.ReservationDevice.Id
                         : App.MyAccount.UsingDevice.Id;
                 }
             }
 
             PriceValue.Text = $"{device.PricePerMinute.ToString("N2")} {AppResources.MapsOSPage_PayDetail}";
-            GoToVehicleDetails.Text = device.Id == isReservered ? AppResources.MapsOSPage_Details : AppResources.Common_BookNow;
+            GoToVehicleDetails.Text = device.Id == reservedDeviceId ? AppResources.MapsOSPage_Details : AppResources.Common_BookNow;
 
             RegistrationNumberValue.Text = device.RegisterNumber ?? "";
             SideNumberValue.Text = device.DeviceNumber ?? "";
@@ -493,19 +493,16 @@ namespace LorraLia.Carsharing.Mobile.Portable
         /// the third blue. The alpha value is derived from the transparency fraction: for example,
         /// 0.5 gives 127.5, which rounds away from zero to 128. A shorter string throws.
         /// </summary>
-        private Color HtmlConvertToColor(string RGB, decimal alpha)
+        private Color HtmlConvertToColor(string rgb, decimal transparency)
         {
-            RGB = RGB.Substring(1);
+            rgb = rgb.Substring(1);
 
-            var Red = (int)Math.Round(255 * alpha, MidpointRounding.AwayFromZero);
+            var alpha = (int)Math.Round(255 * transparency, MidpointRounding.AwayFromZero);
 
-            var Green = int.Parse(RGB.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
-            var Blue = int.Parse(RGB.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
-            var Alpha = int.Parse(RGB.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
-            var retColor = Color.FromArgb(Red, Green, Blue, Alpha);
-            // A is set again to the same alpha value that was passed to FromArgb.
-            retColor.A = Red;
-            return retColor;
+            var red = int.Parse(rgb.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
+            var green = int.Parse(rgb.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
+            var blue = int.Parse(rgb.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
+            return Color.FromArgb(alpha, red, green, blue);
         }
 
         private SymbolStyle GetMapAreaStyle(string BackGroundColorHtml, decimal BackGroundTransparent,
@@ -686,13 +683,13 @@ namespace LorraLia.Carsharing.Mobile.Portable
         private Features GetMapFeatures(GetAreasResponse areas)
         {
             var features = new Features();
-            foreach (var lst in areas.Areas)
+            foreach (var area in areas.Areas)
             {
                 // Areas without points are skipped because GetMapAreaFeature reads the first
                 // point.
-                if (lst.Points.Any())
+                if (area.Points.Any())
                 {
-                    features.Add(GetMapAreaFeature(lst));
+                    features.Add(GetMapAreaFeature(area));
                 }
             }
             return features;
@@ -734,9 +731,9 @@ namespace LorraLia.Carsharing.Mobile.Portable
             };
         }
 
-        private static IStyle CreateBitmapStyle(string embeddedResourcePath, double scale, double offset)
+        private static IStyle CreateBitmapStyle(string imageBase64, double scale, double offset)
         {
-            var bitmapId = GetBitmapIdForEmbeddedResource(embeddedResourcePath);
+            var bitmapId = GetBitmapIdForEmbeddedResource(imageBase64);
             return new SymbolStyle
             {
                 BitmapId = bitmapId,
@@ -746,12 +743,11 @@ namespace LorraLia.Carsharing.Mobile.Portable
         }
 
         /// <summary>
-        /// The argument is the base64 image data itself, not a file path. Invalid base64 throws a
-        /// FormatException.
+        /// Invalid base64 throws a FormatException.
         /// </summary>
-        private static int GetBitmapIdForEmbeddedResource(string imagePath)
+        private static int GetBitmapIdForEmbeddedResource(string imageBase64)
         {
-            var imageStream = new MemoryStream(Convert.FromBase64String(imagePath));
+            var imageStream = new MemoryStream(Convert.FromBase64String(imageBase64));
 
             return BitmapRegistry.Instance.Register(imageStream);
         }
