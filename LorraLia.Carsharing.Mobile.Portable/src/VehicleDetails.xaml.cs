@@ -110,14 +110,13 @@ namespace LorraLia.Carsharing.Mobile.Portable
         async void SetResources()
 		{
 			// This starts the request before the try block, but it is awaited inside it, so a
-			// faulted task is still caught below. The variable holds device information despite
-			// its name.
-			var GetUserHistoryTask = this._client.GetDeviceInformation(this._deviceId, App.IdentityToken);
+			// faulted task is still caught below.
+			var deviceInfoTask = this._client.GetDeviceInformation(this._deviceId, App.IdentityToken);
 			DeviceInfo deviceInfo = null;
 
 			try
 			{
-				deviceInfo = await GetUserHistoryTask;
+				deviceInfo = await deviceInfoTask;
 
                 if (deviceInfo != null)
 				{
@@ -226,17 +225,17 @@ namespace LorraLia.Carsharing.Mobile.Portable
 
 			try
 			{
-				var item = await this._client.GetUserHistory(App.IdentityToken);
-				if (item != null)
+				var response = await this._client.GetUserHistory(App.IdentityToken);
+				if (response != null)
 				{
-					if (item.ErrorInfo.IsError)
+					if (response.ErrorInfo.IsError)
 					{
-						await DisplayAlert(Resx.AppResources.Common_Error, item.ErrorInfo.ErrorMessage, Resx.AppResources.Common_Ok);
+						await DisplayAlert(Resx.AppResources.Common_Error, response.ErrorInfo.ErrorMessage, Resx.AppResources.Common_Ok);
 						this.SetLoading(false);
 						return;
 					}
 
-					UserHistory = item.UserHistory;
+					UserHistory = response.UserHistory;
 				}
    
                 // An empty history does not clear the list, so entries from an earlier load stay
@@ -255,9 +254,9 @@ namespace LorraLia.Carsharing.Mobile.Portable
                             Margin = new Thickness(20, 10, 0, 10)
                         };
 
-                        var b = new ApplicationControls.VehiclePageListButton(element);
+                        var button = new ApplicationControls.VehiclePageListButton(element);
 
-                        this.UserHistoryList.Children.Add(b);
+                        this.UserHistoryList.Children.Add(button);
                         this.UserHistoryList.Children.Add(line);
                     }
 
@@ -1194,7 +1193,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
         }
 
         /// <summary>
-        /// A null text leaves the label empty, to be filled in later by GetVehicleDetails.
+        /// A null text leaves the label empty, to be filled in later by SetResources.
         /// </summary>
         private static Label CreateDetailLabel(string text, bool bold, TextAlignment verticalTextAlignment)
         {
