@@ -43,7 +43,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
 					DependencyService.Get<IDialer>().Dial("500100200");
 				}
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
 				DisplayAlert(AppResources.Common_Error, "Wystąpił problem z automatycznym przekierowaniem połączenia." + Environment.NewLine + "Proszę dzwonić na numer: 500 100 200", AppResources.Common_Ok);
 			}
@@ -59,7 +59,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
 					Device.OpenUri(new Uri("mailto:office@contact.example"));
 				}
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
 			}
         }

@@ -45,7 +45,7 @@ namespace LorraLia.Carsharing.Mobile.Portable
                     LabelAccountBallance.Text = App.MyAccount.Ballance.ToString() + AppResources.Common_PLN;
                 }
             }
-            catch(Exception ex)
+            catch(Exception)
             {
 
             }

@@ -102,11 +102,11 @@ namespace LorraLia.Carsharing.Mobile.Portable
                         PassMd5 = pass
                     };
 
-                    var resErr = await _client.TestLogin(token);
+                    var loginResult = await _client.TestLogin(token);
 
-                    if (resErr.IsError)
+                    if (loginResult.IsError)
                     {
-                        await DisplayAlert(AppResources.Common_Error, resErr.ErrorMessage, AppResources.Common_Ok);
+                        await DisplayAlert(AppResources.Common_Error, loginResult.ErrorMessage, AppResources.Common_Ok);
                     }
                     else
                     {

@@ -63,19 +63,19 @@ namespace LorraLia.Carsharing.Mobile.Portable.Tools
         /// Returns an empty string when no ILogin is registered, so the saved password is lost
         /// rather than kept as typed.
         /// </summary>
-        public static string CryptPassword(string toMd5)
+        public static string CryptPassword(string password)
         {
-            var listener = DependencyService.Get<ILogin>();
-            if (listener != null)
-                return listener.Crypt(toMd5);
+            var login = DependencyService.Get<ILogin>();
+            if (login != null)
+                return login.Crypt(password);
             return string.Empty;
         }
 
-        public static string DecryptPassword(string fromMd5)
+        public static string DecryptPassword(string cryptedPassword)
         {
-            var listener = DependencyService.Get<ILogin>();
-            if (listener != null)
-                return listener.Decrypt(fromMd5);
+            var login = DependencyService.Get<ILogin>();
+            if (login != null)
+                return login.Decrypt(cryptedPassword);
             return string.Empty;
         }
     }

@@ -58,14 +58,14 @@ namespace LorraLia.Carsharing.Mobile.Portable.Tools
                 // A result missing from the dictionary counts as granted.
                 if (results.ContainsKey(permission) && results[permission] != PermissionStatus.Granted)
                 {
-                    var taskk = Application.Current?.MainPage?.DisplayAlert($"{permission} {AppResources.Utils_Permission}", $"{AppResources.Utils_Permission1} {permission} {AppResources.Utils_Permission2}", AppResources.Utils_Settings, AppResources.Common_MaybeLater);
+                    var task = Application.Current?.MainPage?.DisplayAlert($"{permission} {AppResources.Utils_Permission}", $"{AppResources.Utils_Permission1} {permission} {AppResources.Utils_Permission2}", AppResources.Utils_Settings, AppResources.Common_MaybeLater);
 
-                    if (taskk == null)
+                    if (task == null)
                         return false;
 
                     // Settings are opened but the result stays false. A change made there is seen
                     // only on a later check.
-                    if (await taskk)
+                    if (await task)
                         CrossPermissions.Current.OpenAppSettings();
 
                     return false;
