@@ -53,35 +53,33 @@ namespace Scooter.Repo.Shared
     /// </summary>
     public class ScooterClient
     {
-        private HttpClient _client;
-
         #region private
 
         /// <summary>
         /// Every endpoint goes through this helper. A new HttpClient is created on each call and
         /// its timeout is set to 0 h 2 min 30 s, which is 150 seconds. A non-success status returns
-        /// default(T1) and does not throw, so callers get null for reference response types.
-        /// Network failures and timeouts still surface as exceptions from the awaited call.
+        /// default(TResponse) and does not throw, so callers get null for reference response
+        /// types. Network failures and timeouts still surface as exceptions from the awaited call.
         /// </summary>
-        private async Task<T1> PostAsync<T1,T2>(T2 request, string restApiUrl) 
+        private async Task<TResponse> PostAsync<TResponse, TRequest>(TRequest request, string restApiUrl) 
         {
-            _client = new HttpClient();
-            _client.Timeout = new TimeSpan(0, 2, 30);
+            var client = new HttpClient();
+            client.Timeout = new TimeSpan(0, 2, 30);
             var httpContent = new StringContent(JsonConvert.SerializeObject(request), Encoding.UTF8, "application/json");
             // Each call keeps its own reply, so calls made at the same time do not read each other's.
-            var response = await _client.PostAsync(restApiUrl, httpContent);
+            var response = await client.PostAsync(restApiUrl, httpContent);
             if (response.IsSuccessStatusCode)
             {
                 var data = await response.Content.ReadAsStringAsync();
-                // The body is deserialized straight into T1. Fields missing from the JSON keep
-                // their defaults, and a body of "null" also yields null.
-                return JsonConvert.DeserializeObject<T1>(data);
+                // The body is deserialized straight into TResponse. Fields missing from the JSON
+                // keep their defaults, and a body of "null" also yields null.
+                return JsonConvert.DeserializeObject<TResponse>(data);
             }
             else
             {
                 // Callers cannot tell an HTTP error from a null JSON body here; both arrive as
-                // default(T1).
-                return default(T1);
+                // default(TResponse).
+                return default(TResponse);
             }
                 
         }
@@ -214,12 +212,12 @@ namespace Scooter.Repo.Shared
 
         #region AdminStopUsing
 
-        public Task<AdminStopUsingResponse> AdminStopUsing(string deviceNumber, IdentityToken identityTokens)
+        public Task<AdminStopUsingResponse> AdminStopUsing(string deviceNumber, IdentityToken identityToken)
         {
             var request = new AdminStopUsingRequest
             {
                 DeviceNumber = deviceNumber,
-                IdentityToken = identityTokens
+                IdentityToken = identityToken
             };
             return PostAsync<AdminStopUsingResponse, AdminStopUsingRequest>(request, Consts.RestApiAdminStopUsing);
         }
@@ -277,12 +275,12 @@ namespace Scooter.Repo.Shared
 
         #region AdminStopService
 
-        public Task<AdminStopServiceResponse> AdminStopService(string deviceNumber, IdentityToken identityTokens)
+        public Task<AdminStopServiceResponse> AdminStopService(string deviceNumber, IdentityToken identityToken)
         {
             var request = new AdminStopServiceRequest
             {
                 DeviceNumber = deviceNumber,
-                IdentityToken = identityTokens
+                IdentityToken = identityToken
             };
             return PostAsync<AdminStopServiceResponse, AdminStopServiceRequest>(request, Consts.RestApiAdminStopService);
         }
@@ -290,12 +288,12 @@ namespace Scooter.Repo.Shared
 
         #region AdminStartService
 
-        public Task<AdminStartServiceResponse> AdminStartService(string deviceNumber, IdentityToken identityTokens)
+        public Task<AdminStartServiceResponse> AdminStartService(string deviceNumber, IdentityToken identityToken)
         {
             var request = new AdminStartServiceRequest
             {
                 DeviceNumber = deviceNumber,
-                IdentityToken = identityTokens
+                IdentityToken = identityToken
             };
             return PostAsync<AdminStartServiceResponse, AdminStartServiceRequest>(request, Consts.RestApiAdminStartService);
         }
@@ -395,10 +393,10 @@ namespace Scooter.Repo.Shared
         /// The caller's request object is modified in place. Its SecretHash is replaced with
         /// Consts.SecretHash before sending, so any value set by the caller is lost.
         /// </summary>
-        public Task<StartRegisterResponse> Register(StartRegisterRequest rr)
+        public Task<StartRegisterResponse> Register(StartRegisterRequest request)
         {
-            rr.SecretHash = Consts.SecretHash;
-            return PostAsync<StartRegisterResponse, StartRegisterRequest>(rr, Consts.RestApiRegister);
+            request.SecretHash = Consts.SecretHash;
+            return PostAsync<StartRegisterResponse, StartRegisterRequest>(request, Consts.RestApiRegister);
         }
 
         #endregion
@@ -512,8 +510,7 @@ namespace Scooter.Repo.Shared
         public Task<SaveMyAccountDataResponse> SaveMyAccountData(IdentityToken identityToken, MyAccountDataDto myAccountDataDto)
         {
             SaveMyAccountDataRequest saveMyAccountDataRequest = new SaveMyAccountDataRequest {IdentityToken = identityToken, MyAccountDataDto = myAccountDataDto};
-            var response = PostAsync<SaveMyAccountDataResponse, SaveMyAccountDataRequest>(saveMyAccountDataRequest, Consts.RestApiUpdateUser);
-            return response;
+            return PostAsync<SaveMyAccountDataResponse, SaveMyAccountDataRequest>(saveMyAccountDataRequest, Consts.RestApiUpdateUser);
         }
         #endregion
         #region TestLogin
@@ -573,33 +570,33 @@ namespace Scooter.Repo.Shared
         {
             var rnd = new Random();
             int next = rnd.Next(0, 5);
-            List<GpsPoints> lista = new List<GpsPoints>();
-            lista.Add(new GpsPoints
+            List<GpsPoints> points = new List<GpsPoints>();
+            points.Add(new GpsPoints
             {
-                Lat = (decimal)52.2127475,
-                Lon = (decimal)21.107886
+                Lat = 52.2127475m,
+                Lon = 21.107886m
             });
-            lista.Add(new GpsPoints
+            points.Add(new GpsPoints
             {
-                Lat = (decimal)52.3127475,
-                Lon = (decimal)21.117886
+                Lat = 52.3127475m,
+                Lon = 21.117886m
             });
-            lista.Add(new GpsPoints
+            points.Add(new GpsPoints
             {
-                Lat = (decimal)52.4127475,
-                Lon = (decimal)21.127886
+                Lat = 52.4127475m,
+                Lon = 21.127886m
             });
-            lista.Add(new GpsPoints
+            points.Add(new GpsPoints
             {
-                Lat = (decimal)52.5127475,
-                Lon = (decimal)21.137886
+                Lat = 52.5127475m,
+                Lon = 21.137886m
             });
-            lista.Add(new GpsPoints
+            points.Add(new GpsPoints
             {
-                Lat = (decimal)52.5007475,
-                Lon = (decimal)21.102886
+                Lat = 52.5007475m,
+                Lon = 21.102886m
             });
-            return lista[next];
+            return points[next];
         }
     }
 }

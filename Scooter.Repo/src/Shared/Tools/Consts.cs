@@ -5,7 +5,7 @@ namespace Scooter.Repo.Shared.Tools
 {
     public static class Consts
     {
-        #region xxx
+        #region Files and settings
         /// <summary>
         /// File names used for locally stored login permission and user culture; changing them
         /// orphans data already saved under the old names.
